@@ -1,0 +1,44 @@
+using UnityEngine;
+using System.Collections;
+
+public class EnemyBomberScript : EnemyScript
+{
+
+
+
+	public override void playDeathAnimation ()
+	{
+		base.playDeathAnimation ();
+		
+		// Kill bonus of 17–20 is shared with the other enemy types.
+		Constants.killBonus += Methods.getRandomNumber(17, 20);
+		Constants.kill_count_bomberMirage++;
+		
+
+        
+		StartCoroutine("showParticles");
+
+	}
+
+	
+	IEnumerator showParticles(){
+		// Even a zero wait defers the sound and particles until after the death call returns.
+		yield return new WaitForSeconds(0f);
+		Methods.playSound(deathSound);
+		particles.emit = true;
+	}
+
+
+	public override void OnStartingFire ()
+	{
+		//NOOP
+	}
+
+
+	public void onMirageSpawn(float pHealth, float pStopDistace){
+		onSpawn(pHealth, pStopDistace);
+		// Keeps the death particles off while the enemy is alive.
+		particles.emit = false;
+	}
+
+}

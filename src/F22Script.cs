@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class F22Script : MonoBehaviour {
+	/// <summary>
+	/// Path points in travel order, passed to iTween.PutOnPath.
+	/// </summary>
+	public Transform[] WayPoints;
+	// Use this for initialization
+	void Start () {
+	while(true){
+	iTween.PutOnPath(gameObject,WayPoints,1);
+	}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+using System.Collections;
+
+public class PlayerRocketScript : MonoBehaviour {
+
+	public float movementSpeed;
+	public float rotationSpeed;
+
+	private int damage;
+
+	private GameObject target;
+	private float timer;
+	private float fireTime = 3;
+
+	public void fire(int pDamage, float startAngle)
+	{
+		this.damage = pDamage;
+		transform.eulerAngles = new Vector3(startAngle , 0, 0);
+		target = getEnemy();
+		StartCoroutine(fireCoroutine());
+	}
+	
+	public GameObject getEnemy()
+	{
+		return GameObject.FindGameObjectWithTag("enemy");
+	}
+	
+	public int getDamage()
+	{
+		return damage;
+	}
+	
+	private IEnumerator fireCoroutine()
+	{
+		while(true)
+		{
+			yield return new WaitForEndOfFrame();
+			
+			if(target == null || target.activeSelf == false)
+			{
+				target = getEnemy();
+
+				if(target == null)
+				{
+					ObjectPoolExtensions.Recycle<PlayerRocketScript>(this);
+					yield break;
+				}
+			}
+			
+			transform.rotation =Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(target.transform.position - transform.position), rotationSpeed * Time.deltaTime);
+			transform.position += transform.forward * movementSpeed *  Time.deltaTime;
+			
+			yield return Methods._sync(this);
+		}
+	}
+	
+
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using System.Collections;
+
+public class RocketScript : MonoBehaviour {
+
+	public float movementSpeed;
+
+	private int damage;
+
+	public void fire(int pDamage)
+	{
+		this.damage = pDamage;
+		StartCoroutine(straightFire());
+	}
+	
+	public int getDamage()
+	{
+		return this.damage;
+	}
+
+	private IEnumerator straightFire()
+	{
+		while(true)
+		{
+			yield return new WaitForEndOfFrame();
+			transform.position += transform.forward * movementSpeed *  Time.deltaTime;
+			yield return Methods._sync(this);
+		}
+	}
+}
