@@ -167,7 +167,7 @@ public class AsLevelManager
 
 		float totalXP = Constants.killcount_shark1 * getEnemyHealth(0) +
 						Constants.killcount_shark2 * getEnemyHealth(1) + 
-						Constants.killcount_shark4 * getEnemyHealth(3) +
+						Constants.killcount_shark3 * getEnemyHealth(2) +
 						Constants.killcount_shark4 * getEnemyHealth(3) ;
 		
 	

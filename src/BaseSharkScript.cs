@@ -136,6 +136,16 @@ public class BaseSharkScript : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider collider)
 	{
+		if(collider.name == Constants.N_MINE)
+		{
+			MineItemScript mine = collider.GetComponent<MineItemScript>();
+			setDamage(mine.Damage);
+			mine.onRecycle();
+		}
+		else if(collider.name == Constants.N_A_EXPLOSION)
+		{
+			setDamage(Constants.AIRSTRIKE_DAMAGE);
+		}
 	}
 	
 	public void resetEnemySettings()

@@ -7,7 +7,7 @@ public class BlackSharkScript : BaseSharkScript {
 	{
 		base.playDeathAnimation ();
 		Constants.killBonus += Methods.getRandomNumber(17, 20);
-		Constants.killcount_shark1++;
+		Constants.killcount_shark4++;
 
 		StartCoroutine("showParticles");
 	}

@@ -33,6 +33,7 @@ public class Energy {
 		{
 			PlayerPrefs.SetInt("Energy_CurrentEnergy", 100);
 			PlayerPrefs.SetString("Energy_LastTimeStampTicks", DateTime.Now.Ticks.ToString());
+			Load();
 		}
 	}
 

@@ -7,9 +7,7 @@ public class F22Script : MonoBehaviour {
 	public Transform[] WayPoints;
 	// Use this for initialization
 	void Start () {
-	while(true){
 	iTween.PutOnPath(gameObject,WayPoints,1);
-	}
 	}
 	
 	// Update is called once per frame

@@ -7,7 +7,7 @@ public class GreenSharkScript : BaseSharkScript {
 	{
 		base.playDeathAnimation ();
 		Constants.killBonus += Methods.getRandomNumber(17, 20);
-		Constants.killcount_shark1++;
+		Constants.killcount_shark2++;
 
 		StartCoroutine("showParticles");
 	}

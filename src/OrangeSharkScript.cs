@@ -7,7 +7,7 @@ public class OrangeSharkScript : BaseSharkScript {
 	{
 		base.playDeathAnimation ();
 		Constants.killBonus += Methods.getRandomNumber(17, 20);
-		Constants.killcount_shark1++;
+		Constants.killcount_shark3++;
 		
 		StartCoroutine("showParticles");
 	}

@@ -632,7 +632,7 @@ public class PreferenceManager
 	}
 	public static bool getStoreTutorialShown()
 	{
-		return true;
+		return PlayerPrefs.GetInt(K_StoreTutorial, 0) == 1;
 	}
 	
 	public static void setStoreTutorialShowin()

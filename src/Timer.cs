@@ -12,10 +12,12 @@ public class Timer : MonoBehaviour {
 	
 	public void startTime()
 	{
+		stopwatch = Stopwatch.StartNew();
 	}
 	
 	public float stopTime()
 	{
-		return 1f;
+		stopwatch.Stop();
+		return (float)stopwatch.Elapsed.TotalSeconds;
 	}
 }

@@ -30,7 +30,7 @@ public class WeaponTryoutScript : MonoBehaviour
             }
         }
         
-        if(checkFlag)
+        if(!checkFlag)
         {
             this.gameObject.SetActive(false);
             return;
