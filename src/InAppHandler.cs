@@ -1,0 +1,69 @@
+using System;
+using UnityEngine;
+using Billing;
+
+/// <summary>
+/// Buys the store's packs through the payment service. A paid pack is credited, then announced by
+/// CashPurchased (gems or cash) or AdStatusRecieved (remove-ads); an unpaid one changes nothing.
+/// </summary>
+public class InAppHandler
+{
+	public static event Action<int> CashPurchased;
+	public static event Action<bool> AdStatusRecieved;
+
+	// The pack table: product ids and what each one credits.
+	public static readonly string[] GEM_PACK_IDS = { "gems_pack_1", "gems_pack_2", "gems_pack_3" };
+	public static readonly int[] GEM_PACK_AMOUNTS = { 50, 150, 400 };
+	public static readonly string[] CASH_PACK_IDS = { "cash_pack_1", "cash_pack_2", "cash_pack_3" };
+	public static readonly int[] CASH_PACK_AMOUNTS = { 2000, 6000, 15000 };
+	public const string REMOVE_ADS_ID = "remove_ads";
+
+	public static void BuyGemPack(int pack)
+	{
+		int amount = GEM_PACK_AMOUNTS[pack];
+		BillingService.Purchase(GEM_PACK_IDS[pack], paid =>
+		{
+			if(paid)
+			{
+				PreferenceManager.incrementPlayerCoins(amount);
+				onCashPurchased(amount);
+			}
+		});
+	}
+
+	public static void BuyCashPack(int pack)
+	{
+		int amount = CASH_PACK_AMOUNTS[pack];
+		BillingService.Purchase(CASH_PACK_IDS[pack], paid =>
+		{
+			if(paid)
+			{
+				PreferenceManager.incrementPlayerCash(amount);
+				onCashPurchased(amount);
+			}
+		});
+	}
+
+	public static void BuyRemoveAds()
+	{
+		BillingService.Purchase(REMOVE_ADS_ID, paid =>
+		{
+			if(paid)
+			{
+				PreferenceManager.AdsRemoved = true;
+				if(AdStatusRecieved != null)
+				{
+					AdStatusRecieved(true);
+				}
+			}
+		});
+	}
+
+	private static void onCashPurchased(int amount)
+	{
+		if(CashPurchased != null)
+		{
+			CashPurchased(amount);
+		}
+	}
+}
