@@ -58,6 +58,9 @@ namespace UnityEngine
             m_Center = min + m_Extents;
         }
 
+        // Grows the size by amount on every axis.
+        public void Expand(float amount) { m_Extents += new Vector3(amount, amount, amount) * 0.5f; }
+
         public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
 
         public void Encapsulate(Bounds bounds)
