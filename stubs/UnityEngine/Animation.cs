@@ -1,0 +1,107 @@
+// Part of the stand-in for the game engine's scripting API: legacy animation, animator and clips (state only, nothing is animated).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+	public class AnimationClip : Object
+	{
+		public WrapMode wrapMode;
+		public float length = 1f;
+		public float frameRate = 30f;
+	}
+
+	public class AnimationState
+	{
+		public string name;
+		public AnimationClip clip;
+		public float speed = 1f;
+		public float time;
+		public float weight = 1f;
+		public bool enabled;
+		public WrapMode wrapMode;
+		public float length { get { return clip == null ? 0f : clip.length; } }
+	}
+
+	public class Animation : Behaviour, IEnumerable
+	{
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public WrapMode wrapMode;
+		List<AnimationState> states = new List<AnimationState>();
+		[NonSerialized] string playing;
+
+		public AnimationState this[string name]
+		{
+			get { foreach (AnimationState s in states) if (s.name == name) return s; return null; }
+		}
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			AnimationState s = this[newName];
+			if (s == null) { s = new AnimationState(); s.name = newName; states.Add(s); }
+			s.clip = clip;
+			s.wrapMode = clip.wrapMode;
+			if (this.clip == null) this.clip = clip;
+		}
+
+		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
+		public int GetClipCount() { return states.Count; }
+
+		public bool Play() { return clip != null && Play(NameOf(clip)); }
+		public bool Play(PlayMode mode) { return Play(); }
+		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
+		public bool Play(string animation, PlayMode mode)
+		{
+			AnimationState s = this[animation];
+			if (s == null) return false;
+			foreach (AnimationState o in states) o.enabled = false;
+			s.enabled = true;
+			s.time = 0f;
+			playing = animation;
+			return true;
+		}
+		public void CrossFade(string animation) { Play(animation); }
+		public void CrossFade(string animation, float fadeLength) { Play(animation); }
+
+		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; } playing = null; }
+		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.enabled = false; if (playing == name) playing = null; }
+
+		public bool isPlaying { get { return playing != null; } }
+		public bool IsPlaying(string name) { return playing == name; }
+
+		string NameOf(AnimationClip c)
+		{
+			foreach (AnimationState s in states) if (s.clip == c) return s.name;
+			AddClip(c, c.name);
+			return c.name;
+		}
+
+		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
+	}
+
+	public class RuntimeAnimatorController : Object { }
+
+	public class Animator : Behaviour
+	{
+		public float speed = 1f;
+		public RuntimeAnimatorController runtimeAnimatorController;
+		Dictionary<string, int> ints = new Dictionary<string, int>();
+		Dictionary<string, float> floats = new Dictionary<string, float>();
+		Dictionary<string, bool> bools = new Dictionary<string, bool>();
+
+		public void SetInteger(string name, int value) { ints[name] = value; }
+		public int GetInteger(string name) { int v; return ints.TryGetValue(name, out v) ? v : 0; }
+		public void SetFloat(string name, float value) { floats[name] = value; }
+		public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
+		public void SetBool(string name, bool value) { bools[name] = value; }
+		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
+		public void SetTrigger(string name) { bools[name] = true; }
+		public void Play(string stateName) { }
+	}
+}

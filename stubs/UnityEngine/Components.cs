@@ -1,0 +1,119 @@
+// Part of the stand-in for the game engine's scripting API: audio, particles, text meshes, lights and the navigation agent (state only).
+using System;
+
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+		public float length;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool loop;
+		public bool mute;
+		public bool playOnAwake = true;
+		[NonSerialized] bool playing;
+
+		public bool isPlaying { get { return playing; } }
+		public void Play() { playing = true; }
+		public void Play(ulong delay) { playing = true; }
+		public void Stop() { playing = false; }
+		public void Pause() { playing = false; }
+		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+	}
+
+	public class AudioListener : Behaviour
+	{
+		public static float volume = 1f;
+		public static bool pause;
+	}
+
+	public class ParticleEmitter : Component
+	{
+		public bool emit;
+		public bool enabled = true;
+		public float minSize;
+		public float maxSize;
+		public void Emit() { }
+		public void Emit(int count) { }
+		public void ClearParticles() { }
+	}
+
+	public class ParticleSystem : Component
+	{
+		public float startSize = 1f;
+		public float startSpeed = 1f;
+		public Color startColor = Color.white;
+		public bool loop = true;
+		public bool playOnAwake = true;
+		public float duration = 5f;
+		[NonSerialized] bool playing;
+		public bool isPlaying { get { return playing; } }
+		public bool isStopped { get { return !playing; } }
+		public void Play() { playing = true; }
+		public void Play(bool withChildren) { playing = true; }
+		public void Stop() { playing = false; }
+		public void Stop(bool withChildren) { playing = false; }
+		public void Emit(int count) { }
+		public void Clear() { }
+	}
+
+	public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
+	public enum TextAlignment { Left = 0, Center = 1, Right = 2 }
+
+	public class TextMesh : Component
+	{
+		public string text = "";
+		public Color color = Color.white;
+		public float characterSize = 1f;
+		public int fontSize;
+		public TextAnchor anchor;
+		public TextAlignment alignment;
+	}
+
+	// Moves straight to its destination at its speed, once a frame in the update order.
+	public class NavMeshAgent : Behaviour
+	{
+		public float speed = 3.5f;
+		public float angularSpeed = 120f;
+		public float acceleration = 8f;
+		public float stoppingDistance;
+		public bool updateRotation = true;
+		[NonSerialized] bool hasDestination;
+		[NonSerialized] Vector3 target;
+
+		public Vector3 destination
+		{
+			get { return hasDestination ? target : transform.position; }
+			set { target = value; hasDestination = true; }
+		}
+		public bool SetDestination(Vector3 target) { destination = target; return true; }
+		public bool hasPath { get { return hasDestination; } }
+		public float remainingDistance { get { return hasDestination ? Vector3.Distance(transform.position, target) : 0f; } }
+		public Vector3 velocity;
+		public void Stop() { hasDestination = false; velocity = Vector3.zero; }
+		public void Resume() { }
+		public void ResetPath() { hasDestination = false; }
+		public void Warp(Vector3 newPosition) { transform.position = newPosition; }
+
+		internal void Step(float dt)
+		{
+			if (!hasDestination) return;
+			Vector3 from = transform.position;
+			Vector3 to = Vector3.MoveTowards(from, target, speed * dt);
+			if (updateRotation && (target - from).sqrMagnitude > 1e-6f)
+			{
+				Vector3 flat = new Vector3(target.x - from.x, 0f, target.z - from.z);
+				if (flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(flat);
+			}
+			velocity = dt > 0f ? (to - from) / dt : Vector3.zero;
+			transform.position = to;
+			if ((to - target).sqrMagnitude <= stoppingDistance * stoppingDistance + 1e-8f) velocity = Vector3.zero;
+		}
+	}
+}

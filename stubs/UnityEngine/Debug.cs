@@ -1,0 +1,20 @@
+// Part of the stand-in for the game engine's scripting API: log lines, written to standard output.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
+		public static void Log(object message, Object context) { Log(message); }
+		public static void LogWarning(object message) { Log(message); }
+		public static void LogWarning(object message, Object context) { Log(message); }
+		public static void LogError(object message) { Log(message); }
+		public static void LogError(object message, Object context) { Log(message); }
+		public static void LogException(Exception exception) { Log(exception.GetType().Name + ": " + exception.Message + "\n" + exception.StackTrace); }
+		public static void DrawLine(Vector3 start, Vector3 end) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+		public static void DrawRay(Vector3 start, Vector3 dir) { }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+	}
+}
