@@ -6,6 +6,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
+#pragma warning disable SYSLIB0050 // the engine marks what it leaves out of a copy with the serialization flags
+
 namespace UnityEngine
 {
 	internal static class Cloner

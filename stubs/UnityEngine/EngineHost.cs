@@ -29,6 +29,7 @@ namespace UnityEngine
 			Application.loadedLevelNameValue = "";
 			quitRequested = false;
 			openedURL = null;
+			Social.Active = null;
 		}
 
 		public static void BeginBuild() { Engine.buildDepth++; }
