@@ -177,19 +177,18 @@ public class Commands
         // Panels in the order they were made: each shown object holding labels or buttons.
         List<GameObject> panels = new List<GameObject>();
         Dictionary<GameObject, List<string>> content = new Dictionary<GameObject, List<string>>();
-        foreach (TextMesh label in UnityEngine.Object.FindObjectsOfType<TextMesh>())
+        foreach (Transform shown in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
-            if (label.gameObject.activeInHierarchy)
+            TextMesh label = shown.GetComponent<TextMesh>();
+            tk2dUIItem item = shown.GetComponent<tk2dUIItem>();
+            if (label != null)
             {
-                Entry(panels, content, label.gameObject, label.name + " \"" + label.text + "\"");
+                Entry(panels, content, shown.gameObject, label.name + " \"" + label.text + "\"");
             }
-        }
-        foreach (tk2dUIItem item in UnityEngine.Object.FindObjectsOfType<tk2dUIItem>())
-        {
-            if (item.gameObject.activeInHierarchy)
+            if (item != null)
             {
                 bool off = item.collider != null && !item.collider.enabled;
-                Entry(panels, content, item.gameObject, "[" + item.name + (off ? " (off)" : "") + "]");
+                Entry(panels, content, shown.gameObject, "[" + item.name + (off ? " (off)" : "") + "]");
             }
         }
         foreach (GameObject panel in panels)

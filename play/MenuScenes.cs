@@ -125,7 +125,7 @@ public static class MenuScenes
 
     static NewStoreScript BuildStore(GameObject root, TopBarScript bar, MenuUi ui)
     {
-        GameObject storeObject = Make("Store", root, false, Constants.T_STORE);
+        GameObject storeObject = Make("StoreScreen", root, false, Constants.T_STORE);
         NewStoreScript store = storeObject.AddComponent<NewStoreScript>();
         store.upgradeSound = storeObject.AddComponent<AudioSource>();
         store.topBar = bar;
@@ -142,8 +142,8 @@ public static class MenuScenes
         store.txtGunTitle = Label("GunTitle", main, STATCONSTANTS.gunNames[0]);
         store.btnGunLeft = Button("GunLeft", main, null, null, false);
         store.btnGunRight = Button("GunRight", main);
-        store.lockSprite = Make("Lock", main);
-        store.selectedSprite = Make("Selected", main);
+        store.lockSprite = Label("Lock", main, "Locked").gameObject;
+        store.selectedSprite = Label("Selected", main, "Selected").gameObject;
         store.GunBuyPanel = Make("GunBuyPanel", main, false);
         store.btnBuyGun = Button("BuyGun", store.GunBuyPanel);
         store.txtGunPrice = Label("GunPrice", store.GunBuyPanel);
@@ -161,11 +161,11 @@ public static class MenuScenes
         store.txtGunCapacityCost = Label("CapacityCost", gun);
         store.gunCapacity = Label("Capacity", gun, "");
         store.gunCapacityBar = Make("CapacityBar", gun);
-        store.fullyUpgradedCapacity = Make("CapacityMaxed", gun, false);
+        store.fullyUpgradedCapacity = Label("CapacityMaxed", gun, "Fully upgraded", false).gameObject;
         store.btnUpgradeGunDamage = Button("UpgradeDamage", gun);
         store.txtGunDamageCost = Label("DamageCost", gun);
         store.gunDamageBar = Make("DamageBar", gun);
-        store.fullyUpgradedDamage = Make("DamageMaxed", gun, false);
+        store.fullyUpgradedDamage = Label("DamageMaxed", gun, "Fully upgraded", false).gameObject;
         store.gunUpgradeBarSprite = Make("GunUpgradeBar", gun);
         store.txtGunUpgradeCost = Label("GunUpgradeCost", gun);
 
@@ -181,7 +181,7 @@ public static class MenuScenes
         store.btnUpgradeStability = Button("UpgradeStability", ship);
         store.txtShipStabilityCost = Label("StabilityCost", ship);
         store.shipStabilityBar = Make("StabilityBar", ship);
-        store.fullyUpgradedStability = Make("StabilityMaxed", ship, false);
+        store.fullyUpgradedStability = Label("StabilityMaxed", ship, "Fully upgraded", false).gameObject;
 
         GameObject warning = Make("EnergyWarning", storeObject, false);
         store.EnergyWarningDialog = warning;
