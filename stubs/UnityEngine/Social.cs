@@ -36,6 +36,7 @@ namespace UnityEngine.SocialPlatforms
 		void ReportScore(long score, string board, Action<bool> callback);
 		void ReportProgress(string achievementID, double progress, Action<bool> callback);
 		void LoadAchievements(Action<IAchievement[]> callback);
+		void LoadScores(string leaderboardID, Action<IScore[]> callback);
 		void ShowAchievementsUI();
 		void ShowLeaderboardUI();
 	}
@@ -58,6 +59,12 @@ namespace UnityEngine.SocialPlatforms
 		public string id { get; set; }
 		public double percentCompleted { get; set; }
 		public bool completed { get { return percentCompleted >= 100.0; } }
+	}
+
+	public class Score : IScore
+	{
+		public string leaderboardID { get; set; }
+		public long value { get; set; }
 	}
 
 	// The local platform: sign-in succeeds; reported scores and achievements stay in memory.
@@ -95,6 +102,20 @@ namespace UnityEngine.SocialPlatforms
 			if (callback != null) callback(list.ToArray());
 		}
 
+		public void LoadScores(string leaderboardID, Action<IScore[]> callback)
+		{
+			List<IScore> list = new List<IScore>();
+			long v;
+			if (scores.TryGetValue(leaderboardID, out v))
+			{
+				Score x = new Score();
+				x.leaderboardID = leaderboardID;
+				x.value = v;
+				list.Add(x);
+			}
+			if (callback != null) callback(list.ToArray());
+		}
+
 		public void ShowAchievementsUI() { Debug.Log("Social: achievements UI"); }
 		public void ShowLeaderboardUI() { Debug.Log("Social: leaderboard UI"); }
 	}
@@ -114,6 +135,7 @@ namespace UnityEngine
 		public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Active.ReportProgress(achievementID, progress, callback); }
 		public static void LoadAchievements(Action<IAchievement[]> callback) { Active.LoadAchievements(callback); }
+		public static void LoadScores(string leaderboardID, Action<IScore[]> callback) { Active.LoadScores(leaderboardID, callback); }
 		public static void ShowAchievementsUI() { Active.ShowAchievementsUI(); }
 		public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
 	}
