@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// The gameplay jobs in the New_Swamp scene the host builds, played by frames, finger drags and
+/// button taps as a player would.
+/// </summary>
+public class GameplayTests : GameTest
+{
+	PlayerScript player;
+	MouseLook look;
+	HudScript hud;
+	EnemySpawnManager spawner;
+
+	// Splash first (its services live on), then the gameplay scene at that level.
+	void Play(int level)
+	{
+		PreferenceManager.setLevelNumber(level);
+		EngineHost.SceneBuilder = Scenes.Build;
+		EngineHost.LoadScene("Splash");
+		EngineHost.Run(0.2f);
+		EngineHost.LoadScene("New_Swamp");
+		Found();
+		EngineHost.Frame();
+	}
+
+	void Found()
+	{
+		player = Object.FindObjectOfType<PlayerScript>();
+		look = Object.FindObjectOfType<MouseLook>();
+		hud = Object.FindObjectOfType<HudScript>();
+		spawner = Object.FindObjectOfType<EnemySpawnManager>();
+	}
+
+	static void Tap(string button)
+	{
+		GameObject.Find(button).GetComponent<tk2dUIItem>().SimulateClick();
+		EngineHost.Frame();
+	}
+
+	static void Drag(float dx, float dy)
+	{
+		Vector3 at = new Vector3(640, 360, 0);
+		EngineHost.MousePosition(at);
+		EngineHost.MouseButton(0, true);
+		EngineHost.Frame();
+		for (int i = 1; i <= 3; i++)
+		{
+			EngineHost.MousePosition(at + new Vector3(dx, dy, 0) * i / 3f);
+			EngineHost.Frame();
+		}
+		EngineHost.MouseButton(0, false);
+		EngineHost.Frame();
+	}
+
+	// Pixels of drag a degree of aim: the scene's sensitivity 6 at 30 frames a second.
+	const float PX = 5;
+
+	void AimAt(Vector3 point)
+	{
+		Vector3 d = point - look.transform.position;
+		float yaw = Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg;
+		float pitch = Mathf.Atan2(d.y, new Vector2(d.x, d.z).magnitude) * Mathf.Rad2Deg;
+		Vector3 e = look.transform.localEulerAngles;
+		Drag((yaw - Mathf.DeltaAngle(0, e.y)) * PX, (pitch + Mathf.DeltaAngle(0, e.x)) * PX);
+	}
+
+	void AimUp()
+	{
+		Drag(0, 500);
+	}
+
+	static Vector3 Risen(Component shark)
+	{
+		Vector3 at = shark.transform.position;
+		return new Vector3(at.x, SharkMovementScript.RISE_POINT_NORMAL, at.z);
+	}
+
+	static BaseSharkScript[] Sharks()
+	{
+		return Object.FindObjectsOfType<BaseSharkScript>().Where(s => s.sharkAlive()).ToArray();
+	}
+
+	float Distance(Component c)
+	{
+		return Vector3.Distance(c.transform.position, player.transform.position);
+	}
+
+	static float Now { get { return Time.realtimeSinceStartup; } }
+
+	// Plays on, aiming at the nearest risen shark (a kill shot only once it has jumped, unless told),
+	// until the condition holds or the seconds pass.
+	void Hunt(float seconds, Func<bool> until, bool killShotEarly = true)
+	{
+		float end = Now + seconds;
+		while (Now < end && !until())
+		{
+			BaseSharkScript target = Sharks()
+				.Where(s => s.transform.position.y > 3 && (killShotEarly || s.movement == null || !s.movement.IsKillShot || s.headCollider.enabled))
+				.OrderBy(s => Distance(s)).FirstOrDefault();
+			if (target != null)
+			{
+				AimAt(target.transform.position + (target.headCollider.enabled ? target.headCollider.center : Vector3.zero));
+			}
+			else
+			{
+				EngineHost.Frame();
+			}
+		}
+		Assert.True(until(), "not reached in " + seconds + " s");
+	}
+
+	static void RunUntil(float seconds, Func<bool> until)
+	{
+		float end = Now + seconds;
+		while (Now < end && !until())
+		{
+			EngineHost.Frame();
+		}
+		Assert.True(until(), "not reached in " + seconds + " s");
+	}
+
+	bool ResultShown { get { return Object.FindObjectOfType<LevelCompleteFailScript>() != null; } }
+
+	static float BarOf(BaseSharkScript shark)
+	{
+		return (float)typeof(HealthScript).GetField("health", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(shark.healthScript);
+	}
+
+	[Fact]
+	public void J16_level_three_spawns_its_wave_at_the_spawn_points_every_3_to_5_5_seconds()
+	{
+		PreferenceManager.setGameTutorialShown();
+		PreferenceManager.setPlayerHealth(1000);
+		Play(3);
+		Assert.Equal("3", hud.txtLevel.text);
+		int wave = new AsLevelManager(3).getTotalEnemies();
+		Assert.Equal(wave, LMC.g_enemyUnitsRemaining);
+		Vector3[] points = spawner.SharkSpawnPointParent.GetComponentsInChildren<Transform>().Skip(1).Select(t => t.position).ToArray();
+
+		List<float> times = new List<float>();
+		int before = Constants.totalSpawn;
+		float start = Time.time;
+		while (times.Count < wave && Time.time < start + 40)
+		{
+			EngineHost.Frame();
+			if (Constants.totalSpawn - before > times.Count)
+			{
+				times.Add(Time.time - start);
+				// A frame's swim (12 units a second) from a spawn point.
+				Assert.Contains(Object.FindObjectsOfType<BaseSharkScript>(), s => points.Any(p => Vector3.Distance(s.transform.position, p) < 0.5f));
+			}
+		}
+		Assert.Equal(wave, times.Count);
+		Assert.InRange(times[0], 3f, 3.1f);
+		for (int i = 1; i < wave; i++)
+		{
+			Assert.InRange(times[i] - times[i - 1], 2.95f, 5.55f);
+		}
+		EngineHost.Run(6);
+		Assert.Equal(wave, Constants.totalSpawn - before);
+	}
+
+	[Fact]
+	public void J18_drag_turns_the_aim_within_limits_and_the_guns_fire_every_0_2_s_then_reload_at_capacity()
+	{
+		PreferenceManager.setGameTutorialShown();
+		PreferenceManager.setGunCapacity(1, 5);
+		Play(2);
+		Drag(150, 0);
+		Assert.Equal(30f, look.transform.localEulerAngles.y, 1);
+		Drag(1000, 0);
+		Assert.Equal(120f, look.transform.localEulerAngles.y, 1);
+		Drag(0, 1000);
+		Assert.Equal(-60f, Mathf.DeltaAngle(0, look.transform.localEulerAngles.x), 1);
+		Drag(-600, -1000);
+		Assert.Equal(20f, Mathf.DeltaAngle(0, look.transform.localEulerAngles.x), 1);
+		AimUp();
+
+		// Aimed where the shark will rise, on its way in.
+		RunUntil(20, () => Sharks().Length > 0);
+		BaseSharkScript shark = Sharks()[0];
+		AimAt(Risen(shark));
+		Assert.Equal(0, Constants.Bullet_Fired);
+		List<float> shots = new List<float>();
+		int fired = 0;
+		RunUntil(6, () =>
+		{
+			if (Constants.Bullet_Fired != fired)
+			{
+				fired = Constants.Bullet_Fired;
+				if (fired > 0)
+				{
+					shots.Add(Time.time);
+				}
+			}
+			return shots.Count == 7;
+		});
+		for (int i = 1; i < 5; i++)
+		{
+			Assert.InRange(shots[i] - shots[i - 1], 0.19f, 0.24f);
+		}
+		Assert.InRange(shots[5] - shots[4], 1f, 1.5f);
+		Assert.InRange(shots[6] - shots[5], 0.19f, 0.24f);
+	}
+
+	[Fact]
+	public void J19_hits_lower_the_bar_and_the_kill_pays_counts_unlocks_and_recycles_the_shark()
+	{
+		PreferenceManager.setGameTutorialShown();
+		Social.Active = new UnityEngine.SocialPlatforms.Local();
+		Social.localUser.Authenticate(ok => { });
+		Play(2);
+		AimUp();
+		RunUntil(20, () => Sharks().Any(s => s.transform.position.y > 4.9f));
+		BaseSharkScript shark = Sharks()[0];
+		AimAt(shark.transform.position);
+		RunUntil(1, () => shark.healthScript.enabled);
+		Assert.InRange(BarOf(shark), 0.01f, 0.99f);
+		RunUntil(3, () => !shark.sharkAlive());
+
+		Assert.InRange(Constants.killBonus, 17, 19);
+		Assert.Equal(1, Constants.killcount_shark1);
+		Assert.Equal(1, PreferenceManager.getKillShots());
+		Assert.Equal("dead", shark.tag);
+		Assert.Contains("YOUR_ACHIEVEMENT_ID_1", IAchievementList());
+		Assert.True(shark.gameObject.activeSelf);
+		EngineHost.Run(2.1f);
+		Assert.False(shark.gameObject.activeSelf);
+	}
+
+	static List<string> IAchievementList()
+	{
+		List<string> ids = new List<string>();
+		Social.LoadAchievements(list => ids.AddRange(list.Where(a => a.completed).Select(a => a.id)));
+		return ids;
+	}
+}
