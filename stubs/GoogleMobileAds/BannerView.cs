@@ -25,6 +25,7 @@ namespace GoogleMobileAds.Api
 		{
 			Debug.Log("Banner ad requested: " + AdUnitId);
 			GameObject loader = new GameObject("BannerView loader");
+			loader.hideFlags = HideFlags.HideAndDontSave;
 			Object.DontDestroyOnLoad(loader);
 			loader.AddComponent<BannerLoader>().banner = this;
 		}
