@@ -70,8 +70,8 @@ public class TopBarScript : MonoBehaviour
         print("Ad Status = "+ status.ToString());
         if(status)
         {
-            PreferenceManager.AdsRemoved = true;
             AdManager.HideAdmobBanner();
+            PreferenceManager.AdsRemoved = true;
         }
     }
 	public void OnBuyGemCoinsClicked()
