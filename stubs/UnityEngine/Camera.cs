@@ -21,7 +21,7 @@ namespace UnityEngine
 			get
 			{
 				foreach (Object o in Engine.FindObjects(typeof(Camera)))
-					if (((Camera)o).gameObject.CompareTag("MainCamera")) return (Camera)o;
+					if (((Camera)o).enabled && ((Camera)o).gameObject.CompareTag("MainCamera")) return (Camera)o;
 				return null;
 			}
 		}

@@ -53,10 +53,7 @@ namespace UnityEngine
 			}
 			foreach (Component c in components.ToArray())
 			{
-				if (c.destroyed || !type.IsInstanceOfType(c) || !Live(c.owner) || !c.owner.activeInHierarchy) continue;
-				Behaviour b = c as Behaviour;
-				if (b != null && !b.enabledValue) continue;
-				list.Add(c);
+				if (!c.destroyed && type.IsInstanceOfType(c) && Live(c.owner) && c.owner.activeInHierarchy) list.Add(c);
 			}
 			return list;
 		}
@@ -486,6 +483,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.transformComponent.parentTransform == null && !go.keepOnLoad && !go.isAsset) DestroyNow(go);
 			Application.loadedLevelNameValue = name;
+			Time.levelLoadTime = Time.time;
 			buildDepth++;
 			try
 			{
