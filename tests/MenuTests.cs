@@ -3,6 +3,7 @@ using System.Reflection;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// The menu jobs, played through the host's scenes and commands as a player would.
@@ -56,6 +57,31 @@ public class MenuTests : GameTest
         PreferenceManager.setStoreTutorialShowin();
         game.StartGame();
         Tap("Store");
+    }
+
+    // From the menu's store into the gameplay scene's wave, the game tutorial done.
+    void PlayFromStore()
+    {
+        PreferenceManager.setGameTutorialShown();
+        StoreFromMenu();
+        Tap("StorePlay");
+        RunUntil(5, () => Constants.Current_Scene == Constants.Android_Scene.GAMEPLAY);
+        Assert.Equal("New_Swamp", Application.loadedLevelName);
+    }
+
+    void RunUntil(float seconds, System.Func<bool> done)
+    {
+        for (int i = 0; i < seconds / EngineHost.FrameSeconds && !done(); i++)
+        {
+            game.Step();
+        }
+        Assert.True(done(), "not reached in " + seconds + " s:\n" + game.Look());
+    }
+
+    // The wave is cleared: the spawn manager tells the level switch handler, as in play.
+    static void WinLevel()
+    {
+        Object.FindObjectOfType<LevelSwitchHandler>().OnLevelComplete();
     }
 
     [Fact]
@@ -246,5 +272,127 @@ public class MenuTests : GameTest
         Tap("Store");
         Assert.False(Shown("Welcome"));
         Assert.True(Clickable("StorePlay"));
+    }
+
+    [Fact]
+    public void J2_back_key_on_each_screen()
+    {
+        PlayFromStore();
+        game.Back();
+        Assert.True(Methods.isPaused());
+        Assert.True(Shown("PausePanel"));
+        Tap("ResumeButton");
+        Constants.getHud().lvlComplete();
+        Assert.Equal(Constants.Android_Scene.LEVELFAILCOMPLETE, Constants.Current_Scene);
+        game.Back();
+        Assert.Equal("Menus", Application.loadedLevelName);
+        game.Step();
+
+        Tap("Store");
+        game.Back();
+        Assert.False(Shown("StoreScreen"));
+        Assert.Equal(Constants.Android_Scene.MENU, Constants.Current_Scene);
+        int shown = AdManager.interstitial.TimesShown;
+        game.Back();
+        Assert.Equal(shown + 1, AdManager.interstitial.TimesShown);
+        Assert.False(EngineHost.QuitRequested);
+        game.Back();
+        Assert.True(EngineHost.QuitRequested);
+    }
+
+    [Fact]
+    public void J3_back_from_the_background_after_25_s_pauses_the_game()
+    {
+        game.StartGame();
+        game.Wait(20);
+        PlayFromStore();
+        game.Away(0.5f);
+        Assert.False(Methods.isPaused());
+        Assert.False(Shown("PausePanel"));
+
+        RunUntil(5, () => Time.realtimeSinceStartup >= 25);
+        Assert.Equal(Constants.Android_Scene.GAMEPLAY, Constants.Current_Scene);
+        game.Away(0.5f);
+        Assert.True(Methods.isPaused());
+        Assert.True(Shown("PausePanel"));
+    }
+
+    [Fact]
+    public void J9_store_Play_spends_energy_or_offers_a_refill()
+    {
+        PreferenceManager.setEnergy(50);
+        StoreFromMenu();
+        Tap("StorePlay");
+        Assert.Equal(0.4f, EnergyHandler.Instance.getEnergyInPercent(), 2);
+        Assert.True(Constants.isEnergyBarTweening);
+        game.Wait(0.25f);
+        Assert.True(GameObject.Find("EnergyBar").transform.localScale.y > 2);
+        RunUntil(2, () => Application.loadedLevelName == "LoadingScene");
+        Assert.Equal(Constants.Android_Scene.LOADING, Constants.Current_Scene);
+        Assert.Equal(40f, PreferenceManager.getEnergy(), 0);
+
+        // With 5 the warning shows; its yes fills the energy for 10 gems.
+        EngineHost.Reset();
+        PreferenceManager.setEnergy(5);
+        StoreFromMenu();
+        Tap("StorePlay");
+        Assert.True(Shown("EnergyWarning"));
+        Assert.Equal("Menus", Application.loadedLevelName);
+        Tap("Refill");
+        Assert.False(Shown("EnergyWarning"));
+        Assert.Equal(1f, EnergyHandler.Instance.getEnergyInPercent());
+        Assert.Equal(43, PreferenceManager.getPlayerCoins());
+    }
+
+    [Fact]
+    public void J14_rate_us_gives_gems_and_can_be_declined_for_good()
+    {
+        PlayFromStore();
+        Constants.RATEUS_COUNTER = 2;
+        WinLevel();
+        Assert.True(Shown("RateUs"));
+        Tap("RateNever");
+        Assert.True(PreferenceManager.HasRatedUs);
+        Assert.False(Shown("RateUs"));
+
+        EngineHost.Reset();
+        PlayerPrefs.DeleteAll();
+        PlayFromStore();
+        Constants.RATEUS_COUNTER = 2;
+        WinLevel();
+        int gems = PreferenceManager.getPlayerCoins();
+        Tap("RateYes");
+        Assert.Equal(gems + 30, PreferenceManager.getPlayerCoins());
+        Assert.StartsWith("market://details", EngineHost.OpenedURL);
+        Assert.False(Shown("RateUs"));
+        Assert.True(PreferenceManager.HasRatedUs);
+    }
+
+    [Fact]
+    public void J15_weapon_tryout_for_one_level_then_the_buy_dialog()
+    {
+        PreferenceManager.setLevelNumber(6);
+        PreferenceManager.setGameTutorialShown();
+        StoreFromMenu();
+        Assert.True(Shown("WeaponTryout"));
+        Assert.Equal(2, PreferenceManager.CurrentWeaponTryout);
+        Tap("TryGun");
+        Assert.False(Shown("WeaponTryout"));
+        Assert.Equal(2, PreferenceManager.getSelectedGun());
+        Tap("StorePlay");
+        RunUntil(5, () => Constants.Current_Scene == Constants.Android_Scene.GAMEPLAY);
+
+        WinLevel();
+        Assert.Equal(1, PreferenceManager.getSelectedGun());
+        Assert.True(Shown("BuyWeapon"));
+        Assert.Equal("100 Diamonds?", Text("BuyWeaponPrice"));
+        PreferenceManager.setPlayerCoins(79);
+        Tap("BuyWeaponYes");
+        Assert.False(PreferenceManager.getIsGunUnLocked(2));
+        Assert.True(Shown("CashGemPanel"));
+        PreferenceManager.setPlayerCoins(100);
+        Tap("BuyWeaponYes");
+        Assert.True(PreferenceManager.getIsGunUnLocked(2));
+        Assert.Equal(20, PreferenceManager.getPlayerCoins());
     }
 }
