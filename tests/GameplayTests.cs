@@ -93,19 +93,26 @@ public class GameplayTests : GameTest
 
 	static float Now { get { return Time.realtimeSinceStartup; } }
 
-	// Plays on, aiming at the nearest risen shark (a kill shot only once it has jumped, unless told),
+	// Plays on, aiming at the nearest risen shark of those chosen (all by default), else at the sky,
 	// until the condition holds or the seconds pass.
-	void Hunt(float seconds, Func<bool> until, bool killShotEarly = true)
+	void Hunt(float seconds, Func<bool> until, Func<BaseSharkScript, bool> which = null)
 	{
 		float end = Now + seconds;
+		bool up = false;
 		while (Now < end && !until())
 		{
 			BaseSharkScript target = Sharks()
-				.Where(s => s.transform.position.y > 3 && (killShotEarly || s.movement == null || !s.movement.IsKillShot || s.headCollider.enabled))
+				.Where(s => s.transform.position.y > 3 && (which == null || which(s)))
 				.OrderBy(s => Distance(s)).FirstOrDefault();
 			if (target != null)
 			{
-				AimAt(target.transform.position + (target.headCollider.enabled ? target.headCollider.center : Vector3.zero));
+				AimAt(target.headCollider.enabled ? target.transform.TransformPoint(target.headCollider.center) : target.transform.position);
+				up = false;
+			}
+			else if (!up)
+			{
+				AimUp();
+				up = true;
 			}
 			else
 			{
@@ -113,6 +120,11 @@ public class GameplayTests : GameTest
 			}
 		}
 		Assert.True(until(), "not reached in " + seconds + " s");
+	}
+
+	static bool KillShot(BaseSharkScript shark)
+	{
+		return shark.movement != null && shark.movement.IsKillShot;
 	}
 
 	static void RunUntil(float seconds, Func<bool> until)
@@ -239,5 +251,51 @@ public class GameplayTests : GameTest
 		List<string> ids = new List<string>();
 		Social.LoadAchievements(list => ids.AddRange(list.Where(a => a.completed).Select(a => a.id)));
 		return ids;
+	}
+
+	[Fact]
+	public void J21_bites_lower_the_bar_the_shield_blocks_them_and_at_zero_the_fail_result_pays_kills_only()
+	{
+		PreferenceManager.setGameTutorialShown();
+		Play(3);
+		int gems = PreferenceManager.getPlayerCoins(), cash = PreferenceManager.getPlayerCash();
+		AimUp();
+		RunUntil(20, () => Sharks().Length > 0);
+		BaseSharkScript first = Sharks()[0];
+		AimAt(Risen(first));
+		RunUntil(5, () => !first.sharkAlive());
+		AimUp();
+
+		// Only the kill shot is shot down from now on, so the bites go on.
+		Hunt(40, () => player.getHealth() < 100, KillShot);
+		float bitten = player.getHealth();
+		Assert.Equal(bitten / 100, hud.healthBar.localScale.x, 3);
+		Func<bool> attacking = () => Sharks().Any(s => s.anim.getCurrentAnim() == SnakeAnimator.AnimState.ATTACK);
+		RunUntil(2, () => !attacking());
+		Hunt(30, attacking, KillShot);
+		float health = player.getHealth();
+		Tap("ShieldButton");
+		float shielded = Time.time;
+		RunUntil(2, () => !attacking());
+		Assert.Equal(health, player.getHealth());
+		Hunt(30, () => player.getHealth() < health, KillShot);
+		Assert.True(Time.time > shielded + 6);
+
+		Hunt(90, () => player.isPlayerDead(), KillShot);
+		Assert.False(player.guns.activeSelf);
+		Assert.False(player.HUDItems.activeSelf);
+		RunUntil(3, () => ResultShown);
+		LevelCompleteFailScript result = Object.FindObjectOfType<LevelCompleteFailScript>();
+		Assert.True(Constants.isGameOver);
+		Assert.True(result.FailText.activeSelf);
+		Assert.False(result.WinText.activeSelf);
+		Assert.Equal("0", result.CoinsText.text);
+		Assert.Equal(gems, PreferenceManager.getPlayerCoins());
+		Assert.InRange(Constants.killBonus, 17, 60);
+		Assert.Equal(cash + Constants.killBonus, PreferenceManager.getPlayerCash());
+		Assert.Equal(3, PreferenceManager.getLevelNumber());
+
+		Tap("HomeButton");
+		Assert.Equal("Menus", Application.loadedLevelName);
 	}
 }
