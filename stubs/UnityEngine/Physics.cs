@@ -140,7 +140,8 @@ namespace UnityEngine
 			return h;
 		}
 
-		// Slab test of a ray against an axis-aligned box; d is the entry distance (0 when starting inside).
+		// Slab test of a ray against an axis-aligned box; d is the entry distance. As in the engine, a ray that starts inside a
+		// collider does not hit it.
 		internal static bool HitsBox(Bounds b, Ray ray, out float d)
 		{
 			float tmin = 0f, tmax = float.PositiveInfinity;
@@ -161,7 +162,7 @@ namespace UnityEngine
 				if (tmin > tmax) { d = 0f; return false; }
 			}
 			d = tmin;
-			return true;
+			return tmin > 0f;
 		}
 
 		internal static List<Collider> ActiveColliders()
