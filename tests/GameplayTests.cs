@@ -298,4 +298,37 @@ public class GameplayTests : GameTest
 		Tap("HomeButton");
 		Assert.Equal("Menus", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void J22_a_won_level_pays_gives_xp_and_a_medal_offers_rate_us_and_goes_on_by_its_buttons()
+	{
+		PreferenceManager.setGameTutorialShown();
+		Constants.RATEUS_COUNTER = 2;
+		Play(2);
+		int gems = PreferenceManager.getPlayerCoins(), cash = PreferenceManager.getPlayerCash(), xp = PreferenceManager.getPlayerXP();
+		Hunt(60, () => ResultShown);
+		LevelCompleteFailScript result = Object.FindObjectOfType<LevelCompleteFailScript>();
+		Assert.False(Constants.isGameOver);
+		Assert.True(result.WinText.activeSelf);
+		Assert.Equal(3, PreferenceManager.getLevelNumber());
+		Assert.Equal("2", result.txtLevel.text);
+		int paid = int.Parse(result.CashText.text), gemsPaid = int.Parse(result.CoinsText.text);
+		Assert.True(paid > Constants.killBonus);
+		Assert.Equal(cash + paid, PreferenceManager.getPlayerCash());
+		Assert.InRange(gemsPaid, 2, 4);
+		Assert.Equal(gems + gemsPaid, PreferenceManager.getPlayerCoins());
+		Assert.True(PreferenceManager.getPlayerXP() > xp);
+		Assert.Single(new[] { result.GoldMedal, result.SilverMedal, result.BrawnsMedal }, m => m.activeSelf);
+		Assert.True(result.rateUs.gameObject.activeSelf);
+
+		Tap("LevelSelectionButton");
+		Assert.True(result.LevelSelectionPanel.activeSelf);
+		Assert.False(result.OtherRoot.activeSelf);
+		Tap("NextButton");
+		Assert.False(ResultShown);
+		Assert.True(hud.gameObject.activeSelf);
+		Assert.Equal(Constants.Android_Scene.GAMEPLAY, Constants.Current_Scene);
+		Assert.Equal(new AsLevelManager(3).getTotalEnemies(), LMC.g_enemyUnitsRemaining);
+		Assert.Equal("3", hud.txtLevel.text);
+	}
 }
