@@ -12,7 +12,7 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner == null ? null : owner.transformComponent; } }
-		public override string name { get { return owner.name; } set { owner.name = value; } }
+		public override string name { get { return owner == null ? objectName : owner.name; } set { if (owner == null) objectName = value; else owner.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		public bool CompareTag(string t) { return owner.CompareTag(t); }
 
