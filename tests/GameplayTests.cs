@@ -331,4 +331,43 @@ public class GameplayTests : GameTest
 		Assert.Equal(new AsLevelManager(3).getTotalEnemies(), LMC.g_enemyUnitsRemaining);
 		Assert.Equal("3", hud.txtLevel.text);
 	}
+
+	[Fact]
+	public void J17_a_straight_shark_bites_backs_off_and_comes_again_and_a_spitting_one_spits_first()
+	{
+		PreferenceManager.setGameTutorialShown();
+		PreferenceManager.setPlayerHealth(1000);
+		Play(6);
+		float health = player.getHealth(), spitAt = -1;
+		int spits = 0, phase = 0;
+		bool spitFirst = false;
+		GraySharkScript gray = null;
+		Hunt(70, () =>
+		{
+			float bite = health - player.getHealth();
+			health = player.getHealth();
+			int spitting = Object.FindObjectsOfType<SpitParticleScript>().Length;
+			if (spitting > spits)
+			{
+				spitAt = Time.time;
+			}
+			spits = spitting;
+			// The orange shark's bite (25) lands 0.1 s after its spit.
+			if (bite == 25)
+			{
+				spitFirst = spitAt >= 0 && Time.time - spitAt < 0.25f;
+			}
+			gray = gray ?? Object.FindObjectsOfType<GraySharkScript>().FirstOrDefault();
+			if (gray != null)
+			{
+				float d = Distance(gray);
+				if (phase == 0 && bite >= 20 && d <= 12.5f && gray.anim.getCurrentAnim() == SnakeAnimator.AnimState.ATTACK
+					|| phase == 1 && d >= 34.5f || phase == 2 && d <= 12.5f)
+				{
+					phase++;
+				}
+			}
+			return phase == 3 && spitFirst;
+		}, KillShot);
+	}
 }
