@@ -122,6 +122,7 @@ public class EngineTests : GameTest
 		GameObject second = make("Second", Vector3.zero, typeof(MadeSingleton));
 		EngineHost.Frame();
 		Assert.True(second == null);
+		EngineHost.SceneBuilder = name => { };
 		EngineHost.LoadScene("Menus");
 		Assert.True(inScene == null);
 		Assert.Same(made, MadeSingleton.Instance);
