@@ -370,4 +370,29 @@ public class GameplayTests : GameTest
 			return phase == 3 && spitFirst;
 		}, KillShot);
 	}
+
+	[Fact]
+	public void J27_pause_freezes_sharks_and_timers_and_resume_goes_on()
+	{
+		PreferenceManager.setGameTutorialShown();
+		Play(3);
+		AimUp();
+		RunUntil(20, () => Sharks().Any(s => s.transform.position.y > 4.9f));
+		BaseSharkScript shark = Sharks()[0];
+		Tap("PauseButton");
+		Assert.True(hud.pausePanel.activeSelf);
+		Vector3 at = shark.transform.position;
+		int spawned = Constants.totalSpawn;
+		float time = Time.time;
+		EngineHost.Run(10);
+		Assert.Equal(at, shark.transform.position);
+		Assert.Equal(spawned, Constants.totalSpawn);
+		Assert.Equal(time, Time.time);
+
+		Tap("ResumeButton");
+		Assert.False(hud.pausePanel.activeSelf);
+		EngineHost.Run(0.5f);
+		Assert.NotEqual(at, shark.transform.position);
+		RunUntil(6, () => Constants.totalSpawn > spawned);
+	}
 }
