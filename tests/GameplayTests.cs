@@ -395,4 +395,40 @@ public class GameplayTests : GameTest
 		Assert.NotEqual(at, shark.transform.position);
 		RunUntil(6, () => Constants.totalSpawn > spawned);
 	}
+
+	[Fact]
+	public void J20_the_last_shark_jumps_as_a_kill_shot_in_slow_motion_and_kills_unless_shot_then()
+	{
+		PreferenceManager.setGameTutorialShown();
+		Play(2);
+		// First try: the other sharks are shot, the kill shot is spared.
+		BaseSharkScript killShot = null;
+		Hunt(60, () => (killShot = Sharks().FirstOrDefault(s => KillShot(s) && s.headCollider.enabled)) != null, s => !KillShot(s));
+		AimUp();
+		Assert.IsType<GreenSharkScript>(killShot);
+		Assert.False(killShot.bodyCollider.enabled);
+		RunUntil(1, () => Time.timeScale == 0.1f);
+		RunUntil(5, () => player.isPlayerDead());
+		Assert.Equal(1, Time.timeScale);
+		RunUntil(5, () => ResultShown);
+		Assert.True(Constants.isGameOver);
+
+		// Retry spends the level's energy and plays the level again.
+		Assert.Equal(100, PreferenceManager.getEnergy());
+		Tap("RetryButton");
+		Assert.Equal("LoadingScene", Application.loadedLevelName);
+		Assert.Equal(90, PreferenceManager.getEnergy());
+		RunUntil(1, () => Application.loadedLevelName == "New_Swamp");
+		Found();
+
+		// Second try: the kill shot is shot in the slow motion.
+		Hunt(60, () => Time.timeScale == 0.1f, s => !KillShot(s) || s.headCollider.enabled);
+		killShot = Sharks().Single(KillShot);
+		Hunt(4, () => !killShot.sharkAlive(), KillShot);
+		Assert.Equal(1, Time.timeScale);
+		EngineHost.Run(3);
+		Assert.False(player.isPlayerDead());
+		RunUntil(5, () => ResultShown);
+		Assert.False(Constants.isGameOver);
+	}
 }
