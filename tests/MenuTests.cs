@@ -282,7 +282,7 @@ public class MenuTests : GameTest
         Assert.True(Methods.isPaused());
         Assert.True(Shown("PausePanel"));
         Tap("ResumeButton");
-        Constants.getHud().lvlComplete();
+        WinLevel();
         Assert.Equal(Constants.Android_Scene.LEVELFAILCOMPLETE, Constants.Current_Scene);
         game.Back();
         Assert.Equal("Menus", Application.loadedLevelName);
