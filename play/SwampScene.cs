@@ -395,10 +395,10 @@ public static class SwampScene
         GameObject parent = SceneKit.Make("BossPaths", level);
         Vector3[][] paths =
         {
-            new[] { new Vector3(-30, -10, 70), new Vector3(0, -10, 40) },
-            new[] { new Vector3(40, -10, 60), new Vector3(10, -10, 45) },
-            new[] { new Vector3(-40, -10, 50), new Vector3(0, -10, 30) },
-            new[] { new Vector3(30, -10, 80), new Vector3(0, -10, 60) }
+            new[] { new Vector3(-30, 0, 70), new Vector3(0, 0, 40) },
+            new[] { new Vector3(40, 0, 60), new Vector3(10, 0, 45) },
+            new[] { new Vector3(-40, 0, 50), new Vector3(0, 0, 30) },
+            new[] { new Vector3(30, 0, 80), new Vector3(0, 0, 60) }
         };
         for (int i = 0; i < paths.Length; i++)
         {

@@ -22,8 +22,11 @@ public class GameplayTests : GameTest
 	{
 		PreferenceManager.setLevelNumber(level);
 		EngineHost.SceneBuilder = Scenes.Build;
-		EngineHost.LoadScene("Splash");
-		EngineHost.Run(0.2f);
+		if (Object.FindObjectOfType<GameState>() == null)
+		{
+			EngineHost.LoadScene("Splash");
+			EngineHost.Run(0.2f);
+		}
 		EngineHost.LoadScene("New_Swamp");
 		Found();
 		EngineHost.Frame();
@@ -102,7 +105,7 @@ public class GameplayTests : GameTest
 		while (Now < end && !until())
 		{
 			BaseSharkScript target = Sharks()
-				.Where(s => s.transform.position.y > 3 && (which == null || which(s)))
+				.Where(s => (s.transform.position.y > 3 || s.isBoss) && (which == null || which(s)))
 				.OrderBy(s => Distance(s)).FirstOrDefault();
 			if (target != null)
 			{
@@ -430,5 +433,46 @@ public class GameplayTests : GameTest
 		Assert.False(player.isPlayerDead());
 		RunUntil(5, () => ResultShown);
 		Assert.False(Constants.isGameOver);
+	}
+
+	[Fact]
+	public void J23_level_five_brings_the_boat_and_a_boss_that_hits_spits_and_bites_and_level_fifteen_two()
+	{
+		PreferenceManager.setGameTutorialShown();
+		PreferenceManager.setPlayerHealth(300);
+		PreferenceManager.setIsGunUnLocked(4, true);
+		PreferenceManager.setSelectedGun(4);
+		Social.Active = new UnityEngine.SocialPlatforms.Local();
+		Social.localUser.Authenticate(ok => { });
+		Play(5);
+		Hunt(90, () => LMC.g_enemyUnitsRemaining == 0);
+		Transform boat = spawner.boat.transform;
+		Assert.Equal(100, boat.localPosition.z, 2);
+		RunUntil(12, () => Object.FindObjectOfType<BossSharkScript>() != null);
+		Assert.Equal(0, boat.localPosition.z, 2);
+		BossSharkScript boss = Object.FindObjectOfType<BossSharkScript>();
+		AimUp();
+		List<float> hits = new List<float>();
+		float health = player.getHealth();
+		RunUntil(120, () =>
+		{
+			if (player.getHealth() < health)
+			{
+				hits.Add(health - player.getHealth());
+				health = player.getHealth();
+			}
+			return hits.Count >= 4;
+		});
+		Assert.Equal(new float[] { 15, 10, 10, 5 }, hits.Take(4));
+		Hunt(120, () => ResultShown, s => s == boss);
+		Assert.False(Constants.isGameOver);
+		Assert.Equal(1, PreferenceManager.GetBossKills());
+		Assert.Contains("YOUR_ACHIEVEMENT_ID_5", IAchievementList());
+
+		Play(15);
+		spawner.spawnBoss();
+		EngineHost.Run(10.5f);
+		Assert.Equal(2, Object.FindObjectsOfType<BossSharkScript>().Length);
+		Assert.Equal(2, Constants.TOTAL_BOSSES);
 	}
 }
