@@ -425,7 +425,7 @@ public static class SwampScene
         AirStrikeScript strike = SceneKit.Add<AirStrikeScript>("AirStrike", null);
         strike.player = player.gameObject;
         strike.jet = SceneKit.Make("F22", strike.gameObject, false);
-        strike.jet.transform.position = PLAYER_POSITION + new Vector3(0, 40, 60);
+        strike.jet.transform.position = PLAYER_POSITION + new Vector3(0, 40, 30);
         // A frame's step (SPEED / 30) stays inside the 0.2 window either side of the player's z.
         strike.SPEED = 9;
         strike.bombPrefab = Bomb();
@@ -494,7 +494,7 @@ public static class SwampScene
         bomb.gameObject.AddComponent<AudioSource>();
         // The blast: its collider reaches the sharks around the bomb once it goes off.
         bomb.particles = SceneKit.Add<ParticleEmitter>(Constants.N_A_EXPLOSION, bomb.gameObject);
-        Collider(bomb.particles.gameObject, Vector3.zero, new Vector3(20, 20, 20));
+        Collider(bomb.particles.gameObject, Vector3.zero, new Vector3(40, 40, 40));
         return Prefab(bomb);
     }
 

@@ -475,4 +475,27 @@ public class GameplayTests : GameTest
 		Assert.Equal(2, Object.FindObjectsOfType<BossSharkScript>().Length);
 		Assert.Equal(2, Constants.TOTAL_BOSSES);
 	}
+
+	[Fact]
+	public void J24_the_airstrike_jet_passes_over_and_drops_its_levels_bombs_whose_blasts_hurt_the_sharks_they_reach()
+	{
+		PreferenceManager.setGameTutorialShown();
+		PreferenceManager.setAirStrikeLevel(6);
+		Play(3);
+		AimUp();
+		RunUntil(30, () => Sharks().Any(s => s.transform.position.y > 4.9f && Distance(s) < 25));
+		BaseSharkScript near = Sharks().First(s => Distance(s) < 25);
+		AirStrikeScript strike = Object.FindObjectOfType<AirStrikeScript>();
+		Tap("AirstrikeButton");
+		Assert.True(strike.jet.activeSelf);
+		RunUntil(5, () => Object.FindObjectsOfType<AirStrikeBomb>().Length > 0);
+		Assert.Equal(14, Object.FindObjectsOfType<AirStrikeBomb>().Length);
+		Assert.All(Object.FindObjectsOfType<AirStrikeBomb>(), b => Assert.InRange(b.transform.position.z, -1, 1));
+		Assert.Equal(60, Constants.AIRSTRIKE_DAMAGE);
+		BaseSharkScript[] far = Sharks().Where(s => Distance(s) > 60).ToArray();
+		RunUntil(3, () => !near.sharkAlive());
+		Assert.All(far, s => Assert.False(s.healthScript.enabled));
+		RunUntil(6, () => !strike.jet.activeSelf);
+		Assert.Empty(Object.FindObjectsOfType<AirStrikeBomb>());
+	}
 }
