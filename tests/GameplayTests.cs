@@ -498,4 +498,35 @@ public class GameplayTests : GameTest
 		RunUntil(6, () => !strike.jet.activeSelf);
 		Assert.Empty(Object.FindObjectsOfType<AirStrikeBomb>());
 	}
+
+	[Fact]
+	public void J25_mines_ring_the_player_by_level_explode_on_a_shark_free_their_place_and_reset_clears_them()
+	{
+		PreferenceManager.setGameTutorialShown();
+		PreferenceManager.setMinesLevel(6);
+		Play(3);
+		AimUp();
+		Func<MineItemScript[]> mines = () => Object.FindObjectsOfType<MineItemScript>();
+		Tap("MinesButton");
+		Assert.Equal(45, mines().Length);
+		Vector3 center = player.transform.position;
+		Assert.Equal(new[] { 10f, 13f, 16f }, mines().Select(m => (float)Math.Round(Vector3.Distance(m.transform.position, center), 2)).Distinct().OrderBy(r => r));
+
+		RunUntil(40, () => mines().Any(m => !m.collider.enabled));
+		MineItemScript mine = mines().First(m => !m.collider.enabled);
+		Assert.True(mine.particles.emit);
+		BaseSharkScript shark = Object.FindObjectsOfType<BaseSharkScript>().OrderBy(s => Vector3.Distance(s.transform.position, mine.transform.position)).First();
+		Assert.True(!shark.sharkAlive() || BarOf(shark) < 1);
+		RunUntil(2, () => !mine.gameObject.activeSelf);
+		int left = mines().Length;
+		Assert.InRange(left, 30, 44);
+		Tap("MinesButton");
+		Assert.Equal(45, mines().Length);
+
+		hud.resetPowers();
+		EngineHost.Frame();
+		Assert.Empty(mines());
+		Tap("MinesButton");
+		Assert.Equal(45, mines().Length);
+	}
 }
