@@ -529,4 +529,23 @@ public class GameplayTests : GameTest
 		Tap("MinesButton");
 		Assert.Equal(45, mines().Length);
 	}
+
+	[Fact]
+	public void J28_moveplayer_drives_the_boat_to_a_checkpoint_hides_its_gun_shows_the_guns_and_opens_the_store()
+	{
+		PreferenceManager.setGameTutorialShown();
+		PreferenceManager.setStoreTutorialShowin();
+		Play(2);
+		GameObject point = GameObject.Find("Point3");
+		CheckPointGuns guns = point.GetComponent<CheckPointGuns>();
+		Assert.True(guns.Gun1.activeSelf);
+		player.moveplayer(point.transform, spawner);
+		Assert.True(Constants.isPlayerMoving);
+		RunUntil(10, () => !Constants.isPlayerMoving);
+		Assert.InRange(Vector3.Distance(player.transform.position, point.transform.position), 0, 5);
+		Assert.False(guns.Gun1.activeSelf);
+		Assert.True(player.guns.activeSelf);
+		Assert.NotNull(GameObject.FindWithTag(Constants.T_STORE));
+		Assert.Equal(Constants.Android_Scene.STORE, Constants.Current_Scene);
+	}
 }
