@@ -548,4 +548,30 @@ public class GameplayTests : GameTest
 		Assert.NotNull(GameObject.FindWithTag(Constants.T_STORE));
 		Assert.Equal(Constants.Android_Scene.STORE, Constants.Current_Scene);
 	}
+
+	[Fact]
+	public void J26_the_first_level_runs_the_tutorial_from_welcome_to_its_completion_and_the_result()
+	{
+		Play(1);
+		TutorialScript tutorial = Object.FindObjectOfType<TutorialScript>();
+		Assert.True(tutorial.welcomeDialog.activeSelf);
+		Assert.True(Methods.isPaused());
+		Tap("WelcomeDialogContinue");
+		Assert.False(Methods.isPaused());
+		Assert.False(GameObject.Find("ShieldButton").collider.enabled);
+		RunUntil(4, () => tutorial.moveDialog.activeSelf);
+		Assert.True(Methods.isPaused());
+		Tap("MoveDialogContinue");
+		Hunt(40, () => tutorial.instructionDialogue.activeSelf);
+		Tap("InstructionDialogContinue");
+		Hunt(40, () => tutorial.killMoreDialog.activeSelf);
+		Tap("KillShotDialogContinue");
+		Hunt(40, () => tutorial.tutorialCompleteDialog.activeSelf, s => s.headCollider.enabled);
+		Assert.True(PreferenceManager.getGameTutorialShowin());
+		Tap("TutorialCompleteDialogContinue");
+		Assert.True(GameObject.Find("ShieldButton").collider.enabled);
+		RunUntil(4, () => ResultShown);
+		Assert.False(Constants.isGameOver);
+		Assert.Equal(2, PreferenceManager.getLevelNumber());
+	}
 }
