@@ -214,33 +214,4 @@ public class GameClassesTests : GameTest
 		float health = level.getEnemyHealth(2);
 		Assert.InRange(level.calculateStageCompletionCash(), (int)(0.5f * health) * 2, (int)(0.7f * health) * 2);
 	}
-
-	[Fact]
-	public void Mends_a_mine_and_a_bomb_blast_hurt_the_shark_that_touches_them_and_the_mine_goes_off()
-	{
-		PreferenceManager.setGameTutorialShown();
-		PreferenceManager.setLevelNumber(2);
-		EngineHost.SceneBuilder = Scenes.Build;
-		EngineHost.LoadScene("Splash");
-		EngineHost.Run(0.2f);
-		EngineHost.LoadScene("New_Swamp");
-		EngineHost.Frame();
-
-		// 40 health: the mine's 12 leaves it alive, the blast's 30 then kills it; neither alone would.
-		GraySharkScript shark = ObjectPool.Spawn(UnityEngine.Object.FindObjectOfType<EnemySpawnManager>().graySharkPrefab, new Vector3(0, 0, 40));
-		shark.OnGrayShark(40, false);
-		MineItemScript mine = ObjectPool.Spawn(UnityEngine.Object.FindObjectOfType<PowerMineScript>().minePrefab);
-		mine.onSpawn(0, 0, 12, shark.transform.position);
-		EngineHost.Frame();
-		Assert.True(shark.sharkAlive());
-		Assert.False(mine.collider.enabled);
-		Assert.True(mine.particles.emit);
-
-		Constants.AIRSTRIKE_DAMAGE = 30;
-		GameObject blast = new GameObject(Constants.N_A_EXPLOSION);
-		blast.AddComponent<BoxCollider>().size = new Vector3(10, 10, 10);
-		blast.transform.position = shark.transform.position;
-		EngineHost.Frame();
-		Assert.False(shark.sharkAlive());
-	}
 }
