@@ -582,14 +582,14 @@ public static class SwampScene
         ship.fireScript.Muzzle = SceneKit.Make("Muzzle", ship.gameObject, false);
         ship.fireScript.Muzzle.transform.localPosition = new Vector3(0, 4, 0);
         ship.fireScript.fireRate = 3;
-        ship.fireScript.damage = 5;
+        ship.fireScript.damage = 6;
         ship.fireScript.fireSound = ship.gameObject.AddComponent<AudioSource>();
 
         // A tank rolling in on the shore, firing a rocket once within reach.
         EnemyTankScript tank = Enemy<EnemyTankScript>("tank", new Vector3(6, 4, 8));
         tank.tankTop = SceneKit.Make("Top", tank.gameObject);
         tank.tankBarrel = SceneKit.Make("Barrel", tank.tankTop);
-        tank.particles = tank.gameObject.GetComponentInChildren<ParticleEmitter>();
+        tank.particles = ((EnemyScript)tank).particles;
         tank.fireSound = tank.gameObject.AddComponent<AudioSource>();
         Mover(tank, GenericMovementScript.MovementType.Straight, 5, false);
         Cannon(tank, GenericCannonScript.PlaneType.JetPlane, GenericCannonScript.GunType.Rocket, 8, 2, 0);

@@ -574,4 +574,55 @@ public class GameplayTests : GameTest
 		Assert.False(Constants.isGameOver);
 		Assert.Equal(2, PreferenceManager.getLevelNumber());
 	}
+
+	[Fact]
+	public void J29_a_plane_a_copter_a_ship_a_tank_and_a_soldier_move_fire_at_the_player_take_damage_die_and_recycle()
+	{
+		PreferenceManager.setGameTutorialShown();
+		PreferenceManager.setPlayerHealth(1000);
+		Play(2);
+		Vector3 p = player.transform.position;
+		Func<string, Vector3, EnemyScript> spawn = (kind, at) => ObjectPool.Spawn(SwampScene.EnemyPrefabs[kind], p + at);
+		EnemyPlaneMGScript plane = (EnemyPlaneMGScript)spawn("plane", new Vector3(20, 30, 150));
+		plane.onPlaneMgSpawn(50, 0);
+		EnemyCopterScript copter = (EnemyCopterScript)spawn("copter", new Vector3(-40, 20, 80));
+		copter.onCopterSpawn(50, 0);
+		EnemyShipScript ship = (EnemyShipScript)spawn("ship", new Vector3(60, -5, 100));
+		ship.onShipSpawn(50, 0);
+		EnemyTankScript tank = (EnemyTankScript)spawn("tank", new Vector3(-30, -5, 90));
+		tank.onTankSpawn(50, 0);
+		EnemySoldierScript soldier = (EnemySoldierScript)spawn("soldier", new Vector3(10, -5, 85));
+		soldier.onSpawn(50, 0);
+		soldier.onSpawn();
+		EnemyScript[] enemies = { plane, copter, ship, tank, soldier };
+		Vector3[] start = enemies.Select(e => e.transform.position).ToArray();
+
+		// Each one's shots hurt by its own amount: soldier 1, plane 2, copter 5, ship 6, tank 8.
+		HashSet<float> hits = new HashSet<float>();
+		float health = player.getHealth();
+		Hunt(20, () =>
+		{
+			hits.Add(health - player.getHealth());
+			health = player.getHealth();
+			return new[] { 1f, 2, 5, 6, 8 }.All(hits.Contains);
+		}, KillShot);
+		for (int i = 0; i < enemies.Length; i++)
+		{
+			Assert.True(i == 2 || Vector3.Distance(start[i], enemies[i].transform.position) > 5, enemies[i].name);
+		}
+		Assert.Equal(Vector3.one, ship.transform.localScale);
+
+		foreach (EnemyScript enemy in enemies)
+		{
+			enemy.setDamage(20);
+			Assert.True(enemy.healthScript.enabled);
+			enemy.setDamage(30);
+			Assert.False(enemy.healthScript.enabled);
+			Assert.False(enemy.collider.enabled);
+		}
+		Assert.True(Constants.killBonus >= 5 * 5);
+		EngineHost.Run(2.1f);
+		// Spawned with no pool, the recycle destroys them.
+		Assert.All(enemies, e => Assert.True(e == null));
+	}
 }
