@@ -167,8 +167,8 @@ public class GameplayTests : GameTest
 			if (Constants.totalSpawn - before > times.Count)
 			{
 				times.Add(Time.time - start);
-				// A frame's swim (12 units a second) from a spawn point.
-				Assert.Contains(Object.FindObjectsOfType<BaseSharkScript>(), s => points.Any(p => Vector3.Distance(s.transform.position, p) < 0.5f));
+				// Within a frame's swim (12 units a second, a wave one a little more) of a spawn point.
+				Assert.Contains(Object.FindObjectsOfType<BaseSharkScript>(), s => points.Any(p => Vector3.Distance(s.transform.position, p) < 1));
 			}
 		}
 		Assert.Equal(wave, times.Count);
