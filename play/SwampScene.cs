@@ -445,6 +445,7 @@ public static class SwampScene
         GameObject pause = SceneKit.Make("PausePanel", go, false, "Pause");
         hud.pausePanel = pause;
         SceneKit.Button("PauseButton", items, go, "onBackPause");
+        SceneKit.Label("PausedText", pause, "Paused");
         SceneKit.Button("ResumeButton", pause, go, "OnResumePressed");
 
         GameObject tutorialPanel = SceneKit.Make("TutorialPanel", go, false);
@@ -453,12 +454,12 @@ public static class SwampScene
         tutorial.player = player;
         tutorial.hud = hud;
         tutorial.bg = SceneKit.Make("Background", tutorialPanel, false);
-        tutorial.welcomeDialog = Dialog("WelcomeDialog", tutorialPanel, "OnWelcomeContinuePressed");
-        tutorial.moveDialog = Dialog("MoveDialog", tutorialPanel, "OnTouchContinuePressed");
-        tutorial.instructionDialogue = Dialog("InstructionDialog", tutorialPanel, "OnRojerThat");
-        tutorial.killMoreDialog = Dialog("KillShotDialog", tutorialPanel, "OnKillShotContinuePressed");
-        tutorial.tutorialCompleteDialog = Dialog("TutorialCompleteDialog", tutorialPanel, "onTutorialContinuePressed");
-        tutorial.tutorial2Dialog = Dialog("Tutorial2Dialog", tutorialPanel, "onTutorial2DialogPressed");
+        tutorial.welcomeDialog = Dialog("WelcomeDialog", tutorialPanel, "OnWelcomeContinuePressed", "Welcome aboard! Sea monsters are coming for your boat.");
+        tutorial.moveDialog = Dialog("MoveDialog", tutorialPanel, "OnTouchContinuePressed", "Drag to aim: the guns fire at a monster under the crosshair.");
+        tutorial.instructionDialogue = Dialog("InstructionDialog", tutorialPanel, "OnRojerThat", "Keep an eye on your health and on the powers.");
+        tutorial.killMoreDialog = Dialog("KillShotDialog", tutorialPanel, "OnKillShotContinuePressed", "The last monster jumps at you: shoot its head while time slows down!");
+        tutorial.tutorialCompleteDialog = Dialog("TutorialCompleteDialog", tutorialPanel, "onTutorialContinuePressed", "Tutorial complete!");
+        tutorial.tutorial2Dialog = Dialog("Tutorial2Dialog", tutorialPanel, "onTutorial2DialogPressed", "The powers are yours now.");
         tutorial.instructionArrow = SceneKit.Make("InstructionArrow", tutorialPanel, false);
         tutorial.btnAirstrike = btnAirstrike;
         tutorial.btnInVul = btnInVul;
@@ -469,9 +470,10 @@ public static class SwampScene
         HudFields(hud, items, store, result, spawnManager, mines);
     }
 
-    static GameObject Dialog(string name, GameObject tutorialPanel, string method)
+    static GameObject Dialog(string name, GameObject tutorialPanel, string method, string text)
     {
         GameObject dialog = SceneKit.Make(name, tutorialPanel, false);
+        SceneKit.Label(name + "Text", dialog, text);
         SceneKit.Button(name + "Continue", dialog, tutorialPanel, method);
         return dialog;
     }
@@ -534,14 +536,14 @@ public static class SwampScene
         result.CashImage = SceneKit.Make("CashImage", result.RewardsPanel);
         result.CoinValueText = result.CoinsText.gameObject;
         result.CashValueText = result.CashText.gameObject;
-        result.WinText = SceneKit.Make("WinText", root, false);
-        result.FailText = SceneKit.Make("FailText", root, false);
+        result.WinText = SceneKit.Label("WinText", root, "Level complete!", false).gameObject;
+        result.FailText = SceneKit.Label("FailText", root, "Level failed", false).gameObject;
 
         result.medalParent = SceneKit.Make("Medals", root);
         result.MedalsRoot = SceneKit.Make("MedalsRoot", result.medalParent, false);
-        result.GoldMedal = SceneKit.Make("GoldMedal", result.MedalsRoot, false);
-        result.SilverMedal = SceneKit.Make("SilverMedal", result.MedalsRoot, false);
-        result.BrawnsMedal = SceneKit.Make("BronzeMedal", result.MedalsRoot, false);
+        result.GoldMedal = SceneKit.Label("GoldMedal", result.MedalsRoot, "Gold medal", false).gameObject;
+        result.SilverMedal = SceneKit.Label("SilverMedal", result.MedalsRoot, "Silver medal", false).gameObject;
+        result.BrawnsMedal = SceneKit.Label("BronzeMedal", result.MedalsRoot, "Bronze medal", false).gameObject;
 
         // The four buttons: next, retry, home and level selection.
         result.btnContinue = SceneKit.Button("NextButton", go, go, "OnNext").gameObject;
