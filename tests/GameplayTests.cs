@@ -470,6 +470,7 @@ public class GameplayTests : GameTest
 		Assert.Contains("YOUR_ACHIEVEMENT_ID_5", IAchievementList());
 
 		Play(15);
+		AimUp();
 		spawner.spawnBoss();
 		EngineHost.Run(10.5f);
 		Assert.Equal(2, Object.FindObjectsOfType<BossSharkScript>().Length);
@@ -518,8 +519,8 @@ public class GameplayTests : GameTest
 		BaseSharkScript shark = Object.FindObjectsOfType<BaseSharkScript>().OrderBy(s => Vector3.Distance(s.transform.position, mine.transform.position)).First();
 		Assert.True(!shark.sharkAlive() || BarOf(shark) < 1);
 		RunUntil(2, () => !mine.gameObject.activeSelf);
-		int left = mines().Length;
-		Assert.InRange(left, 30, 44);
+		RunUntil(2, () => mines().All(m => m.collider.enabled));
+		Assert.InRange(mines().Length, 30, 44);
 		Tap("MinesButton");
 		Assert.Equal(45, mines().Length);
 
@@ -580,7 +581,7 @@ public class GameplayTests : GameTest
 	{
 		PreferenceManager.setGameTutorialShown();
 		PreferenceManager.setPlayerHealth(1000);
-		Play(2);
+		Play(4);
 		Vector3 p = player.transform.position;
 		Func<string, Vector3, EnemyScript> spawn = (kind, at) => ObjectPool.Spawn(SwampScene.EnemyPrefabs[kind], p + at);
 		EnemyPlaneMGScript plane = (EnemyPlaneMGScript)spawn("plane", new Vector3(20, 30, 150));
@@ -621,8 +622,7 @@ public class GameplayTests : GameTest
 			Assert.False(enemy.collider.enabled);
 		}
 		Assert.True(Constants.killBonus >= 5 * 5);
-		EngineHost.Run(2.1f);
 		// Spawned with no pool, the recycle destroys them.
-		Assert.All(enemies, e => Assert.True(e == null));
+		RunUntil(2.1f, () => enemies.All(e => e == null));
 	}
 }
