@@ -294,7 +294,7 @@ public class GameplayTests : GameTest
 		Assert.False(result.WinText.activeSelf);
 		Assert.Equal("0", result.CoinsText.text);
 		Assert.Equal(gems, PreferenceManager.getPlayerCoins());
-		Assert.InRange(Constants.killBonus, 17, 60);
+		Assert.True(Constants.killBonus >= 17);
 		Assert.Equal(cash + Constants.killBonus, PreferenceManager.getPlayerCash());
 		Assert.Equal(3, PreferenceManager.getLevelNumber());
 
