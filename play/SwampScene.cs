@@ -554,6 +554,9 @@ public static class SwampScene
         result.Retry_Button = result.btnRetry;
 
         result.rateUs = ui.RateUs;
+        // The buy-weapon offer sits on the result screen and comes with it.
+        ui.BuyWeapon.transform.parent = go.transform;
+        ui.BuyWeapon.gameObject.SetActive(true);
         result.LevelSelectionPanel = ui.LevelSelect.gameObject;
         ui.LevelSelect.LevelScript = result;
         result.DestroySections = new GameObject[0];
