@@ -51,6 +51,7 @@ public static class SwampScene
     static void BuildPlayer(PlayerScript player, MouseLook look, HudScript hud, EnemySpawnManager spawnManager)
     {
         GameObject go = player.gameObject;
+        // The boat's body, which rockets hit; it stays below the camera, where the aim's ray starts.
         BoxCollider body = go.AddComponent<BoxCollider>();
         body.center = new Vector3(0, -1.5f, 0);
         body.size = new Vector3(4, 4, 4);
@@ -109,6 +110,7 @@ public static class SwampScene
         GameObject cam = look.gameObject;
         cam.AddComponent<Camera>();
         look.drag = cam.AddComponent<DragRecognizer>();
+        // A 300 pixel drag turns the aim 60 degrees.
         look.sensitivity = 6;
         look.bulletCastPoint = SceneKit.Make("BulletCastPoint", cam).transform;
         look.bulletCastPointLeft = SceneKit.Make("BulletCastPointLeft", cam).transform;
@@ -553,8 +555,10 @@ public static class SwampScene
         result.Continue_Btn = result.btnContinue;
         result.Retry_Button = result.btnRetry;
 
+        // Rate-us (offered by the result screen) and the buy-weapon offer sit on the result screen
+        // and go with it.
         result.rateUs = ui.RateUs;
-        // The buy-weapon offer sits on the result screen and comes with it.
+        ui.RateUs.transform.parent = go.transform;
         ui.BuyWeapon.transform.parent = go.transform;
         ui.BuyWeapon.gameObject.SetActive(true);
         result.LevelSelectionPanel = ui.LevelSelect.gameObject;
