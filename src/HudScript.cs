@@ -64,6 +64,7 @@ public class HudScript : MonoBehaviour
 		store.SetActive(false);
 		gameObject.SetActive(true);
 		Constants.Current_Scene = Constants.Android_Scene.GAMEPLAY;
+		Methods.getPlayer().GetComponent<PlayerScript>().updatePlayerDetails();
 		spawnManager.startSpawning();
 	}
 
