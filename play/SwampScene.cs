@@ -555,12 +555,12 @@ public static class SwampScene
         result.Continue_Btn = result.btnContinue;
         result.Retry_Button = result.btnRetry;
 
-        // Rate-us (offered by the result screen) and the buy-weapon offer sit on the result screen
-        // and go with it.
+        // Rate-us (offered by the result screen) and the buy-weapon offer (shown after a tryout
+        // level) sit on the result screen and go with it.
         result.rateUs = ui.RateUs;
         ui.RateUs.transform.parent = go.transform;
         ui.BuyWeapon.transform.parent = go.transform;
-        ui.BuyWeapon.gameObject.SetActive(true);
+        result.buyWeaponDialog = ui.BuyWeapon.gameObject;
         result.LevelSelectionPanel = ui.LevelSelect.gameObject;
         ui.LevelSelect.LevelScript = result;
         result.DestroySections = new GameObject[0];

@@ -8,6 +8,7 @@ using UnityEngine;
 public class LevelCompleteFailScript : MonoBehaviour
 {
 	public RateUsScript rateUs;
+	public GameObject buyWeaponDialog;
 	public HudScript hud;
 	public PlayerScript player;
 	public AudioSource failSound, completeSound;
@@ -263,6 +264,7 @@ public class LevelCompleteFailScript : MonoBehaviour
                 Constants.isWeaponTryOut = false;
                 PreferenceManager.setSelectedGun(Constants.PrevWeaponId);
                 PreferenceManager.CurrentWeaponTryout++;
+                buyWeaponDialog.SetActive(true);
             }
             GA.API.Design.NewEvent("Level" + (PreferenceManager.getLevelNumber()-1).ToString() +":Success");
             txtLevel.text = (PreferenceManager.getLevelNumber() - 1).ToString();
