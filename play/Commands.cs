@@ -23,7 +23,8 @@ public class Commands
     private string lastUrl;
 
     /// <summary>
-    /// Builds the Splash scene and runs frames until the main menu has started.
+    /// Builds the Splash scene and runs frames until the main menu has started and its top bar has
+    /// counted up to the saved numbers (a second).
     /// </summary>
     public void StartGame()
     {
@@ -33,7 +34,7 @@ public class Commands
         {
             Step();
         }
-        Step();
+        Wait(1);
     }
 
     /// <summary>
