@@ -333,7 +333,7 @@ public class NewStoreScript : MonoBehaviour {
 		{
 			Constants.CashSelected = false;
 			Constants.isFromCashBought =true;
-			topBar.showCashDirect();
+			topBar.showGemsDirect();
 		}
 	}
 

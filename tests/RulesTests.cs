@@ -129,7 +129,7 @@ public class RulesTests : GameTest
 		Assert.NotNull(GameObject.Find("StabilityMaxed"));
 		Assert.Null(GameObject.Find("UpgradeStability"));
 
-		// Exactly the price buys the shield; then too few gems buy nothing and open the cash/gem panel.
+		// Exactly the price buys the shield; then too few gems buy nothing and open the gem packs.
 		PreferenceManager.setPlayerCoins(59);
 		game.Tap("UpgradeShield");
 		Assert.Equal(13, PreferenceManager.getInvisiabilityLevel());
@@ -137,7 +137,8 @@ public class RulesTests : GameTest
 		game.Tap("UpgradeShield");
 		Assert.Equal(13, PreferenceManager.getInvisiabilityLevel());
 		Assert.Equal(0, PreferenceManager.getPlayerCoins());
-		Assert.NotNull(GameObject.Find("CashGemPanel"));
+		Assert.NotNull(GameObject.Find("GemPacks"));
+		Assert.Null(GameObject.Find("CashPacks"));
 	}
 
 	[Fact]
