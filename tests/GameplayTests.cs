@@ -339,7 +339,7 @@ public class GameplayTests : GameTest
 	public void J17_a_straight_shark_bites_backs_off_and_comes_again_and_a_spitting_one_spits_first()
 	{
 		PreferenceManager.setGameTutorialShown();
-		PreferenceManager.setPlayerHealth(1000);
+		PreferenceManager.setPlayerHealth(6000); // outlives a missed kill shot (5000)
 		Play(6);
 		float health = player.getHealth(), spitAt = -1;
 		int spits = 0, phase = 0;
