@@ -227,19 +227,6 @@ public static class MenuScenes
         return store;
     }
 
-    // A hidden dialog with its text and, when a handler is named, a Continue button sending it to
-    // the dialog's parent.
-    static GameObject Dialog(GameObject parent, string name, string text, string method)
-    {
-        GameObject dialog = Make(name, parent, false);
-        Label(name + "Text", dialog, text);
-        if (method != null)
-        {
-            Button(name + "Continue", dialog, parent, method);
-        }
-        return dialog;
-    }
-
     static void BuildCashGemPanel(GameObject root, TopBarScript bar, MenuUi ui)
     {
         GameObject panel = Make("CashGemPanel", root, false);

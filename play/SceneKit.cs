@@ -89,4 +89,19 @@ public static class SceneKit
         }
         return Make(name, parent, active);
     }
+
+    /// <summary>
+    /// A hidden dialog with its text and, when a handler is named, a Continue button sending it to
+    /// the dialog's parent.
+    /// </summary>
+    public static GameObject Dialog(GameObject parent, string name, string text, string method)
+    {
+        GameObject dialog = Make(name, parent, false);
+        Label(name + "Text", dialog, text);
+        if (method != null)
+        {
+            Button(name + "Continue", dialog, parent, method);
+        }
+        return dialog;
+    }
 }

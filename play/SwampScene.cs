@@ -85,8 +85,7 @@ public static class SwampScene
         player.GunsCheckPoint = new CheckPointGuns[7];
         for (int i = 0; i < 7; i++)
         {
-            GameObject point = SceneKit.Make("Point" + (i + 1), checkpoints);
-            point.transform.position = PLAYER_POSITION + new Vector3(0, 0, -30 * i);
+            GameObject point = Point("Point" + (i + 1), checkpoints, PLAYER_POSITION + new Vector3(0, 0, -30 * i));
             CheckPointGuns guns = point.AddComponent<CheckPointGuns>();
             guns.Gun1 = SceneKit.Make("Gun1", point);
             guns.Gun2 = SceneKit.Make("Gun2", point);
@@ -257,8 +256,7 @@ public static class SwampScene
         for (int i = 0; i < angles.Length; i++)
         {
             float rad = angles[i] * Mathf.Deg2Rad;
-            GameObject point = SceneKit.Make("SpawnPoint" + (i + 1), points);
-            point.transform.position = new Vector3(90 * Mathf.Sin(rad), 0, 90 * Mathf.Cos(rad));
+            Point("SpawnPoint" + (i + 1), points, new Vector3(90 * Mathf.Sin(rad), 0, 90 * Mathf.Cos(rad)));
         }
         spawnManager.SharkSpawnPointParent = points;
         spawnManager.tutorialPoints = new GameObject[]
@@ -456,12 +454,12 @@ public static class SwampScene
         tutorial.player = player;
         tutorial.hud = hud;
         tutorial.bg = SceneKit.Make("Background", tutorialPanel, false);
-        tutorial.welcomeDialog = Dialog("WelcomeDialog", tutorialPanel, "OnWelcomeContinuePressed", "Welcome aboard! Sea monsters are coming for your boat.");
-        tutorial.moveDialog = Dialog("MoveDialog", tutorialPanel, "OnTouchContinuePressed", "Drag to aim: the guns fire at a monster under the crosshair.");
-        tutorial.instructionDialogue = Dialog("InstructionDialog", tutorialPanel, "OnRojerThat", "Keep an eye on your health and on the powers.");
-        tutorial.killMoreDialog = Dialog("KillShotDialog", tutorialPanel, "OnKillShotContinuePressed", "The last monster jumps at you: shoot its head while time slows down!");
-        tutorial.tutorialCompleteDialog = Dialog("TutorialCompleteDialog", tutorialPanel, "onTutorialContinuePressed", "Tutorial complete!");
-        tutorial.tutorial2Dialog = Dialog("Tutorial2Dialog", tutorialPanel, "onTutorial2DialogPressed", "The powers are yours now.");
+        tutorial.welcomeDialog = SceneKit.Dialog(tutorialPanel, "WelcomeDialog", "Welcome aboard! Sea monsters are coming for your boat.", "OnWelcomeContinuePressed");
+        tutorial.moveDialog = SceneKit.Dialog(tutorialPanel, "MoveDialog", "Drag to aim: the guns fire at a monster under the crosshair.", "OnTouchContinuePressed");
+        tutorial.instructionDialogue = SceneKit.Dialog(tutorialPanel, "InstructionDialog", "Keep an eye on your health and on the powers.", "OnRojerThat");
+        tutorial.killMoreDialog = SceneKit.Dialog(tutorialPanel, "KillShotDialog", "The last monster jumps at you: shoot its head while time slows down!", "OnKillShotContinuePressed");
+        tutorial.tutorialCompleteDialog = SceneKit.Dialog(tutorialPanel, "TutorialCompleteDialog", "Tutorial complete!", "onTutorialContinuePressed");
+        tutorial.tutorial2Dialog = SceneKit.Dialog(tutorialPanel, "Tutorial2Dialog", "The powers are yours now.", "onTutorial2DialogPressed");
         tutorial.instructionArrow = SceneKit.Make("InstructionArrow", tutorialPanel, false);
         tutorial.btnAirstrike = btnAirstrike;
         tutorial.btnInVul = btnInVul;
@@ -470,14 +468,6 @@ public static class SwampScene
         tutorial.btnPowerUp = btnPowerUp;
 
         HudFields(hud, items, store, result, spawnManager, mines);
-    }
-
-    static GameObject Dialog(string name, GameObject tutorialPanel, string method, string text)
-    {
-        GameObject dialog = SceneKit.Make(name, tutorialPanel, false);
-        SceneKit.Label(name + "Text", dialog, text);
-        SceneKit.Button(name + "Continue", dialog, tutorialPanel, method);
-        return dialog;
     }
 
     static void HudFields(HudScript hud, GameObject items, GameObject store, GameObject result, EnemySpawnManager spawnManager, PowerMineScript mines)
