@@ -20,28 +20,12 @@ public class InAppHandler
 
 	public static void BuyGemPack(int pack)
 	{
-		int amount = GEM_PACK_AMOUNTS[pack];
-		BillingService.Purchase(GEM_PACK_IDS[pack], paid =>
-		{
-			if(paid)
-			{
-				PreferenceManager.incrementPlayerCoins(amount);
-				onCashPurchased(amount);
-			}
-		});
+		buyPack(GEM_PACK_IDS[pack], GEM_PACK_AMOUNTS[pack], PreferenceManager.incrementPlayerCoins);
 	}
 
 	public static void BuyCashPack(int pack)
 	{
-		int amount = CASH_PACK_AMOUNTS[pack];
-		BillingService.Purchase(CASH_PACK_IDS[pack], paid =>
-		{
-			if(paid)
-			{
-				PreferenceManager.incrementPlayerCash(amount);
-				onCashPurchased(amount);
-			}
-		});
+		buyPack(CASH_PACK_IDS[pack], CASH_PACK_AMOUNTS[pack], PreferenceManager.incrementPlayerCash);
 	}
 
 	public static void BuyRemoveAds()
@@ -59,11 +43,18 @@ public class InAppHandler
 		});
 	}
 
-	private static void onCashPurchased(int amount)
+	private static void buyPack(string productId, int amount, Action<int> credit)
 	{
-		if(CashPurchased != null)
+		BillingService.Purchase(productId, paid =>
 		{
-			CashPurchased(amount);
-		}
+			if(paid)
+			{
+				credit(amount);
+				if(CashPurchased != null)
+				{
+					CashPurchased(amount);
+				}
+			}
+		});
 	}
 }
