@@ -163,12 +163,12 @@ namespace UnityEngine
 			return !b.destroyed && b.enabledValue && b.owner != null && !b.owner.destroyed && b.owner.activeInHierarchy && !IsAsset(b.owner);
 		}
 
-		static void ForEachRunning(string method, bool startedOnly)
+		static void ForEachRunning(string method)
 		{
 			foreach (Component c in components.ToArray())
 			{
 				MonoBehaviour b = c as MonoBehaviour;
-				if (b == null || !Runs(b) || (startedOnly && !b.started)) continue;
+				if (b == null || !Runs(b) || !b.started) continue;
 				Call(b, method);
 			}
 		}
@@ -216,7 +216,7 @@ namespace UnityEngine
 				{
 					fixedAccumulator -= Time.fixedDeltaTime;
 					Time.deltaTime = Time.fixedDeltaTime;
-					ForEachRunning("FixedUpdate", true);
+					ForEachRunning("FixedUpdate");
 					ResumeCoroutines(c => c.waitFor is WaitForFixedUpdate);
 				}
 				Time.deltaTime = frameDelta;
@@ -237,8 +237,8 @@ namespace UnityEngine
 			});
 			RunInvokes();
 			Physics.CheckTriggers();
-			ForEachRunning("LateUpdate", true);
-			ForEachRunning("OnGUI", true);
+			ForEachRunning("LateUpdate");
+			ForEachRunning("OnGUI");
 			ResumeCoroutines(c => c.waitFor is WaitForEndOfFrame);
 			RunDestroys(false);
 			if (pendingLoad != null)
@@ -270,11 +270,18 @@ namespace UnityEngine
 			return c;
 		}
 
+		// The one-argument method when a value is given, else the one without arguments, else the one-argument one.
+		static MethodInfo FindReceiver(Type type, string methodName, object value)
+		{
+			MethodInfo m = value != null ? FindMethod(type, methodName, 1) : null;
+			if (m == null) m = FindMethod(type, methodName, 0);
+			if (m == null) m = FindMethod(type, methodName, 1);
+			return m;
+		}
+
 		internal static IEnumerator CallForRoutine(MonoBehaviour b, string methodName, object value)
 		{
-			MethodInfo m = value != null ? FindMethod(b.GetType(), methodName, 1) : null;
-			if (m == null) m = FindMethod(b.GetType(), methodName, 0);
-			if (m == null) m = FindMethod(b.GetType(), methodName, 1);
+			MethodInfo m = FindReceiver(b.GetType(), methodName, value);
 			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
@@ -381,9 +388,7 @@ namespace UnityEngine
 			{
 				MonoBehaviour b = c as MonoBehaviour;
 				if (b == null || b.destroyed) continue;
-				MethodInfo m = value != null ? FindMethod(b.GetType(), methodName, 1) : null;
-				if (m == null) m = FindMethod(b.GetType(), methodName, 0);
-				if (m == null) m = FindMethod(b.GetType(), methodName, 1);
+				MethodInfo m = FindReceiver(b.GetType(), methodName, value);
 				if (m == null) continue;
 				received = true;
 				object arg = value;
@@ -419,8 +424,7 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if (go != null)
 			{
-				List<GameObject> all = new List<GameObject>();
-				Collect(go.transformComponent, all);
+				List<GameObject> all = new List<GameObject>(go.transformComponent.Walk(true));
 				foreach (GameObject g in all)
 					foreach (Component c in g.components.ToArray())
 					{
@@ -456,12 +460,6 @@ namespace UnityEngine
 				return;
 			}
 			obj.destroyed = true;
-		}
-
-		static void Collect(Transform t, List<GameObject> all)
-		{
-			all.Add(t.owner);
-			foreach (Transform c in t.children) Collect(c, all);
 		}
 
 		static void Forget(Component c)
