@@ -16,20 +16,7 @@ namespace UnityEngine
 		internal virtual Bounds LocalBox { get { return new Bounds(Vector3.zero, Vector3.one); } }
 
 		// World axis-aligned box around the local box, with the object's rotation and lossy scale.
-		public Bounds bounds
-		{
-			get
-			{
-				Bounds local = LocalBox;
-				Transform t = transform;
-				Vector3 s = t.lossyScale;
-				Vector3 e = Vector3.Scale(local.extents, s);
-				Quaternion r = t.rotation;
-				Vector3 ax = r * new Vector3(e.x, 0f, 0f), ay = r * new Vector3(0f, e.y, 0f), az = r * new Vector3(0f, 0f, e.z);
-				Vector3 ext = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x), Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
-				return new Bounds(t.TransformPoint(local.center), ext * 2f);
-			}
-		}
+		public Bounds bounds { get { return transform.WorldBox(LocalBox); } }
 
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
@@ -148,8 +135,7 @@ namespace UnityEngine
 			Vector3 o = ray.origin, dir = ray.direction, min = b.min, max = b.max;
 			for (int i = 0; i < 3; i++)
 			{
-				float oi = i == 0 ? o.x : i == 1 ? o.y : o.z, di = i == 0 ? dir.x : i == 1 ? dir.y : dir.z;
-				float lo = i == 0 ? min.x : i == 1 ? min.y : min.z, hi = i == 0 ? max.x : i == 1 ? max.y : max.z;
+				float oi = o[i], di = dir[i], lo = min[i], hi = max[i];
 				if (Math.Abs(di) < 1e-9f)
 				{
 					if (oi < lo || oi > hi) { d = 0f; return false; }

@@ -79,12 +79,7 @@ namespace UnityEngine
 			get
 			{
 				MeshFilter f = GetComponent<MeshFilter>();
-				Bounds local = f != null && f.sharedMesh != null ? f.sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.one);
-				Vector3 e = Vector3.Scale(local.extents, transform.lossyScale);
-				Quaternion r = transform.rotation;
-				Vector3 ax = r * new Vector3(e.x, 0f, 0f), ay = r * new Vector3(0f, e.y, 0f), az = r * new Vector3(0f, 0f, e.z);
-				Vector3 ext = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x), Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
-				return new Bounds(transform.TransformPoint(local.center), ext * 2f);
+				return transform.WorldBox(f != null && f.sharedMesh != null ? f.sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.one));
 			}
 		}
 	}

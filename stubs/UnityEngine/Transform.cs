@@ -95,6 +95,16 @@ namespace UnityEngine
 				foreach (GameObject g in c.Walk(includeInactive)) yield return g;
 		}
 
+		// World axis-aligned box around a box in this transform's space, with its rotation and lossy scale.
+		internal Bounds WorldBox(Bounds local)
+		{
+			Vector3 e = Vector3.Scale(local.extents, lossyScale);
+			Quaternion r = rotation;
+			Vector3 ax = r * new Vector3(e.x, 0f, 0f), ay = r * new Vector3(0f, e.y, 0f), az = r * new Vector3(0f, 0f, e.z);
+			Vector3 ext = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x), Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
+			return new Bounds(TransformPoint(local.center), ext * 2f);
+		}
+
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 q = localPos + localRot * Vector3.Scale(localScl, p);

@@ -81,36 +81,6 @@ namespace UnityEngine
             return lo.x <= bhi.x && hi.x >= blo.x && lo.y <= bhi.y && hi.y >= blo.y && lo.z <= bhi.z && hi.z >= blo.z;
         }
 
-        public bool IntersectRay(Ray ray)
-        {
-            float distance;
-            return IntersectRay(ray, out distance);
-        }
-
-        // Distance along the ray to where it enters the box (0 when it starts inside).
-        public bool IntersectRay(Ray ray, out float distance)
-        {
-            float tMin = 0f, tMax = float.MaxValue;
-            Vector3 lo = min, hi = max, o = ray.origin, d = ray.direction;
-            distance = 0f;
-            for (int i = 0; i < 3; ++i)
-            {
-                if (Mathf.Abs(d[i]) < 1e-8f)
-                {
-                    if (o[i] < lo[i] || o[i] > hi[i]) return false;
-                    continue;
-                }
-                float t1 = (lo[i] - o[i]) / d[i];
-                float t2 = (hi[i] - o[i]) / d[i];
-                if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-                tMin = Mathf.Max(tMin, t1);
-                tMax = Mathf.Min(tMax, t2);
-                if (tMin > tMax) return false;
-            }
-            distance = tMin;
-            return true;
-        }
-
         public override string ToString()
         {
             return string.Format("Center: {0}, Extents: {1}", m_Center, m_Extents);
