@@ -89,20 +89,19 @@ namespace UnityEngine
 				{
 					if (f.IsNotSerialized || f.IsLiteral) continue;
 					if (!engineType && (f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null))) continue;
-					object v = Copy(f.GetValue(from), f.FieldType, map, depth);
+					object v = Copy(f.GetValue(from), map, depth);
 					if (v != Skip) f.SetValue(to, v);
 				}
 			}
 		}
 
-		static object Copy(object value, Type declared, Dictionary<object, object> map, int depth)
+		static object Copy(object value, Dictionary<object, object> map, int depth)
 		{
 			if (value == null) return null;
 			Object obj = value as Object;
 			if (obj != null) { object m; return map.TryGetValue(obj, out m) ? m : value; }
 			Type type = value.GetType();
-			if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)) return value;
-			if (type.IsValueType) return value;
+			if (type.IsValueType || type == typeof(string)) return value;
 			if (depth > 8) return Skip;
 			if (type.IsArray)
 			{
@@ -111,7 +110,7 @@ namespace UnityEngine
 				Array copy = Array.CreateInstance(type.GetElementType(), a.Length);
 				for (int i = 0; i < a.Length; i++)
 				{
-					object e = Copy(a.GetValue(i), type.GetElementType(), map, depth + 1);
+					object e = Copy(a.GetValue(i), map, depth + 1);
 					if (e != Skip) copy.SetValue(e, i);
 				}
 				return copy;
@@ -121,7 +120,7 @@ namespace UnityEngine
 				IList copy = (IList)Activator.CreateInstance(type);
 				foreach (object e in (IList)value)
 				{
-					object c = Copy(e, type.GetGenericArguments()[0], map, depth + 1);
+					object c = Copy(e, map, depth + 1);
 					copy.Add(c == Skip ? null : c);
 				}
 				return copy;
