@@ -30,7 +30,6 @@ public class DragRecognizer : MonoBehaviour
 			return;
 		}
 		DragGesture gesture = new DragGesture();
-		gesture.Position = new Vector2(position.x, position.y);
 		gesture.DeltaMove = new Vector2(move.x, move.y);
 		if (OnGesture != null)
 		{

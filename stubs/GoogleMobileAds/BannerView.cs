@@ -9,16 +9,12 @@ namespace GoogleMobileAds.Api
 		public event System.EventHandler<System.EventArgs> AdLoaded;
 
 		public string AdUnitId;
-		public AdSize Size;
-		public AdPosition Position;
 		public bool IsLoaded;
 		public bool IsShowing;
 
 		public BannerView(string adUnitId, AdSize size, AdPosition position)
 		{
 			AdUnitId = adUnitId;
-			Size = size;
-			Position = position;
 		}
 
 		public void LoadAd(AdRequest request)

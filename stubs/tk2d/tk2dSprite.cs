@@ -5,15 +5,9 @@ public class tk2dSprite : MonoBehaviour
 {
 	public Color color = Color.white;
 	public int spriteId;
-	public string spriteName = "";
 
 	public void SetSprite(int newSpriteId)
 	{
 		spriteId = newSpriteId;
-	}
-
-	public void SetSprite(string newSpriteName)
-	{
-		spriteName = newSpriteName;
 	}
 }

@@ -5,7 +5,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 {
 	public string defaultClipName = "";
 	public string currentClipName = "";
-	public bool Playing;
 
 	public void Play()
 	{
@@ -15,16 +14,5 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	public void Play(string name)
 	{
 		currentClipName = name;
-		Playing = true;
-	}
-
-	public void Stop()
-	{
-		Playing = false;
-	}
-
-	public bool IsPlaying(string name)
-	{
-		return Playing && currentClipName == name;
 	}
 }
