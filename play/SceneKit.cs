@@ -7,7 +7,7 @@ using UnityEngine;
 public static class SceneKit
 {
     /// <summary>
-    /// A named object under parent (or at the root) with the given components, tag and active state.
+    /// A named object under parent (or at the root) with the given components.
     /// </summary>
     public static GameObject Make(string name, GameObject parent, params Type[] components)
     {
@@ -74,20 +74,6 @@ public static class SceneKit
     public static GameObject Prefab(GameObject go)
     {
         return EngineHost.AsPrefab(go);
-    }
-
-    /// <summary>
-    /// The child of parent with that name, or a new empty one (for references a scene sets but the
-    /// game only moves, shows or hides).
-    /// </summary>
-    public static GameObject Child(GameObject parent, string name, bool active = true)
-    {
-        Transform found = parent.transform.Find(name);
-        if (found != null)
-        {
-            return found.gameObject;
-        }
-        return Make(name, parent, active);
     }
 
     /// <summary>
