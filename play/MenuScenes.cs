@@ -10,8 +10,6 @@ public class MenuUi
     public TopBarScript TopBar;
     public LevelSelection LevelSelect;
     public NewStoreScript Store;
-    public StoreTutorial StoreTutorial;
-    public WeaponTryoutScript Tryout;
     public InAppScreenHandler CashGem;
     public RateUsScript RateUs;
     public BuyWeaponDialogScript BuyWeapon;
@@ -77,7 +75,7 @@ public static class MenuScenes
         bar.MainMenu = mainMenu;
 
         ui.LevelSelect = BuildLevelSelect(root, bar);
-        ui.Store = BuildStore(root, bar, ui);
+        ui.Store = BuildStore(root, bar);
         ui.LevelSelect.store = ui.Store;
         BuildCashGemPanel(root, bar, ui);
 
@@ -123,7 +121,7 @@ public static class MenuScenes
         return select;
     }
 
-    static NewStoreScript BuildStore(GameObject root, TopBarScript bar, MenuUi ui)
+    static NewStoreScript BuildStore(GameObject root, TopBarScript bar)
     {
         GameObject storeObject = Make("StoreScreen", root, false, Constants.T_STORE);
         NewStoreScript store = storeObject.AddComponent<NewStoreScript>();
@@ -192,7 +190,6 @@ public static class MenuScenes
         // The store tutorial: its dialogs go on by their Continue buttons.
         GameObject tutorialObject = Make("StoreTutorial", storeObject);
         StoreTutorial tutorial = tutorialObject.AddComponent<StoreTutorial>();
-        ui.StoreTutorial = tutorial;
         tutorial.bg = Make("TutorialBg", tutorialObject, false);
         tutorial.welcomeDialog = Dialog(tutorialObject, "Welcome", "Welcome to the store. Upgrade here before each fight.", "OnWelcomeContinuePressed");
         tutorial.upgradeGunDialog = Dialog(tutorialObject, "UpgradeGunInfo", "Upgrade your gun to hit harder.", "OnUpgradeGunContinuePressed");
@@ -215,9 +212,9 @@ public static class MenuScenes
 
         // The tryout offer: decides in its Awake, when the store first opens.
         GameObject tryoutObject = Make("WeaponTryout", storeObject);
-        ui.Tryout = tryoutObject.AddComponent<WeaponTryoutScript>();
+        WeaponTryoutScript tryout = tryoutObject.AddComponent<WeaponTryoutScript>();
         Label("TryoutText", tryoutObject, "Try a locked gun for one level");
-        ui.Tryout.btnOkay = Button("TryGun", tryoutObject);
+        tryout.btnOkay = Button("TryGun", tryoutObject);
 
         bar.Store = storeObject;
         bar.StoreMain = main;
