@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		public WrapMode wrapMode;
 		public float length = 1f;
-		public float frameRate = 30f;
 	}
 
 	public class AnimationState
@@ -22,7 +21,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public float speed = 1f;
 		public float time;
-		public float weight = 1f;
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float length { get { return clip == null ? 0f : clip.length; } }
@@ -31,7 +29,6 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		List<AnimationState> states = new List<AnimationState>();
 		[NonSerialized] string playing;
@@ -51,7 +48,6 @@ namespace UnityEngine
 		}
 
 		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
-		public int GetClipCount() { return states.Count; }
 
 		public bool Play() { return clip != null && Play(NameOf(clip)); }
 		public bool Play(PlayMode mode) { return Play(); }
@@ -73,7 +69,6 @@ namespace UnityEngine
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.enabled = false; if (playing == name) playing = null; }
 
 		public bool isPlaying { get { return playing != null; } }
-		public bool IsPlaying(string name) { return playing == name; }
 
 		string NameOf(AnimationClip c)
 		{
@@ -85,23 +80,16 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
 	}
 
-	public class RuntimeAnimatorController : Object { }
-
 	public class Animator : Behaviour
 	{
 		public float speed = 1f;
-		public RuntimeAnimatorController runtimeAnimatorController;
 		Dictionary<string, int> ints = new Dictionary<string, int>();
 		Dictionary<string, float> floats = new Dictionary<string, float>();
-		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
 		public void SetInteger(string name, int value) { ints[name] = value; }
 		public int GetInteger(string name) { int v; return ints.TryGetValue(name, out v) ? v : 0; }
 		public void SetFloat(string name, float value) { floats[name] = value; }
 		public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
-		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
-		public void SetTrigger(string name) { bools[name] = true; }
 		public void Play(string stateName) { }
 	}
 }

@@ -12,12 +12,8 @@ namespace UnityEngine
 		internal static string loadedLevelNameValue = "";
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
 		public static string loadedLevelName { get { return loadedLevelNameValue; } }
-		public static bool isLoadingLevel { get { return Engine.pendingLoad != null; } }
-		public static string persistentDataPath { get { return EngineHost.DataPath; } }
-		public static string dataPath { get { return EngineHost.DataPath; } }
 
 		public static void LoadLevel(string name) { Engine.pendingLoad = name; }
 

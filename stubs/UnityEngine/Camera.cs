@@ -6,14 +6,9 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float depth;
-		public int cullingMask = -1;
-		public Color backgroundColor;
-		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
 		// The enabled camera of an active object tagged MainCamera.
 		public static Camera main
@@ -40,12 +35,6 @@ namespace UnityEngine
 			return new Vector3(Screen.width * 0.5f + d.x / d.z * f, Screen.height * 0.5f + d.y / d.z * f, d.z);
 		}
 
-		public Vector3 WorldToViewportPoint(Vector3 position)
-		{
-			Vector3 s = WorldToScreenPoint(position);
-			return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-		}
-
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			if (orthographic)
@@ -57,14 +46,6 @@ namespace UnityEngine
 			float f = Focal;
 			Vector3 dir = transform.rotation * new Vector3((position.x - Screen.width * 0.5f) / f, (position.y - Screen.height * 0.5f) / f, 1f);
 			return new Ray(transform.position, dir);
-		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			Ray r = ScreenPointToRay(position);
-			if (orthographic) return r.GetPoint(position.z);
-			Vector3 along = Quaternion.Inverse(transform.rotation) * r.direction;
-			return r.GetPoint(position.z / along.z);
 		}
 	}
 }

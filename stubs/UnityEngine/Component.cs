@@ -56,7 +56,6 @@ namespace UnityEngine
 				if (owner != null && !destroyed) Engine.Refresh(owner);
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledValue && owner != null && owner.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -65,8 +64,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool awoken;
 		[NonSerialized] internal bool enableRan;
 		[NonSerialized] internal bool started;
-
-		public bool useGUILayout = true;
 
 		public static void print(object message) { Debug.Log(message); }
 
@@ -78,7 +75,6 @@ namespace UnityEngine
 			if (routine == null) return null;
 			return Engine.StartCoroutine(this, routine, methodName);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }

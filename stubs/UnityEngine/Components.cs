@@ -14,7 +14,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		[NonSerialized] bool playing;
 
@@ -37,24 +36,18 @@ namespace UnityEngine
 	{
 		public bool emit;
 		public bool enabled = true;
-		public float minSize;
-		public float maxSize;
 		public void Emit() { }
 		public void Emit(int count) { }
-		public void ClearParticles() { }
 	}
 
 	public class ParticleSystem : Component
 	{
 		public float startSize = 1f;
-		public float startSpeed = 1f;
-		public Color startColor = Color.white;
 		public bool loop = true;
 		public bool playOnAwake = true;
 		public float duration = 5f;
 		[NonSerialized] bool playing;
 		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing; } }
 		public void Play() { playing = true; }
 		public void Play(bool withChildren) { playing = true; }
 		public void Stop() { playing = false; }
@@ -63,25 +56,16 @@ namespace UnityEngine
 		public void Clear() { }
 	}
 
-	public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
-	public enum TextAlignment { Left = 0, Center = 1, Right = 2 }
-
 	public class TextMesh : Component
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public float characterSize = 1f;
-		public int fontSize;
-		public TextAnchor anchor;
-		public TextAlignment alignment;
 	}
 
 	// Moves straight to its destination at its speed, once a frame in the update order.
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
-		public float angularSpeed = 120f;
-		public float acceleration = 8f;
 		public float stoppingDistance;
 		public bool updateRotation = true;
 		[NonSerialized] bool hasDestination;
@@ -92,14 +76,8 @@ namespace UnityEngine
 			get { return hasDestination ? target : transform.position; }
 			set { target = value; hasDestination = true; }
 		}
-		public bool SetDestination(Vector3 target) { destination = target; return true; }
-		public bool hasPath { get { return hasDestination; } }
-		public float remainingDistance { get { return hasDestination ? Vector3.Distance(transform.position, target) : 0f; } }
 		public Vector3 velocity;
 		public void Stop() { hasDestination = false; velocity = Vector3.zero; }
-		public void Resume() { }
-		public void ResetPath() { hasDestination = false; }
-		public void Warp(Vector3 newPosition) { transform.position = newPosition; }
 
 		internal void Step(float dt)
 		{

@@ -481,7 +481,6 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.transformComponent.parentTransform == null && !go.keepOnLoad && !go.isAsset) DestroyNow(go);
 			Application.loadedLevelNameValue = name;
-			Time.levelLoadTime = Time.time;
 			buildDepth++;
 			try
 			{

@@ -45,7 +45,6 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;
-		public bool convex;
 		internal override Bounds LocalBox { get { return sharedMesh != null ? sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.zero); } }
 	}
 
@@ -60,11 +59,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
-		public float mass = 1f;
 		public float drag;
-		public bool useGravity = true;
-		public bool isKinematic;
 		public bool freezeRotation;
 		public void AddForce(Vector3 force) { }
 		public void AddForce(Vector3 force, ForceMode mode) { }
@@ -84,8 +79,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~4;
-		public const int IgnoreRaycastLayer = 4;
-		public const int AllLayers = ~0;
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(new Ray(origin, direction), out h, float.PositiveInfinity, DefaultRaycastLayers); }

@@ -57,7 +57,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return Get(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Values.Remove(key)) dirty = true; }
 		public static void DeleteAll() { Values.Clear(); dirty = true; Save(); }
 
 		public static void Save()

@@ -41,9 +41,6 @@ namespace UnityEngine
 		public bool enabled { get { return enabledValue; } set { enabledValue = value; } }
 		public Material[] sharedMaterials = new Material[0];
 		[NonSerialized] internal bool materialsOwned;
-		public bool castShadows;
-		public bool receiveShadows;
-		public int sortingOrder;
 
 		public Material sharedMaterial
 		{
@@ -71,8 +68,6 @@ namespace UnityEngine
 			set { sharedMaterials = new Material[] { value }; materialsOwned = true; }
 		}
 
-		public bool isVisible { get { return enabledValue && gameObject.activeInHierarchy; } }
-
 		// World box of the object's mesh (a unit cube when it has none), with its rotation and lossy scale.
 		public Bounds bounds
 		{
@@ -98,11 +93,9 @@ namespace UnityEngine
 		List<int[]> subMeshes = new List<int[]> { new int[0] };
 		public Vector2[] uv = new Vector2[0];
 		public Color[] colors = new Color[0];
-		public Vector3[] normals = new Vector3[0];
 		public Bounds bounds;
 
 		public Vector3[] vertices { get { return (Vector3[])vertexArray.Clone(); } set { vertexArray = (Vector3[])value.Clone(); } }
-		public int vertexCount { get { return vertexArray.Length; } }
 
 		public int[] triangles
 		{
@@ -125,7 +118,6 @@ namespace UnityEngine
 			subMeshes = new List<int[]> { new int[0] };
 			uv = new Vector2[0];
 			colors = new Color[0];
-			normals = new Vector3[0];
 			bounds = new Bounds();
 		}
 
@@ -135,12 +127,6 @@ namespace UnityEngine
 			Bounds b = new Bounds(vertexArray[0], Vector3.zero);
 			foreach (Vector3 v in vertexArray) b.Encapsulate(v);
 			bounds = b;
-		}
-
-		public void RecalculateNormals()
-		{
-			normals = new Vector3[vertexArray.Length];
-			for (int i = 0; i < normals.Length; i++) normals[i] = Vector3.back;
 		}
 	}
 }

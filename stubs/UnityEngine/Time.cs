@@ -11,8 +11,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 0.02f;
 		public static float realtimeSinceStartup;
 		public static int frameCount;
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-		internal static float levelLoadTime;
 
 		internal static void BeginFrame(float dt)
 		{
@@ -27,7 +25,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			deltaTime = 0f; unscaledDeltaTime = 0f; time = 0f; unscaledTime = 0f; timeScale = 1f;
-			realtimeSinceStartup = 0f; frameCount = 0; levelLoadTime = 0f;
+			realtimeSinceStartup = 0f; frameCount = 0;
 		}
 	}
 }

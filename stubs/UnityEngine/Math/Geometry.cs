@@ -124,8 +124,6 @@ namespace UnityEngine
         public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
         public float distance { get { return m_Distance; } set { m_Distance = value; } }
 
-        public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(m_Normal, point) + m_Distance; }
-
         // enter is the distance along the ray to the plane; false when parallel or behind the ray.
         public bool Raycast(Ray ray, out float enter)
         {

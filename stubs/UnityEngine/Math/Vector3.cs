@@ -69,8 +69,6 @@ namespace UnityEngine
         // The plain cross product; in the left-handed frame Cross(up, forward) is right.
         public static Vector3 Cross(Vector3 lhs, Vector3 rhs) { return N.Vector3.Cross(lhs, rhs); }
         public static float Distance(Vector3 a, Vector3 b) { return N.Vector3.Distance(a, b); }
-        public static float Magnitude(Vector3 v) { return v.magnitude; }
-        public static float SqrMagnitude(Vector3 v) { return v.sqrMagnitude; }
         public static Vector3 Min(Vector3 a, Vector3 b) { return N.Vector3.Min(a, b); }
         public static Vector3 Max(Vector3 a, Vector3 b) { return N.Vector3.Max(a, b); }
 
@@ -92,21 +90,6 @@ namespace UnityEngine
             if (denominator < 1e-15f) return 0f;
             float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
             return Mathf.Acos(dot) * Mathf.Rad2Deg;
-        }
-
-        public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-        {
-            float sqrMag = Dot(onNormal, onNormal);
-            if (sqrMag < Mathf.Epsilon) return zero;
-            return onNormal * (Dot(vector, onNormal) / sqrMag);
-        }
-
-        public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal) { return vector - Project(vector, planeNormal); }
-
-        public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-        {
-            if (vector.sqrMagnitude > maxLength * maxLength) return vector.normalized * maxLength;
-            return vector;
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
