@@ -84,12 +84,8 @@ namespace UnityEngine
 	{
 		public float speed = 1f;
 		Dictionary<string, int> ints = new Dictionary<string, int>();
-		Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		public void SetInteger(string name, int value) { ints[name] = value; }
 		public int GetInteger(string name) { int v; return ints.TryGetValue(name, out v) ? v : 0; }
-		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
-		public void Play(string stateName) { }
 	}
 }
