@@ -2,8 +2,9 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The game's start: builds the Splash scene, runs to the main menu, then plays the commands read
-/// one a line from standard input until quit or the end of the input.
+/// The game's start, a host standing in for the engine's player: builds the Splash scene, runs to
+/// the main menu, then plays the commands read one a line from standard input until quit or the end
+/// of the input.
 /// </summary>
 public static class Program
 {
