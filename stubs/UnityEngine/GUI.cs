@@ -7,14 +7,8 @@ namespace UnityEngine
 	{
 		public static Color color = Color.white;
 		public static int depth;
-		public static void DrawTexture(Rect position, Texture image) { }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { }
 		public static void Box(Rect position, string text) { }
-		public static void Box(Rect position, Texture image) { }
-		public static void Label(Rect position, string text) { }
-		public static bool Button(Rect position, string text) { return false; }
 	}
 
 	public static class Gizmos
@@ -22,6 +16,5 @@ namespace UnityEngine
 		public static Color color = Color.white;
 		public static void DrawSphere(Vector3 center, float radius) { }
 		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawLine(Vector3 from, Vector3 to) { }
 	}
 }
