@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal static string loadedLevelNameValue = "";
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isPlaying { get { return true; } }
 		public static string loadedLevelName { get { return loadedLevelNameValue; } }
 
 		public static void LoadLevel(string name) { Engine.pendingLoad = name; }

@@ -15,15 +15,9 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public bool loop;
 		public bool playOnAwake = true;
-		[NonSerialized] bool playing;
 
-		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = true; }
-		public void Play(ulong delay) { playing = true; }
-		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class AudioListener : Behaviour
@@ -36,8 +30,6 @@ namespace UnityEngine
 	{
 		public bool emit;
 		public bool enabled = true;
-		public void Emit() { }
-		public void Emit(int count) { }
 	}
 
 	public class ParticleSystem : Component
@@ -46,14 +38,8 @@ namespace UnityEngine
 		public bool loop = true;
 		public bool playOnAwake = true;
 		public float duration = 5f;
-		[NonSerialized] bool playing;
-		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = true; }
-		public void Play(bool withChildren) { playing = true; }
-		public void Stop() { playing = false; }
-		public void Stop(bool withChildren) { playing = false; }
-		public void Emit(int count) { }
-		public void Clear() { }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class TextMesh : Component
