@@ -1,6 +1,4 @@
 // Part of the stand-in for the game engine's scripting API: legacy animation, animator and clips (state only, nothing is animated).
-using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -26,12 +24,11 @@ namespace UnityEngine
 		public float length { get { return clip == null ? 0f : clip.length; } }
 	}
 
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
 		public WrapMode wrapMode;
 		List<AnimationState> states = new List<AnimationState>();
-		[NonSerialized] string playing;
 
 		public AnimationState this[string name]
 		{
@@ -50,7 +47,6 @@ namespace UnityEngine
 		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
 
 		public bool Play() { return clip != null && Play(NameOf(clip)); }
-		public bool Play(PlayMode mode) { return Play(); }
 		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
 		public bool Play(string animation, PlayMode mode)
 		{
@@ -59,16 +55,10 @@ namespace UnityEngine
 			foreach (AnimationState o in states) o.enabled = false;
 			s.enabled = true;
 			s.time = 0f;
-			playing = animation;
 			return true;
 		}
-		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 
-		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; } playing = null; }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.enabled = false; if (playing == name) playing = null; }
-
-		public bool isPlaying { get { return playing != null; } }
+		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; } }
 
 		string NameOf(AnimationClip c)
 		{
@@ -76,8 +66,6 @@ namespace UnityEngine
 			AddClip(c, c.name);
 			return c.name;
 		}
-
-		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
 	}
 
 	public class Animator : Behaviour
