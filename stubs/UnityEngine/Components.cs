@@ -15,9 +15,10 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public bool loop;
 		public bool playOnAwake = true;
+		public bool isPlaying { get; private set; }
 
-		public void Play() { }
-		public void Stop() { }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 	}
 
 	public class AudioListener : Behaviour
