@@ -94,7 +94,7 @@ public class Commands
     }
 
     /// <summary>
-    /// Clicks the shown button of that name, then runs a frame. False when there is none.
+    /// Clicks the shown button of that name inside a frame, after its Start calls. False when there is none.
     /// </summary>
     public bool Tap(string name)
     {
@@ -108,8 +108,7 @@ public class Commands
         {
             Out.WriteLine("(" + name + " does not respond now)");
         }
-        item.SimulateClick();
-        Step();
+        Step(item.SimulateClick);
         return true;
     }
 
@@ -269,11 +268,11 @@ public class Commands
         return names;
     }
 
-    // One frame; at the real pace it takes a frame's time.
-    public void Step()
+    // One frame, with the player's input if any; at the real pace it takes a frame's time.
+    public void Step(Action input = null)
     {
         long start = clock.ElapsedMilliseconds;
-        EngineHost.Frame();
+        EngineHost.Frame(input);
         if (RealPace)
         {
             int left = (int)(EngineHost.FrameSeconds * 1000 - (clock.ElapsedMilliseconds - start));

@@ -286,7 +286,9 @@ public class MenuTests : GameTest
         Assert.Equal(Constants.Android_Scene.LEVELFAILCOMPLETE, Constants.Current_Scene);
         game.Back();
         Assert.Equal("Menus", Application.loadedLevelName);
-        game.Step();
+        Tap("Play");
+        Assert.Equal(Constants.Android_Scene.LEVELSELECT, Constants.Current_Scene);
+        game.Back();
 
         Tap("Store");
         game.Back();

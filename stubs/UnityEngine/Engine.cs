@@ -201,13 +201,15 @@ namespace UnityEngine
 
 		static float fixedAccumulator;
 
-		internal static void Frame()
+		// input: the player's touch, handled after this frame's Start calls.
+		internal static void Frame(Action input = null)
 		{
 			frameCount++;
 			float dt = EngineHost.FrameSeconds;
 			Time.BeginFrame(dt);
 			Input.BeginFrame();
 			RunStarts();
+			if (input != null) input();
 			if (Time.timeScale > 0f)
 			{
 				fixedAccumulator += Time.deltaTime;

@@ -44,7 +44,7 @@ namespace UnityEngine
 			return go;
 		}
 
-		public static void Frame() { Engine.Frame(); }
+		public static void Frame(Action input = null) { Engine.Frame(input); }
 
 		public static void Run(float seconds)
 		{
