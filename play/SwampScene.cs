@@ -51,10 +51,11 @@ public static class SwampScene
     static void BuildPlayer(PlayerScript player, MouseLook look, HudScript hud, EnemySpawnManager spawnManager)
     {
         GameObject go = player.gameObject;
-        // The boat's body, which rockets hit; it stays below the camera, where the aim's ray starts.
+        // The boat's body, which rockets hit. Its top is 0.9 below the camera, where the aim's ray
+        // starts, and its corners 1.4 aside, so the ray clears it even at the lowest aim (20 degrees down).
         BoxCollider body = go.AddComponent<BoxCollider>();
-        body.center = new Vector3(0, -1.5f, 0);
-        body.size = new Vector3(4, 4, 4);
+        body.center = new Vector3(0, -1.9f, 0);
+        body.size = new Vector3(2, 4, 2);
         NavMeshAgent agent = go.AddComponent<NavMeshAgent>();
         agent.speed = 10;
 

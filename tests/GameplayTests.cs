@@ -142,6 +142,11 @@ public class GameplayTests : GameTest
 
 	bool ResultShown { get { return Object.FindObjectOfType<LevelCompleteFailScript>() != null; } }
 
+	bool Still()
+	{
+		return look.transform.localPosition == Vector3.up && player.transform.rotation == Quaternion.identity;
+	}
+
 	static float BarOf(BaseSharkScript shark)
 	{
 		return (float)typeof(HealthScript).GetField("health", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(shark.healthScript);
@@ -464,6 +469,25 @@ public class GameplayTests : GameTest
 			return hits.Count >= 4;
 		});
 		Assert.Equal(new float[] { 15, 10, 10, 5 }, hits.Take(4));
+		// Sunk to hit or spit, or rising again, the boss is shot with the aim more than 14 degrees down
+		// from a camera that no hit has shaken or turned.
+		bool shotLow = false;
+		RunUntil(60, () =>
+		{
+			Vector3 d = boss.transform.position - look.transform.position;
+			if (!shotLow && Mathf.Atan2(-d.y, new Vector2(d.x, d.z).magnitude) * Mathf.Rad2Deg > 14)
+			{
+				AimAt(boss.transform.position);
+				for (int i = 0; i < 6 && !shotLow; i++)
+				{
+					float bar = BarOf(boss);
+					bool still = Still();
+					EngineHost.Frame();
+					shotLow = still && Still() && BarOf(boss) != bar && look.transform.forward.y < -Mathf.Sin(14 * Mathf.Deg2Rad);
+				}
+			}
+			return shotLow;
+		});
 		Hunt(120, () => ResultShown, s => s == boss);
 		Assert.False(Constants.isGameOver);
 		Assert.Equal(1, PreferenceManager.GetBossKills());
