@@ -4,7 +4,8 @@ using Billing;
 
 /// <summary>
 /// Buys the store's packs through the payment service. A paid pack is credited, then announced by
-/// CashPurchased (gems or cash) or AdStatusRecieved (remove-ads); an unpaid one changes nothing.
+/// CashPurchased (gems or cash); a paid remove-ads is only announced by AdStatusRecieved, whose
+/// listener (the top bar) hides the banner and marks ads removed. An unpaid one changes nothing.
 /// </summary>
 public class InAppHandler
 {
@@ -34,7 +35,6 @@ public class InAppHandler
 		{
 			if(paid)
 			{
-				PreferenceManager.AdsRemoved = true;
 				if(AdStatusRecieved != null)
 				{
 					AdStatusRecieved(true);

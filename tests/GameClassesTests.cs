@@ -1,5 +1,4 @@
 using System;
-using Billing;
 using UnityEngine;
 using Xunit;
 
@@ -140,64 +139,6 @@ public class GameClassesTests : GameTest
 		energy.EnergyIncrement();
 		Assert.Equal(92, energy.getCurrentEnergy());
 		Assert.Equal(92, PlayerPrefs.GetInt("Energy_CurrentEnergy"));
-	}
-
-	[Fact]
-	public void J7_gem_and_remove_ads_packs_are_credited_only_when_billing_answers_paid()
-	{
-		EngineHost.BeginBuild();
-		GameObject panel = SceneKit.Make("CashGemPanel", null, false);
-		InAppScreenHandler screen = panel.AddComponent<InAppScreenHandler>();
-		screen.choicePanel = SceneKit.Make("Choice", panel);
-		screen.packsPanel = SceneKit.Make("Packs", panel, false);
-		screen.gemPacks = SceneKit.Make("GemPacks", screen.packsPanel);
-		screen.cashPacks = SceneKit.Make("CashPacks", screen.packsPanel);
-		screen.gemPackButtons = new[] { SceneKit.Button("Gems1", screen.gemPacks), SceneKit.Button("Gems2", screen.gemPacks) };
-		screen.cashPackButtons = new[] { SceneKit.Button("Cash1", screen.cashPacks) };
-		screen.btnRemoveAds = SceneKit.Button("RemoveAds", screen.choicePanel);
-		EngineHost.EndBuild();
-		Constants.Current_Scene = Constants.Android_Scene.MENU;
-
-		int gems = PreferenceManager.getPlayerCoins();
-		int bought = 0;
-		bool adsOff = false;
-		Action<int> onBought = amount => bought += amount;
-		Action<bool> onAds = status => adsOff = status;
-		InAppHandler.CashPurchased += onBought;
-		InAppHandler.AdStatusRecieved += onAds;
-		try
-		{
-			panel.SetActive(true);
-			Assert.Equal(Constants.Android_Scene.STORE_CASHGEM_PANEL, Constants.Current_Scene);
-			screen.btnRemoveAds.SimulateClick();
-			screen.OnBuyCoinClicked();
-			Assert.Equal(Constants.Android_Scene.STORE_CASHGEM_BUY, Constants.Current_Scene);
-			Assert.True(screen.gemPacks.activeInHierarchy);
-			Assert.False(screen.cashPacks.activeSelf);
-			screen.gemPackButtons[1].SimulateClick();
-			Assert.Equal(gems, PreferenceManager.getPlayerCoins());
-			Assert.Equal(0, bought);
-			Assert.False(PreferenceManager.AdsRemoved);
-
-			BillingService.PaidForTests = true;
-			screen.gemPackButtons[1].SimulateClick();
-			Assert.Equal(gems + InAppHandler.GEM_PACK_AMOUNTS[1], PreferenceManager.getPlayerCoins());
-			Assert.Equal(InAppHandler.GEM_PACK_AMOUNTS[1], bought);
-
-			// Closing gives back the screen it was opened over; opened again, it offers remove-ads.
-			panel.SetActive(false);
-			Assert.Equal(Constants.Android_Scene.MENU, Constants.Current_Scene);
-			panel.SetActive(true);
-			screen.btnRemoveAds.SimulateClick();
-			Assert.True(adsOff);
-			Assert.True(PreferenceManager.AdsRemoved);
-		}
-		finally
-		{
-			BillingService.PaidForTests = false;
-			InAppHandler.CashPurchased -= onBought;
-			InAppHandler.AdStatusRecieved -= onAds;
-		}
 	}
 
 	[Fact]

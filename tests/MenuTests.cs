@@ -1,5 +1,6 @@
 using System.IO;
 using System.Reflection;
+using Billing;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
@@ -191,6 +192,35 @@ public class MenuTests : GameTest
         Tap("Back");
         Assert.False(Shown("LevelSelect"));
         Assert.True(Shown("MainMenu"));
+    }
+
+    [Fact]
+    public void J7_gem_and_remove_ads_packs_are_credited_only_when_billing_answers_paid()
+    {
+        game.StartGame();
+        int gems = PreferenceManager.getPlayerCoins();
+        Assert.True(AdManager.bannerView.IsShowing);
+        Tap("BuyGemCoins", "RemoveAds", "BuyGems", "GemPack2");
+        Assert.Equal(gems, PreferenceManager.getPlayerCoins());
+        Assert.False(PreferenceManager.AdsRemoved);
+        try
+        {
+            // Only test code sets the payment service to paid.
+            BillingService.PaidForTests = true;
+            Tap("GemPack2");
+            Assert.Equal(gems + InAppHandler.GEM_PACK_AMOUNTS[1], PreferenceManager.getPlayerCoins());
+            game.Wait(1.2f);
+            Assert.Equal(PreferenceManager.getPlayerCoins().ToString(), Text("Gems"));
+
+            // Back to the panel's choice: remove-ads hides the banner and turns ads off.
+            Tap("Back", "RemoveAds");
+            Assert.False(AdManager.bannerView.IsShowing);
+            Assert.True(PreferenceManager.AdsRemoved);
+        }
+        finally
+        {
+            BillingService.PaidForTests = false;
+        }
     }
 
     [Fact]
