@@ -174,6 +174,7 @@ public class Constants {
         killBonus = 0;
         currentCash = currentCoin = 0;
         stageBonus = 0;
+        isBossShark = false;
     }
 
     // Get the store within a scene
