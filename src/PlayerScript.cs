@@ -320,6 +320,7 @@ public class PlayerScript : MonoBehaviour
 
 	public void showGuns()
 	{
+		CancelInvoke("dFire");
 		guns.SetActive(true);
 		onShowGunComplete();
 

@@ -338,6 +338,8 @@ public class GameplayTests : GameTest
 		Assert.Equal(Constants.Android_Scene.GAMEPLAY, Constants.Current_Scene);
 		Assert.Equal(new AsLevelManager(3).getTotalEnemies(), LMC.g_enemyUnitsRemaining);
 		Assert.Equal("3", hud.txtLevel.text);
+		// Next came within a second of the result, and the guns still fire all through level 3.
+		Hunt(30, () => Constants.killcount_shark1 + Constants.killcount_shark2 + Constants.killcount_shark3 + Constants.killcount_shark4 > 0);
 	}
 
 	[Fact]
@@ -493,12 +495,24 @@ public class GameplayTests : GameTest
 		Assert.Equal(1, PreferenceManager.GetBossKills());
 		Assert.Contains("YOUR_ACHIEVEMENT_ID_5", IAchievementList());
 
+		PreferenceManager.setPlayerHealth(30);
 		Play(15);
 		AimUp();
 		spawner.spawnBoss();
 		EngineHost.Run(10.5f);
 		Assert.Equal(2, Object.FindObjectsOfType<BossSharkScript>().Length);
 		Assert.Equal(2, Constants.TOTAL_BOSSES);
+
+		// Lost to them, Retry plays the level again from its wave, whose sharks' deaths are no boss's.
+		RunUntil(60, () => ResultShown);
+		Assert.True(Constants.isGameOver);
+		PreferenceManager.setPlayerHealth(300);
+		Tap("RetryButton");
+		RunUntil(1, () => Application.loadedLevelName == "New_Swamp");
+		Found();
+		Hunt(60, () => Constants.killcount_shark1 + Constants.killcount_shark2 + Constants.killcount_shark3 + Constants.killcount_shark4 >= 2);
+		EngineHost.Run(5);
+		Assert.False(ResultShown);
 	}
 
 	[Fact]
