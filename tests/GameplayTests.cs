@@ -142,6 +142,12 @@ public class GameplayTests : GameTest
 
 	bool ResultShown { get { return Object.FindObjectOfType<LevelCompleteFailScript>() != null; } }
 
+	// This level's kills, all kinds.
+	static int Kills()
+	{
+		return Constants.killcount_shark1 + Constants.killcount_shark2 + Constants.killcount_shark3 + Constants.killcount_shark4;
+	}
+
 	bool Still()
 	{
 		return look.transform.localPosition == Vector3.up && player.transform.rotation == Quaternion.identity;
@@ -339,7 +345,7 @@ public class GameplayTests : GameTest
 		Assert.Equal(new AsLevelManager(3).getTotalEnemies(), LMC.g_enemyUnitsRemaining);
 		Assert.Equal("3", hud.txtLevel.text);
 		// Next came within a second of the result, and the guns still fire all through level 3.
-		Hunt(30, () => Constants.killcount_shark1 + Constants.killcount_shark2 + Constants.killcount_shark3 + Constants.killcount_shark4 > 0);
+		Hunt(30, () => Kills() > 0);
 	}
 
 	[Fact]
@@ -510,7 +516,7 @@ public class GameplayTests : GameTest
 		Tap("RetryButton");
 		RunUntil(1, () => Application.loadedLevelName == "New_Swamp");
 		Found();
-		Hunt(60, () => Constants.killcount_shark1 + Constants.killcount_shark2 + Constants.killcount_shark3 + Constants.killcount_shark4 >= 2);
+		Hunt(60, () => Kills() >= 2);
 		EngineHost.Run(5);
 		Assert.False(ResultShown);
 	}
