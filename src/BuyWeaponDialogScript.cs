@@ -45,7 +45,7 @@ public class BuyWeaponDialogScript : MonoBehaviour
         {
             coinDialog.SetActive(true);
         }
-        prevModelId = currentModelId;
+        prevModelId = currentModelId-1;
     }
 
     void OnNoClicked()

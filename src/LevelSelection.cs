@@ -53,6 +53,7 @@ public class LevelSelection : MonoBehaviour {
 			}
             else if(i==currentLevel%16-1)
 			{
+				levels[i].SetActive (true);
 				levels[i].collider.enabled = true;
 				
 				CurrentLevelAnimatedSprite.transform.parent = transform;
@@ -65,6 +66,7 @@ public class LevelSelection : MonoBehaviour {
 			}
             else if (i > currentLevel%16 - 1)
             {
+                levels[i].SetActive (true);
                 levels[i].collider.enabled = false;
             }
 		}

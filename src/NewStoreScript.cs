@@ -123,6 +123,7 @@ public class NewStoreScript : MonoBehaviour {
 		updateCapacityBar(gunMoveCounter + 1);
 		
 		updateDamageBar(gunMoveCounter + 1);
+		gunFullyUpgraded(gunMoveCounter + 1);
 		
 		btnGunUpgrade.OnClick += OnGunUpgradeClicked;
 		btnShipUpgrade.OnClick += OnShipUpgradeClicked;

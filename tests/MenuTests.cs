@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using Billing;
 using GooglePlayGames;
 using UnityEngine;
@@ -21,12 +20,6 @@ public class MenuTests : GameTest
         Constants.backToMainMenu = false;
         Constants.RATEUS_COUNTER = 0;
         Constants.isFromCashBought = false;
-        // A store tutorial hidden because it was done stays subscribed (it subscribes after hiding
-        // itself); harmless in one game, but a later test with fresh prefs would reach it.
-        foreach (string name in new[] { "OnGunUpgraded", "OnShieldUpgraded" })
-        {
-            typeof(NewStoreScript).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        }
     }
 
     static bool Shown(string name)
@@ -148,6 +141,13 @@ public class MenuTests : GameTest
         Assert.False(Shown("StoreScreen"));
         Tap("Stage2");
         Assert.True(Shown("StoreScreen"));
+
+        // The cycle starts again at level 31 while the panel lives on: stage 1 shows again.
+        Tap("Back", "Back");
+        PreferenceManager.setLevelNumber(31);
+        Tap("Play");
+        Assert.True(Clickable("Stage1"));
+        Assert.True(Shown("Stage2") && !Clickable("Stage2"));
     }
 
     [Fact]
@@ -227,7 +227,12 @@ public class MenuTests : GameTest
     public void J8_store_buys_selects_and_upgrades_at_their_prices()
     {
         PreferenceManager.setPlayerCoins(120);
+        PreferenceManager.setGunCapacity(1, 60);
         StoreFromMenu();
+        // The first gun's capacity is at its maximum when the store opens: no upgrade is offered.
+        Tap("GunUpgrades");
+        Assert.True(Shown("CapacityMaxed") && !Shown("UpgradeCapacity"));
+        Tap("Back");
 
         Tap("GunRight");
         Assert.Equal("Missile", Text("GunTitle"));
@@ -302,6 +307,13 @@ public class MenuTests : GameTest
         Tap("Store");
         Assert.False(Shown("Welcome"));
         Assert.True(Clickable("StorePlay"));
+
+        // A new player's tutorial answers the gun upgrade; the hidden one above does not.
+        EngineHost.Reset();
+        PlayerPrefs.DeleteAll();
+        game.StartGame();
+        Tap("Store", "WelcomeContinue", "UpgradeGunInfoContinue", "GunUpgrades", "UpgradeDamage");
+        Assert.True(Shown("UpgradeGunDone"));
     }
 
     [Fact]
@@ -426,5 +438,12 @@ public class MenuTests : GameTest
         Tap("BuyWeaponYes");
         Assert.True(PreferenceManager.getIsGunUnLocked(2));
         Assert.Equal(20, PreferenceManager.getPlayerCoins());
+
+        // Offered again after the next tryout, the dialog shows only that gun.
+        GameObject dialog = GameObject.Find("BuyWeapon");
+        dialog.SetActive(false);
+        PreferenceManager.CurrentWeaponTryout = 4;
+        dialog.SetActive(true);
+        Assert.True(Shown("BuyWeaponGun3") && !Shown("BuyWeaponGun2"));
     }
 }
