@@ -81,10 +81,10 @@ public static class SwampScene
         player.sharkMark = SceneKit.Make("SharkMark", hudObject);
         player.sharkMark.transform.localScale = Vector3.zero;
 
-        // Checkpoints Point1..Point7 behind the start, each with the guns placed there.
+        // Checkpoints Point1..Point8 behind the start, each with the guns placed there.
         GameObject checkpoints = SceneKit.Make("Checkpoints", null);
-        player.GunsCheckPoint = new CheckPointGuns[7];
-        for (int i = 0; i < 7; i++)
+        player.GunsCheckPoint = new CheckPointGuns[8];
+        for (int i = 0; i < 8; i++)
         {
             GameObject point = Point("Point" + (i + 1), checkpoints, PLAYER_POSITION + new Vector3(0, 0, -30 * i));
             CheckPointGuns guns = point.AddComponent<CheckPointGuns>();

@@ -106,6 +106,8 @@ public class AdManager
     {
         if (!PreferenceManager.AdsRemoved)
         {
+            if (interstitial != null)
+                interstitial.Destroy();
             interstitial = new InterstitialAd(AdMob_AllInterstitial);
             AdRequest request = new AdRequest.Builder()
                .Build();

@@ -86,7 +86,7 @@ public class Canon : MonoBehaviour {
 		BulletTransform = posTransform;
 
 		if (isFiredByPlayer) {
-			StartCoroutine("Fire", startDelay);
+			Invoke("Fire", startDelay);
 		} else {
 			StartCoroutine("continuousFire", startDelay);
 		}	

@@ -46,6 +46,8 @@ public class EnergyHandler : MonoBehaviour
         } else {
             readStartingTime ();
             setStartingEnergy ();
+            saveTime ();
+            previousRealTime = Time.realtimeSinceStartup;
         }
     }
 

@@ -12,7 +12,6 @@ public class Methods
 	public static bool isSoundEnabled = true;
 
 	static GameObject playerObj;
-	static float prevTime;
 
 	public static int getRandomNumber(int pRange) 
 	{
@@ -47,7 +46,7 @@ public class Methods
 	/// <param name="current">Current.</param>
 	/// <param name="step">Step.</param>
 	public static float getIncrementValue(float min, float max, float current, float step) {
-		float mK = Mathf.Pow(min / max, 1f/step);
+		float mK = Mathf.Pow(max / min, 1f/step);
 		return min*Mathf.Pow(mK, current);
 	}
 	
@@ -230,14 +229,14 @@ public class Methods
 	{
 		float speed = (to - from) / time;
 		float dT = 0;
-		prevTime = Time.time;
+		float prevTime = Time.realtimeSinceStartup;
 
 		if(speed > 0)
 		{
 			while (from < to)
 			{
-				dT = Time.time - prevTime;
-				prevTime = Time.time;
+				dT = Time.realtimeSinceStartup - prevTime;
+				prevTime = Time.realtimeSinceStartup;
 				from += speed * dT;
 				yield return null;
 				txt.text = ((int)from).ToString();
@@ -247,8 +246,8 @@ public class Methods
 		{
 			while (from > to)
 			{
-				dT = Time.time - prevTime;
-				prevTime = Time.time;
+				dT = Time.realtimeSinceStartup - prevTime;
+				prevTime = Time.realtimeSinceStartup;
 				from += speed * dT;
 				yield return null;
 				txt.text = ((int)from).ToString();
@@ -344,7 +343,7 @@ public class Methods
 		float angle = Vector3.Angle(fwd, diff);
 		float trGtAngle = Vector3.Angle(trFwd, -diff);
 		
-		if(angle < 5 && trGtAngle < 5)
+		if(angle < 5)
 		{
 			Debug.Log("facing");
 			return true;

@@ -337,7 +337,7 @@ public class MouseLook : MonoBehaviour {
 	}
 	void Update ()
 	{
-	if (isPressed && (Methods.isPaused() || isMovementDisabled))
+	if (Methods.isPaused() || isMovementDisabled)
 	{
 		return;
 	}

@@ -243,8 +243,8 @@ public class PlayerScript : MonoBehaviour
    }
 	/// <summary>
 	/// Re-sets the NavMeshAgent destination every frame until within 5 units. The checkpoint name
-	/// must end in a digit, e.g. "Point3" selects GunsCheckPoint[2] and 9 selects [0]. A final 0 or
-	/// 8 gives index -1, and a non-digit fails int.Parse.
+	/// must end in a digit, e.g. "Point3" selects GunsCheckPoint[2], 8 and 0 select [7] and 9 selects
+	/// [0]. A non-digit fails int.Parse.
 	/// </summary>
 	IEnumerator moveToNewPosition(Transform targetTransform, EnemySpawnManager spawner)
 	{
@@ -258,7 +258,7 @@ public class PlayerScript : MonoBehaviour
 		name = GetLast(name, 1);
 		int index = int.Parse(name);
 
-		GunsCheckPoint [(index % 8) - 1].HideCheckPointGun();
+		GunsCheckPoint [(index + 7) % 8].HideCheckPointGun();
         controlScript.showGuns();
 		Methods.stopSound(completeSound);
 

@@ -48,15 +48,15 @@ public class SimpleSmoothMouseLook : MonoBehaviour {
 			_mouseAbsolute.x = Mathf.Clamp(_mouseAbsolute.x, -clampInDegrees.x * 0.5f, clampInDegrees.x * 0.5f);
 		}
 		
+		if(clampInDegrees.y < 360f)
+		{
+			_mouseAbsolute.y = Mathf.Clamp(_mouseAbsolute.y, -clampInDegrees.y * 0.5f, clampInDegrees.y * 0.5f);
+		}
+		
 		Quaternion xRotation = Quaternion.AngleAxis(-_mouseAbsolute.y, targetOrientation * Vector3.right);
 		if(!missFrame)
 		{
 			transform.localRotation = xRotation;
-		}
-		
-		if(clampInDegrees.y < 360f)
-		{
-			_mouseAbsolute.y = Mathf.Clamp(_mouseAbsolute.y, -clampInDegrees.y * 0.5f, clampInDegrees.y * 0.5f);
 		}
 		
 		if(!missFrame)

@@ -152,9 +152,9 @@ public class TutorialScript : MonoBehaviour {
 		bg.SetActive(false);
 		hud.OnResumePressed();
 		tutorialCompleteDialog.SetActive(false);
+		Invoke("lvlComplete", 2f);
 		gameObject.SetActive(false);
 		PreferenceManager.setGameTutorialShown();
-		Invoke("lvlComplete", 2f);
 		enableAllBtns();
 	}
 	

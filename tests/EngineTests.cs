@@ -17,6 +17,8 @@ public class EngineTests : GameTest
 
 	class MadeSingleton : SingeltonBase<MadeSingleton> { }
 
+	class EarlySingleton : SingeltonBase<EarlySingleton> { }
+
 	static GameObject make(string name, Vector3 position, params Type[] components)
 	{
 		GameObject go = new GameObject(name, components);
@@ -57,21 +59,28 @@ public class EngineTests : GameTest
 	[Fact]
 	public void J11_energy_refills_over_time_and_while_away_and_levels_consume_it()
 	{
-		PreferenceManager.setEnergy(40);
-		PlayerPrefs.SetString("sysString", DateTime.Now.ToBinary().ToString());
+		// Closed five minutes ago with 30: 10 more once at the start, though the engine also
+		// reports the start as a resume.
+		PreferenceManager.setEnergy(30);
+		PlayerPrefs.SetString("sysString", DateTime.Now.AddSeconds(-300).ToBinary().ToString());
 		EngineHost.BeginBuild();
 		make("Energy", Vector3.zero, typeof(EnergyHandler));
 		EngineHost.EndBuild();
+		EngineHost.ApplicationPause(false);
 		EnergyHandler energy = EnergyHandler.Instance;
+		Assert.Equal(0.4f, energy.getEnergyInPercent(), 2);
 
 		EngineHost.Run(750f);
 		Assert.Equal(0.65f, energy.getEnergyInPercent(), 2);
 
-		// Saved on pause; back after five minutes away (the saved time says so), 10 more.
+		// Saved on pause; back after five minutes away (the saved time says so), 10 more, and the
+		// first frame back adds no more for that time.
 		EngineHost.ApplicationPause(true);
 		Assert.Equal(65f, PreferenceManager.getEnergy(), 0);
 		PlayerPrefs.SetString("sysString", DateTime.Now.AddSeconds(-300).ToBinary().ToString());
+		EngineHost.PassRealtime(300);
 		EngineHost.ApplicationPause(false);
+		EngineHost.Frame();
 		Assert.Equal(0.75f, energy.getEnergyInPercent(), 2);
 
 		for (int i = 0; i < 6; i++) energy.consumeEnergyForLevel();
@@ -111,6 +120,9 @@ public class EngineTests : GameTest
 	{
 		EngineHost.BeginBuild();
 		SceneSingleton inScene = make("Store", Vector3.zero, typeof(SceneSingleton)).GetComponent<SceneSingleton>();
+		// Another script's Awake may look one up before that one's own Awake has run: it stays.
+		EarlySingleton early = make("Early", Vector3.zero, typeof(EarlySingleton)).GetComponent<EarlySingleton>();
+		Assert.Same(early, EarlySingleton.Instance);
 		EngineHost.EndBuild();
 		Assert.Same(inScene, SceneSingleton.Instance);
 
@@ -122,6 +134,7 @@ public class EngineTests : GameTest
 		GameObject second = make("Second", Vector3.zero, typeof(MadeSingleton));
 		EngineHost.Frame();
 		Assert.True(second == null);
+		Assert.True(early != null);
 		EngineHost.SceneBuilder = name => { };
 		EngineHost.LoadScene("Menus");
 		Assert.True(inScene == null);
@@ -178,6 +191,10 @@ public class EngineTests : GameTest
 		EngineHost.MousePosition(new Vector3(300, 300, 0));
 		EngineHost.Frame();
 		near(new Vector3(0, 340, 0), aim.transform.eulerAngles, 0.5f);
+		// Pressed again elsewhere, the aim holds until the pointer moves.
+		EngineHost.MouseButton(0, true);
+		EngineHost.Frame();
+		near(new Vector3(0, 340, 0), aim.transform.eulerAngles, 0.5f);
 	}
 
 	[Fact]
@@ -220,5 +237,13 @@ public class EngineTests : GameTest
 
 		pulse.enabled = false;
 		Assert.Equal(Vector3.one, pulse.transform.localScale);
+
+		// Turning to face a target that looks elsewhere ends once facing it, and calls back.
+		GameObject looker = make("Looker", new Vector3(0, 0, -10));
+		bool faced = false;
+		Methods.lookAtTarget(chaser, looker, target, 10f, false, () => faced = true);
+		EngineHost.Run(1f);
+		Assert.True(faced);
+		Assert.InRange(Vector3.Angle(looker.transform.forward, target.transform.position - looker.transform.position), 0f, 5f);
 	}
 }

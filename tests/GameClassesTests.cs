@@ -77,6 +77,15 @@ public class GameClassesTests : GameTest
 		EngineHost.Run(0.7f);
 		canon.stopCPUFire();
 		Assert.Equal(70f, target.getHealth());
+
+		// A player's gun fires once, after its start delay.
+		canon.isFiredByPlayer = true;
+		canon.mBulletPattern = Constants.Bullet_Pattern.STRAIGHT;
+		canon.setFire(canon.transform);
+		EngineHost.Run(0.9f);
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<Bullet>());
+		EngineHost.Run(0.2f);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<Bullet>());
 	}
 
 	[Fact]

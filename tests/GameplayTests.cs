@@ -581,12 +581,13 @@ public class GameplayTests : GameTest
 		PreferenceManager.setGameTutorialShown();
 		PreferenceManager.setStoreTutorialShowin();
 		Play(2);
-		GameObject point = GameObject.Find("Point3");
+		// The last checkpoint, whose name ends in 8.
+		GameObject point = GameObject.Find("Point8");
 		CheckPointGuns guns = point.GetComponent<CheckPointGuns>();
 		Assert.True(guns.Gun1.activeSelf);
 		player.moveplayer(point.transform, spawner);
 		Assert.True(Constants.isPlayerMoving);
-		RunUntil(10, () => !Constants.isPlayerMoving);
+		RunUntil(25, () => !Constants.isPlayerMoving);
 		Assert.InRange(Vector3.Distance(player.transform.position, point.transform.position), 0, 5);
 		Assert.False(guns.Gun1.activeSelf);
 		Assert.True(player.guns.activeSelf);
@@ -601,6 +602,8 @@ public class GameplayTests : GameTest
 		TutorialScript tutorial = Object.FindObjectOfType<TutorialScript>();
 		Assert.True(tutorial.welcomeDialog.activeSelf);
 		Assert.True(Methods.isPaused());
+		EngineHost.Run(0.3f);
+		Assert.Equal("1", GameObject.Find("Level").GetComponent<TextMesh>().text);
 		Tap("WelcomeDialogContinue");
 		Assert.False(Methods.isPaused());
 		Assert.False(GameObject.Find("ShieldButton").collider.enabled);

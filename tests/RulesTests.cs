@@ -139,6 +139,14 @@ public class RulesTests : GameTest
 		Assert.Equal(0, PreferenceManager.getPlayerCoins());
 		Assert.NotNull(GameObject.Find("GemPacks"));
 		Assert.Null(GameObject.Find("CashPacks"));
+
+		// A grenade rate upgrade raises the grenade rate and leaves the selected gun's; the stepped
+		// value climbs from its minimum to its maximum.
+		new PreferenceManager().upgradeGrenadeGunRate(5);
+		Assert.Equal(PreferenceManager.BASE_GRENADE_GUN_RATE + 5, PreferenceManager.getGrenadeGunRate());
+		Assert.Equal(PreferenceManager.BASE_AIR_GUN_RATE_1, PreferenceManager.getAirGunRate(Constants.currentSelectedGunRate));
+		Assert.Equal(200f, Methods.getIncrementValue(100, 400, 1, 2), 3);
+		Assert.Equal(400f, Methods.getIncrementValue(100, 400, 2, 2), 3);
 	}
 
 	[Fact]

@@ -60,8 +60,11 @@ public class TileMapTests : GameTest
 
 		// Three boxes of 8 corners (8 triangles each) weld to 16 points; both copies of each of the two walls
 		// between touching tiles go.
+		PhysicMaterial ice = new PhysicMaterial("Ice");
+		map.data.Layers[0].physicMaterial = ice;
 		ColliderBuilder.Build(map, true);
 		Assert.Same(chunk.meshCollider, chunk.gameObject.GetComponent<MeshCollider>());
+		Assert.Same(ice, chunk.meshCollider.sharedMaterial);
 		Mesh collider = chunk.meshCollider.sharedMesh;
 		Vector3[] points = collider.vertices;
 		int[] triangles = collider.triangles;
@@ -77,6 +80,12 @@ public class TileMapTests : GameTest
 		}
 		Assert.Equal(2, onX1);
 		Assert.Equal(2, onY1);
+
+		// With no colliding tiles left, the rebuild drops the chunk's collider.
+		map.SpriteCollectionInst.spriteDefinitions[0].colliderType = tk2dSpriteDefinition.ColliderType.None;
+		ColliderBuilder.Build(map, true);
+		Assert.Null(chunk.meshCollider);
+		Assert.Null(chunk.gameObject.GetComponent<MeshCollider>());
 	}
 
 	[Fact]

@@ -31,5 +31,11 @@ namespace GoogleMobileAds.Api
 			Debug.Log("Interstitial ad shown");
 			TimesShown++;
 		}
+
+		public void Destroy()
+		{
+			Debug.Log("Interstitial ad destroyed: " + AdUnitId);
+			loaded = false;
+		}
 	}
 }

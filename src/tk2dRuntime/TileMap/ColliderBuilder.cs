@@ -41,7 +41,7 @@ namespace tk2dRuntime.TileMap
                         
                         // Sync physic material with actual collider
                         PhysicMaterial pm = tileMap.data.Layers[layer].physicMaterial;
-                        if (pm != null)
+                        if (pm != null && chunk.meshCollider != null)
                             chunk.meshCollider.sharedMaterial = pm;
                     }
                 }
