@@ -69,8 +69,9 @@ public class AirStrikeScript : MonoBehaviour {
 			distance = jet.transform.position.z - player.transform.position.z;
 		
 			// bombsDropped limits this to one salvo per strike; the jet keeps moving until
-			// recycleSelf stops the loop.
-			if(Mathf.Abs(distance)<DROP_BOMB_DISTANCE && !bombsDropped){
+			// recycleSelf stops the loop. Measured along the jet's approach, so a frame's step longer
+			// than the window still drops the salvo on the first frame at or past the player's z.
+			if(distance * Mathf.Sign(startingPos.z - player.transform.position.z)<DROP_BOMB_DISTANCE && !bombsDropped){
 
 				Methods.playSound (launchSound);
 				bombsDropped = true;

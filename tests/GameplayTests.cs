@@ -542,6 +542,12 @@ public class GameplayTests : GameTest
 		Assert.All(far, s => Assert.False(s.healthScript.enabled));
 		RunUntil(6, () => !strike.jet.activeSelf);
 		Assert.Empty(Object.FindObjectsOfType<AirStrikeBomb>());
+
+		// A frame's step (70 / 30) is longer than the drop window and does not land on the player's z.
+		strike.SPEED = 70;
+		Tap("AirstrikeButton");
+		RunUntil(1, () => Object.FindObjectsOfType<AirStrikeBomb>().Length > 0);
+		RunUntil(6, () => !strike.jet.activeSelf);
 	}
 
 	[Fact]
