@@ -116,7 +116,7 @@ public class SharkMovement : MonoBehaviour
         float DistanceRangeMin = 5f * XZScale;
         float DistanceRangeMax = 20f * XZScale;
 
-        float distance = FocalObject.parent.position.x - transform.position.x;
+        float distance = Mathf.Abs(FocalObject.parent.position.x - transform.position.x);
         LeanTween.moveX(gameObject, FocalObject.parent.position.x, (1 / Speed) * distance);
 
         yield return new WaitForSeconds((1 / Speed) * distance);
@@ -149,7 +149,7 @@ public class SharkMovement : MonoBehaviour
                 SinusoidalMovementDirection = SinusoidalDirectionMovement.FORWARD;
             }
 
-            if (UnityEngine.Random.Range(0, ProbabilityScale) > HitOuttaMoveProbability * ProbabilityScale
+            if (UnityEngine.Random.Range(0, ProbabilityScale) < HitOuttaMoveProbability * ProbabilityScale
                 &&
                 Vector3.Distance(transform.position, FocalObject.position) > 30f * XZScale)
             {
@@ -288,7 +288,8 @@ public class SharkMovement : MonoBehaviour
 
         if (Vector3.Distance(transform.position, FocalObject.parent.position) < temp)
         {
-            StartCoroutine(MoveAround(temp));
+            StopCoroutine("MoveAround");
+            StartCoroutine("MoveAround", temp);
         }
     }
 
@@ -316,13 +317,13 @@ public class SharkMovement : MonoBehaviour
 
         while (Vector3.Distance(transform.position, FocalObject.parent.position) < 30f * XZScale)
         {
-            transform.Translate(transform.forward * Speed * Time.deltaTime);
+            transform.Translate(Vector3.forward * Speed * Time.deltaTime);
             yield return null;
         }
 
         while (transform.position.y < seaLevel)
         {
-            transform.Translate(transform.up * Speed * Time.deltaTime);
+            transform.Translate(Vector3.up * Speed * Time.deltaTime);
             yield return null;
         }
 
@@ -362,12 +363,14 @@ public class SharkMovement : MonoBehaviour
     {
         Vector3 returnPoint = transform.position + new Vector3(0, -10 * XZScale, 0);
 
-        while (Vector3.Distance(transform.position, returnPoint) > 0f)
+        while (Vector3.Distance(transform.position, returnPoint) > 0.1f)
         {
             transform.position = Vector3.Lerp(transform.position, returnPoint, 0.05f);
 
             yield return null;
         }
+
+        StartCoroutine("Move");
     }
 
     /// <summary>
@@ -381,7 +384,7 @@ public class SharkMovement : MonoBehaviour
         {
             StopCoroutine("Move");
             StopCoroutine("Hit");
-            transform.position = transform.forward * 50f;
+            transform.position += transform.forward * 50f;
             SinusoidalMovementDirection = (SinusoidalMovementDirection == SinusoidalDirectionMovement.BACKWARD) ? SinusoidalDirectionMovement.FORWARD : SinusoidalDirectionMovement.BACKWARD;
             StartCoroutine("Move");
         }

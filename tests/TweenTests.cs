@@ -154,6 +154,13 @@ public class TweenTests : GameTest
 		player.transform.localPosition = new Vector3(0, 2, 0);
 		SharkMovement shark = SceneKit.Add<SharkMovement>("Shark", null);
 		shark.transform.position = new Vector3(-60, 0, 60);
+		// One whose curves start within the boat's reach, and one far off that always hits.
+		SharkMovement close = SceneKit.Add<SharkMovement>("CloseShark", null);
+		close.transform.position = new Vector3(-55, 0, 10);
+		SharkMovement far = SceneKit.Add<SharkMovement>("FarShark", null);
+		far.transform.position = new Vector3(0, 0, 300);
+		far.HitOuttaMoveProbability = 1f;
+		far.CircleMovementOuttaMoveProbability = 0f;
 		EngineHost.EndBuild();
 
 		// 60 units at a speed of 50: the shark reaches the boat's line in 1.2 s, at its swimming depth.
@@ -161,15 +168,18 @@ public class TweenTests : GameTest
 		near(new Vector3(-30, -1.5f, 60), shark.transform.position, 2f);
 		EngineHost.Run(0.5f);
 		near(new Vector3(-5, -1.5f, 60), shark.transform.position, 2f);
-		float sideways = 0f, onward = 0f;
+		float sideways = 0f, onward = 0f, deepest = 0f;
 		for (float t = 0f; t < 3.5f; t += EngineHost.FrameSeconds)
 		{
 			EngineHost.Frame();
 			sideways = Mathf.Max(sideways, Mathf.Abs(shark.transform.position.x));
 			onward = Mathf.Max(onward, Mathf.Abs(shark.transform.position.z - 60f));
 			near(-1.5f, shark.transform.position.y, 0.01f);
+			deepest = Mathf.Min(deepest, close.transform.position.y);
 		}
 		Assert.True(sideways > 10f && onward > 15f, "curve " + sideways + " by " + onward);
+		// Within the boat's reach one MoveAround at a time dips it a frame's step below its curve.
+		Assert.InRange(deepest, -3.5f, -2f);
 
 		// Circling as Move starts it: the shark keeps its distance while it goes round the player.
 		shark.StopAllCoroutines();
@@ -186,5 +196,27 @@ public class TweenTests : GameTest
 		EngineHost.Run(1f);
 		Assert.True(shark.transform.position.y > -1f, "jumping at " + shark.transform.position);
 		Assert.True((shark.transform.position - player.transform.position).magnitude < after.magnitude);
+
+		// Far off, the one that always hits turns to the boat, dives under it and comes up beyond.
+		for (float t = 0f; t < 15f && far.transform.position.y > -10f; t += EngineHost.FrameSeconds)
+		{
+			EngineHost.Frame();
+		}
+		for (float t = 0f; t < 5f && far.transform.position.y < -2f; t += EngineHost.FrameSeconds)
+		{
+			EngineHost.Frame();
+		}
+		near(new Vector3(0, -1.5f, -118), far.transform.position, 3f);
+
+		// Touching the boat sends a shark 50 on from where it is.
+		close.StopAllCoroutines();
+		LeanTween.cancel(close.gameObject);
+		boat.transform.position = new Vector3(100, 0, 0);
+		boat.AddComponent<BoxCollider>();
+		close.gameObject.AddComponent<BoxCollider>();
+		close.transform.rotation = Quaternion.identity;
+		close.transform.position = new Vector3(100, 0, 0.5f);
+		EngineHost.Frame();
+		near(new Vector3(100, -1.5f, 50.5f), close.transform.position, 0.1f);
 	}
 }
