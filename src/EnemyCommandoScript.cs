@@ -28,6 +28,9 @@ public class EnemyCommandoScript : EnemyScript
 
 	public override void playDeathAnimation()
 	{
+		base.playDeathAnimation();
+		StopCoroutine("moveHead");
+
 		// Adds a random 8 to 12 bonus, as Methods.getRandomNumber returns it.
 		Constants.killBonus += Methods.getRandomNumber(8, 12);
 		animator.SetInteger("State", 3);

@@ -8,6 +8,10 @@ public class EnemyShipScript : EnemyScript
 
 	public override void playDeathAnimation ()
 	{
+		// Cancels the grow tween first, so a ship killed while it grows never starts firing.
+		LeanTween.cancel(gameObject);
+		base.playDeathAnimation ();
+
 		Constants.killBonus += Methods.getRandomNumber(17, 20);
 
 		StartCoroutine("showParticles");

@@ -315,7 +315,6 @@ public class GenericMovementScript : MonoBehaviour
         hasRotated = false;
         customLookAt();
         currentDistance = 9999f;
-        copterStopDistance = 9999f;
     }
 
     public void resetWrapSettings()
@@ -323,7 +322,6 @@ public class GenericMovementScript : MonoBehaviour
         rotationTimer = 0f;
         hasRotated = false;
         currentDistance = 9999f;
-        copterStopDistance = 9999f;
 
         if ((GenericMovementScript.MovementType.Helicopter_Circle != Movement) && (GenericMovementScript.MovementType.PlaneRotate != Movement))
         {

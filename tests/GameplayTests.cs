@@ -674,5 +674,38 @@ public class GameplayTests : GameTest
 		Assert.True(Constants.killBonus >= 5 * 5);
 		// Spawned with no pool, the recycle destroys them.
 		RunUntil(2.1f, () => enemies.All(e => e == null));
+
+		// A pooled copter used again flies in to its stop distance before it circles.
+		ObjectPool.CreatePool(SwampScene.EnemyPrefabs["copter"]);
+		copter = (EnemyCopterScript)spawn("copter", new Vector3(-40, 20, 80));
+		copter.onCopterSpawn(50, 0);
+		copter.Recycle();
+		Assert.Same(copter, spawn("copter", new Vector3(-40, 20, 80)));
+		copter.onCopterSpawn(50, 0);
+		EngineHost.Run(1f);
+		Assert.InRange(Distance(copter), 60, 80);
+
+		// A ship killed while it grows never fires.
+		ship = (EnemyShipScript)spawn("ship", new Vector3(60, -5, 100));
+		ship.onShipSpawn(50, 0);
+		EngineHost.Run(1.5f);
+		ship.setDamage(50);
+		EngineHost.Run(1.6f);
+		Assert.False(ship.fireScript.Muzzle.activeSelf);
+
+		// A commando's death takes the base steps (the tag) and stops its turn toward the player.
+		GameObject go = SceneKit.Make("Commando", null, typeof(BoxCollider), typeof(HealthScript), typeof(Animator));
+		EnemyCommandoScript commando = go.AddComponent<EnemyCommandoScript>();
+		commando.animator = go.GetComponent<Animator>();
+		commando.healthScript = go.GetComponent<HealthScript>();
+		commando.gunObject = go;
+		commando.recycleDelay = 2;
+		go.transform.position = p + new Vector3(50, 0, 0);
+		commando.onSpawn(50, 0);
+		commando.OnStartingFire();
+		commando.setDamage(50);
+		Assert.Equal("dead", go.tag);
+		EngineHost.Run(0.5f);
+		Assert.Equal(Quaternion.identity, go.transform.rotation);
 	}
 }
