@@ -60,7 +60,7 @@ public class CrocodileAnimator : MonoBehaviour {
 		// again.
 		_AnimationClip.wrapMode = looping ? WrapMode.Loop : WrapMode.Once; 
 
-		_Animation.Play ();
+		_Animation.Play (AnimationState_AnimationClip_Mapping[state]);
 	}
 
 

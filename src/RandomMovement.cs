@@ -72,6 +72,8 @@ public class RandomMovement : MonoBehaviour
 				}
 				else
 				{
+					isOnPath = false;
+					currentPathPercentage = 0;
 					SendMessage("AnimationEnded");			//send message to who ever is running this animation/movement class 
 				}			
 			}

@@ -5,11 +5,16 @@ public class TweenTests : GameTest
 {
 	class FiringCopter : EnemyCopterScript
 	{
-		public int fired;
+		public int fired, ended;
 
 		public override void OnStartingFire()
 		{
 			fired++;
+		}
+
+		void AnimationEnded()
+		{
+			ended++;
 		}
 	}
 
@@ -61,6 +66,15 @@ public class TweenTests : GameTest
 		looper.time = 2f;
 		looper.useSourceAsPath = true;
 		looper.loop = true;
+		RandomMovement once = SceneKit.Add<RandomMovement>("Once", null);
+		once.source = source;
+		once.time = 1f;
+		once.useSourceAsPath = true;
+		FiringCopter onceEnd = once.gameObject.AddComponent<FiringCopter>();
+		Animation clips = SceneKit.Add<Animation>("Crocodile", null);
+		clips.AddClip(new AnimationClip(), "Idle");
+		clips.AddClip(new AnimationClip(), "Die");
+		CrocodileAnimator crocodile = clips.gameObject.AddComponent<CrocodileAnimator>();
 		F22Script jet = SceneKit.Add<F22Script>("F22", null);
 		jet.WayPoints = new[] { source.transform.GetChild(0), source.transform.GetChild(1), source.transform.GetChild(2) };
 		EngineHost.EndBuild();
@@ -89,6 +103,11 @@ public class TweenTests : GameTest
 		near(0f, angle(tail.localEulerAngles.y), 1f);
 		near(c, walker.transform.position, 0.01f);
 		Assert.Equal(1, ((FiringCopter)walker.copter).fired);
+		// A path that does not loop tells its end once.
+		Assert.Equal(1, onceEnd.ended);
+		// The crocodile plays the clip of the state asked for.
+		crocodile.PlayAnimation(CrocodileAnimator.AnimationState.DIE, false);
+		Assert.True(clips["Die"].enabled);
 		EngineHost.Run(3f);
 		near(15f, angle(ship.transform.localEulerAngles.z), 0.5f);
 		EngineHost.Run(7f);
