@@ -250,7 +250,7 @@ public class BossAiScript : MonoBehaviour
         {
             yield return new WaitForSeconds(biteAttackInterval);
             baseShark.getPlayer().setDamage(biteDamageValue, false);
-            var roarCounter = UnityEngine.Random.Range(0, 1);
+            var roarCounter = UnityEngine.Random.Range(0, baseShark.roarSound.Length);
             Methods.playSound(baseShark.roarSound[roarCounter]);
         }
     }

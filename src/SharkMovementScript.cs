@@ -186,6 +186,7 @@ public class SharkMovementScript : MonoBehaviour
 
 		if (killShot)
 		{
+			movementSpeed = baseSpeed;
 			Movement = MovementType.KillShot;
 			riseKillshot ();
 		}
