@@ -338,10 +338,8 @@ public class Methods
 	{
 		Vector3 diff = target.position - transform.position;
 		Vector3 fwd = transform.forward;
-		Vector3 trFwd = target.forward;
 		
 		float angle = Vector3.Angle(fwd, diff);
-		float trGtAngle = Vector3.Angle(trFwd, -diff);
 		
 		if(angle < 5)
 		{
