@@ -168,33 +168,33 @@ namespace tk2dRuntime.TileMap
 					}
 					
 					// Fetch the sprite definition and its collider information
-					tk2dSpriteDefinition prefabT = tileMap.SpriteCollectionInst.spriteDefinitions[tile];
+					tk2dSpriteDefinition def = tileMap.SpriteCollectionInst.spriteDefinitions[tile];
 
                     // Local collider indices are offset by this base so they address this tile's
                     // vertices in the merged list.
                     int thisTileBase = cvertices.Count;
 
-					if( prefabT.colliderType == tk2dSpriteDefinition.ColliderType.Box )
+					if( def.colliderType == tk2dSpriteDefinition.ColliderType.Box )
 					{
 						// colliderVertices[0] is used as the centre and [1] as half extents.
 						// Example: centre (0.5, 0.5, 0), extents (0.5, 0.5, 0.2) give min (0, 0,
 						// -0.2) and max (1, 1, 0.2).
-						Vector3 p0 = prefabT.colliderVertices[0];
-						Vector3 p1 = prefabT.colliderVertices[1];
-						Vector3 minV = p0 - p1;
-						Vector3 maxV = p0 + p1;
-						Vector3[] v = new Vector3[8];
+						Vector3 center = def.colliderVertices[0];
+						Vector3 extents = def.colliderVertices[1];
+						Vector3 minV = center - extents;
+						Vector3 maxV = center + extents;
+						Vector3[] corners = new Vector3[8];
 						// Start box physics construction and get corners in local space
-						v[0] = new Vector3(minV.x, minV.y, minV.z); // -x, -y, -z
-						v[1] = new Vector3(minV.x, minV.y, maxV.z); // -x, -y, +z
-						v[2] = new Vector3(maxV.x, minV.y, minV.z); // +x, -y, -z
-						v[3] = new Vector3(maxV.x, minV.y, maxV.z); // +x, -y, +z
-						v[4] = new Vector3(minV.x, maxV.y, minV.z); // -x, +y, -z
-						v[5] = new Vector3(minV.x, maxV.y, maxV.z); // -x, +y, +z
-						v[6] = new Vector3(maxV.x, maxV.y, minV.z); // +x, +y, -z
-						v[7] = new Vector3(maxV.x, maxV.y, maxV.z); // +x, +y, +z
+						corners[0] = new Vector3(minV.x, minV.y, minV.z); // -x, -y, -z
+						corners[1] = new Vector3(minV.x, minV.y, maxV.z); // -x, -y, +z
+						corners[2] = new Vector3(maxV.x, minV.y, minV.z); // +x, -y, -z
+						corners[3] = new Vector3(maxV.x, minV.y, maxV.z); // +x, -y, +z
+						corners[4] = new Vector3(minV.x, maxV.y, minV.z); // -x, +y, -z
+						corners[5] = new Vector3(minV.x, maxV.y, maxV.z); // -x, +y, +z
+						corners[6] = new Vector3(maxV.x, maxV.y, minV.z); // +x, +y, -z
+						corners[7] = new Vector3(maxV.x, maxV.y, maxV.z); // +x, +y, +z
 						for (int i = 0; i < 8; ++i) {
-							Vector3 cv = BuilderUtil.ApplySpriteVertexTileFlags(tileMap, prefabT, v[i], tileFlipX, tileFlipY, tileRot90 );
+							Vector3 cv = BuilderUtil.ApplySpriteVertexTileFlags(tileMap, def, corners[i], tileFlipX, tileFlipY, tileRot90 );
 							cvertices.Add(cv + currTileStart);
 						}
 						
@@ -210,22 +210,21 @@ namespace tk2dRuntime.TileMap
 						
 						// Add indices to list for merged mesh
 						// These need to be added in reverse order if the face is flipped
-                        int[] cx = collIndices;
-                        for (int i = 0; i < cx.Length; ++i)
+                        for (int i = 0; i < collIndices.Length; ++i)
                         {
-                            int indexIndex = flipEvenOddIndex ? (cx.Length - 1 - i) : i;
-                            cindices.Add(thisTileBase + cx[indexIndex]);
+                            int indexIndex = flipEvenOddIndex ? (collIndices.Length - 1 - i) : i;
+                            cindices.Add(thisTileBase + collIndices[indexIndex]);
                         }
 					}
-					else if (prefabT.colliderType == tk2dSpriteDefinition.ColliderType.Mesh)
+					else if (def.colliderType == tk2dSpriteDefinition.ColliderType.Mesh)
 					{
-                        for (int i = 0; i < prefabT.colliderVertices.Length; ++i) {
-							Vector3 cv = BuilderUtil.ApplySpriteVertexTileFlags(tileMap, prefabT, prefabT.colliderVertices[i], tileFlipX, tileFlipY, tileRot90 );
+                        for (int i = 0; i < def.colliderVertices.Length; ++i) {
+							Vector3 cv = BuilderUtil.ApplySpriteVertexTileFlags(tileMap, def, def.colliderVertices[i], tileFlipX, tileFlipY, tileRot90 );
 							cvertices.Add(cv + currTileStart);
 						}
 						// Mesh colliders use colliderIndicesFwd; any other collider type adds no
 						// geometry.
-						int[] collIndices = prefabT.colliderIndicesFwd;
+						int[] collIndices = def.colliderIndicesFwd;
 						for (int i = 0; i < collIndices.Length; ++i)
                         {
                             int indexIndex = flipEvenOddIndex ? (collIndices.Length - 1 - i) : i;
@@ -352,18 +351,18 @@ namespace tk2dRuntime.TileMap
             int[] sortedFaceIndices = new int[indices.Length];
             for(int i = 0; i < indices.Length; i += 3)
             {
-                int[] temp = new int[3] 
+                int[] face = new int[3] 
                 {
                     indices[i + 0],
                     indices[i + 1],
                     indices[i + 2]
                 };
 
-                System.Array.Sort(temp);
+                System.Array.Sort(face);
 
-                sortedFaceIndices[i + 0] = temp[0];
-                sortedFaceIndices[i + 1] = temp[1];
-                sortedFaceIndices[i + 2] = temp[2];
+                sortedFaceIndices[i + 0] = face[0];
+                sortedFaceIndices[i + 1] = face[1];
+                sortedFaceIndices[i + 2] = face[2];
             }
 
             // Each entry holds the start offset of a face in indices, always a multiple of 3. This

@@ -19,7 +19,7 @@ namespace tk2dRuntime.TileMap
             Object[] spawnedPrefabs = tileMap.data.tilePrefabs;
             // The per-tile fallback colour is white unless colouring is on and a colour channel
             // exists.
-            Color32 colorToUse = (Color32)((useColor && tileMap.ColorChannel != null) ? tileMap.ColorChannel.clearColor : Color.white);
+            Color32 colorToUse = (useColor && tileMap.ColorChannel != null) ? tileMap.ColorChannel.clearColor : Color.white;
 
             // turn off colours per vertex if we need, we may have generated a ton of data but thats ok
             if (colorChunk == null || colorChunk.colors.Length == 0)
@@ -54,26 +54,26 @@ namespace tk2dRuntime.TileMap
                 float ifx = ((baseY + iy_c) % 2) * tileOffsetX;
                 for (int ix_c = ix; ix_c != ixEnd; ix_c += ixStep)
                 {
-                    int tile = rawTiles[iy_c * tileMap.partitionSizeX + ix_c];
+                    int rawTile = rawTiles[iy_c * tileMap.partitionSizeX + ix_c];
 
                     // may have flags or prefab stuff in here
-                    int rawTile = BuilderUtil.GetTileFromRawTile(tile);
+                    int tile = BuilderUtil.GetTileFromRawTile(rawTile);
 					
                     // get a tile's flipXY and rot90 setting
                     bool tileFlipX = false, tileFlipY = false, tileRot90 = false; // clear flags
-                    tileFlipX = BuilderUtil.IsRawTileFlagSet(tile, tk2dTileFlags.FlipX);
-                    tileFlipY = BuilderUtil.IsRawTileFlagSet(tile, tk2dTileFlags.FlipY);
-                    tileRot90 = BuilderUtil.IsRawTileFlagSet(tile, tk2dTileFlags.Rot90);
+                    tileFlipX = BuilderUtil.IsRawTileFlagSet(rawTile, tk2dTileFlags.FlipX);
+                    tileFlipY = BuilderUtil.IsRawTileFlagSet(rawTile, tk2dTileFlags.FlipY);
+                    tileRot90 = BuilderUtil.IsRawTileFlagSet(rawTile, tk2dTileFlags.Rot90);
 
 					Vector3 currTileStart = new Vector3(tileSize.x * (ix_c + ifx), tileSize.y * (iy_c + 0), 0.0f);
 					
-                    if ((rawTile < 0 || rawTile >= numTilesInSpritesheet) ||
-                        (skipPrefabs && spawnedPrefabs[rawTile])) {
+                    if ((tile < 0 || tile >= numTilesInSpritesheet) ||
+                        (skipPrefabs && spawnedPrefabs[tile])) {
                         continue;
                     }
 					
 					// get the sprite to render
-                    tk2dSpriteDefinition def = tileMap.SpriteCollectionInst.spriteDefinitions[rawTile];
+                    tk2dSpriteDefinition def = tileMap.SpriteCollectionInst.spriteDefinitions[tile];
 					
 					// get ready to build the vertex data
                     int currIndex = vlist.Count;
@@ -93,10 +93,10 @@ namespace tk2dRuntime.TileMap
 							// tile maps the tile onto 0..1. Example: tile width 1 and a vertex 0.5
 							// right of centre give lerpLeft 1, the full right-hand colour.
 							// Clamping gives overhanging vertices the edge colour.
-							Vector3 floored = op - def.untrimmedBoundsData[0];
-							Vector3 flooring = floored + (tileMap.data.tileSize * 0.5f);
-							float lerpLeft = Mathf.Clamp01(flooring.x / tileMap.data.tileSize.x);
-							float lerpTop = Mathf.Clamp01(flooring.y / tileMap.data.tileSize.y); 
+							Vector3 offsetFromCenter = op - def.untrimmedBoundsData[0];
+							Vector3 offsetInTile = offsetFromCenter + (tileMap.data.tileSize * 0.5f);
+							float lerpLeft = Mathf.Clamp01(offsetInTile.x / tileMap.data.tileSize.x);
+							float lerpTop = Mathf.Clamp01(offsetInTile.y / tileMap.data.tileSize.y); 
 							
 							// weighted average
 							Color newColor = Color.Lerp(Color.Lerp(topLeft, topRight, lerpLeft), Color.Lerp(bottomLeft, bottomRight, lerpLeft), lerpTop);
