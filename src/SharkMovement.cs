@@ -284,12 +284,12 @@ public class SharkMovement : MonoBehaviour
         RaycastHit SharkRayHit;
         Bounds bounds = FocalObject.parent.renderer.bounds;
         bounds.Expand(5f * XZScale);
-        float temp = (bounds.size.x > bounds.size.z) ? bounds.size.x : bounds.size.z;
+        float boatLength = (bounds.size.x > bounds.size.z) ? bounds.size.x : bounds.size.z;
 
-        if (Vector3.Distance(transform.position, FocalObject.parent.position) < temp)
+        if (Vector3.Distance(transform.position, FocalObject.parent.position) < boatLength)
         {
             StopCoroutine("MoveAround");
-            StartCoroutine("MoveAround", temp);
+            StartCoroutine("MoveAround", boatLength);
         }
     }
 

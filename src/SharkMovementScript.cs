@@ -85,7 +85,7 @@ public class SharkMovementScript : MonoBehaviour
 
 	#region Boss
 
-	private float mul = 1;
+	private float waveSign = 1;
 	private float wave = 0.5f;
 	private bool stopBoss;
 	private int bossAttackCount;
@@ -169,9 +169,9 @@ public class SharkMovementScript : MonoBehaviour
 		}
 	}
 
-    public void startMovement(bool ksParam)
+    public void startMovement(bool isKillShot)
     {
-		killShot = ksParam;
+		killShot = isKillShot;
 
 		hasHit = false;
         hasJumped = false;
@@ -283,7 +283,7 @@ public class SharkMovementScript : MonoBehaviour
 			
 			hitLogic();
 
-			Vector3 fwd = new Vector3(transform.forward.x + (mul * wave), transform.forward.y, transform.forward.z);
+			Vector3 fwd = new Vector3(transform.forward.x + (waveSign * wave), transform.forward.y, transform.forward.z);
 			transform.position += fwd * movementSpeed * Time.deltaTime;
 			
 			wave -= Time.deltaTime;
@@ -291,7 +291,7 @@ public class SharkMovementScript : MonoBehaviour
 			if(wave <= 0)
 			{
 				wave = 0.5f;
-				mul *= -1;
+				waveSign *= -1;
 			}
 			yield return Methods._sync(this);		
 		}
@@ -346,14 +346,13 @@ public class SharkMovementScript : MonoBehaviour
 
 				yield return new WaitForSeconds(0.6f);
 				Debug.Log("Set slow mo");
-				Time.timeScale = 0.1f;
-				yield return new WaitForSeconds(killshotDelay * 0.1f);
+				Time.timeScale = Constants.SLOW_MO_SCALE;
+				yield return new WaitForSeconds(killshotDelay * Constants.SLOW_MO_SCALE);
 				stopAnimation();
 				hasJumped = true;
 			}
 			
-			Vector3 fwd = new Vector3(transform.forward.x, transform.forward.y, transform.forward.z);
-			transform.position += fwd * movementSpeed * Time.deltaTime;
+			transform.position += transform.forward * movementSpeed * Time.deltaTime;
 			
 			yield return Methods._sync(this);
 		}
@@ -551,8 +550,7 @@ public class SharkMovementScript : MonoBehaviour
 
 	void simpleBossSeeBack()
 	{
-		Vector3 eulerAngles = transform.eulerAngles;
-		LeanTween.rotateY(gameObject, eulerAngles.y - 180, 1).setOnComplete(simpleSeeComplete);
+		LeanTween.rotateY(gameObject, transform.eulerAngles.y - 180, 1).setOnComplete(simpleSeeComplete);
 	}
 
 	void simpleSeeComplete()
@@ -561,8 +559,7 @@ public class SharkMovementScript : MonoBehaviour
 
 	void simpleBossSeeBackLookAt()
 	{
-		Vector3 eulerAngles = transform.eulerAngles;
-		LeanTween.rotateY(gameObject, eulerAngles.y + 120, 1).setOnComplete(simpleSeeLookAtComplete);
+		LeanTween.rotateY(gameObject, transform.eulerAngles.y + 120, 1).setOnComplete(simpleSeeLookAtComplete);
 	}
 
 	void simpleSeeLookAtComplete()
@@ -607,8 +604,7 @@ public class SharkMovementScript : MonoBehaviour
 	
 	void seeBack()
 	{
-		Vector3 t = transform.eulerAngles;
-		transform.eulerAngles = new Vector3(0, t.y - 180, 0);	
+		transform.eulerAngles = new Vector3(0, transform.eulerAngles.y - 180, 0);	
 	}
 
 	public void stopMovement()
