@@ -12,9 +12,9 @@ public class SingeltonBase<T> : MonoBehaviour where T : Component {
 				_instance = FindObjectOfType(typeof(T)) as T;
 				if(_instance == null)
 				{
-					GameObject obj = new GameObject();
-					obj.hideFlags = HideFlags.HideAndDontSave;
-					_instance = obj.AddComponent(typeof(T)) as T;
+					GameObject singletonObject = new GameObject();
+					singletonObject.hideFlags = HideFlags.HideAndDontSave;
+					_instance = singletonObject.AddComponent(typeof(T)) as T;
 				}
 			}
 			return _instance;

@@ -142,8 +142,8 @@ public class StoreTutorial : MonoBehaviour {
 		enableCollider(btnPlay.gameObject, true);
 	}
 	
-	private void enableCollider(GameObject btn, bool flag)
+	private void enableCollider(GameObject btn, bool isEnabled)
 	{
-		btn.collider.enabled = flag;
+		btn.collider.enabled = isEnabled;
 	}
 }

@@ -59,9 +59,9 @@ public class TopBarScript : MonoBehaviour
         btnBack.OnClick -=OnBackClicked;
     }
 
-    void OnCashGemsBought(int c)
+    void OnCashGemsBought(int amount)
     {
-        print("Coins bought" +c.ToString());
+        print("Coins bought" +amount.ToString());
         updateCashAndGems();
     }
 
@@ -191,23 +191,23 @@ public class TopBarScript : MonoBehaviour
     }
 
     
-    public void energyBarUpdate(bool flag) {
-        isEnergyBarUpdating = flag;
+    public void energyBarUpdate(bool isUpdating) {
+        isEnergyBarUpdating = isUpdating;
     }
 	
 	void updateXp()
 	{
-        int currentXpxXp = PreferenceManager.getPlayerXP() - STATCONSTANTS.getPrevMaxXp();
-        int maxXPXp = STATCONSTANTS.getCurrentMaxXp()  - STATCONSTANTS.getPrevMaxXp();
-        float xp =0;
+        int xpInLevel = PreferenceManager.getPlayerXP() - STATCONSTANTS.getPrevMaxXp();
+        int xpLevelSpan = STATCONSTANTS.getCurrentMaxXp()  - STATCONSTANTS.getPrevMaxXp();
+        float xpFraction =0;
           
-        if( currentXpxXp != 0)
+        if( xpInLevel != 0)
         {    
-        xp = ((float) (currentXpxXp))/maxXPXp;
+        xpFraction = ((float) (xpInLevel))/xpLevelSpan;
         }
        
-        Vector3 v = xpBar.transform.localScale;
-		xpBar.transform.localScale = new Vector3(xp, v.y, v.z);
+        Vector3 scale = xpBar.transform.localScale;
+		xpBar.transform.localScale = new Vector3(xpFraction, scale.y, scale.z);
 	}
    
 }

@@ -104,7 +104,7 @@ public class TutorialScript : MonoBehaviour {
 		case 3:
 			Invoke("showKillShotDialog", 3f);
 			break;
-		case 4:
+		case TOTAL_ENEMIES:
 			Invoke("showTutorialCompleteDialog", 2f);
 			break;
 		}
@@ -177,8 +177,8 @@ public class TutorialScript : MonoBehaviour {
 		enableCollider(btnPowerUp, true);
 	}
 	
-	private void enableCollider(GameObject btn, bool flag)
+	private void enableCollider(GameObject btn, bool isEnabled)
 	{
-		btn.collider.enabled = flag;
+		btn.collider.enabled = isEnabled;
 	}
 }

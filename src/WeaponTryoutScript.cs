@@ -3,7 +3,7 @@ using UnityEngine;
 public class WeaponTryoutScript : MonoBehaviour
 { 
     public tk2dUIItem btnOkay;
-    bool checkFlag;
+    bool foundLockedGun;
     private const int TRYOUT_WEAPON_ID = 2;
     private const int TOTAL_WEAPONS = 4;
     private const int DIALOG_SHOW_AFTER_EVERY_X_LEVEL = 6;
@@ -24,13 +24,13 @@ public class WeaponTryoutScript : MonoBehaviour
        {
             if(!PreferenceManager.getIsGunUnLocked(i))
             {
-                checkFlag = true;
+                foundLockedGun = true;
                 PreferenceManager.CurrentWeaponTryout = i;
                 break;
             }
         }
         
-        if(!checkFlag)
+        if(!foundLockedGun)
         {
             this.gameObject.SetActive(false);
             return;
