@@ -8,7 +8,7 @@ public class AsLevelManager
 {
 	private const int MINIMUM_ENEMIES = 15;
 	private const int MAXIMUM_ENEMIES = 150;
-	private const int TOTAL_ENEMIES = 4;
+	private const int ENEMY_TYPE_COUNT = 4;
 	public const int BOSS_SHOW_LEVEL = 5;
 
 	private const float BOSS_BASE_HEALTH = 1500f;
@@ -20,7 +20,7 @@ public class AsLevelManager
 	private int[] unitUnlockLevelArray = new int[]{1, 3, 5, 7, 9, 12, 15};
 	private int[] unitStartingCountArray = new int[]{3, 1, 1, 1, 1, 1, 1};
 	private int[] unitIncrementCountArray = new int[]{3, 4, 6, 7, 8, 8, 10};
-	private int[] individualEnemyCount = new int[4];
+	private int[] individualEnemyCount = new int[ENEMY_TYPE_COUNT];
 	private bool isBossLvl;
 	private float currentBossHealth;
 	private int currentLevel;
@@ -63,7 +63,7 @@ public class AsLevelManager
 		
 		int counter  = 0;
 		
-		for(int i = 0 ; i < TOTAL_ENEMIES ; i++){
+		for(int i = 0 ; i < ENEMY_TYPE_COUNT ; i++){
 			for(int j = 0 ; j < individualEnemyCount[i] ; j++){
 				enemySpawnId[counter] = i;
 				counter++;
@@ -113,7 +113,7 @@ public class AsLevelManager
 	}
 
 	private void calculateStrategy(){
-		for(int i = 0 ; i < TOTAL_ENEMIES ; i++){
+		for(int i = 0 ; i < ENEMY_TYPE_COUNT ; i++){
 			if(isEnemyUnlocked(i)){
 				// Integer division. Level 7: type 0 gets 3+7/3=5, types 1–3 get 1+7/4, 1+7/6 and
 				// 1+7/7, which is 2 each, so there are 11 in total.
@@ -129,7 +129,7 @@ public class AsLevelManager
 	}
 
 	private void calculateHealth(){
-		currentHealthArray = new float[4];
+		currentHealthArray = new float[ENEMY_TYPE_COUNT];
 		
 		for(int i = 0 ; i < currentHealthArray.Length ; i++){
 			// Only the first four table entries are used. Level 7, type 0: 2*(24 + 6/24 + 0) =
@@ -155,17 +155,17 @@ public class AsLevelManager
 	public int calculateStagebonus(float healthPercent){
 		// The result ranges from 2 to 8: 2 as a base, +2 at 70% health or more, +4 on a boss
 		// level.
-		int rewardMultiplier = 2;
-		if(healthPercent >= 70f) rewardMultiplier+= 2;
-		if(IsBossLevel()) rewardMultiplier += 4;
+		int stageBonus = STATCONSTANTS.BONUS_LEVEL_COMPLETION;
+		if(healthPercent >= 70f) stageBonus+= STATCONSTANTS.BONUS_GOOD_HEALTH;
+		if(IsBossLevel()) stageBonus += STATCONSTANTS.BONUS_BOSS_LEVEL;
 		
-		return rewardMultiplier;
+		return stageBonus;
 	}
 	
 	public int calculateStageCompletionCash(){
-		float multiplier = Methods.getRandomNumber(500, 700) / 1000f; // .5 - .7
+		float multiplier = Methods.getRandomNumber(STATCONSTANTS.MIN_LIMIT, STATCONSTANTS.MAX_LIMIT) / STATCONSTANTS.DIVIDER; // .5 - .7
 
-		float totalXP = Constants.killcount_shark1 * getEnemyHealth(0) +
+		float killedEnemyHealth = Constants.killcount_shark1 * getEnemyHealth(0) +
 						Constants.killcount_shark2 * getEnemyHealth(1) + 
 						Constants.killcount_shark3 * getEnemyHealth(2) +
 						Constants.killcount_shark4 * getEnemyHealth(3) ;
@@ -173,7 +173,7 @@ public class AsLevelManager
 	
 		// The value is cut to an int before doubling, so the cash is always even before any boss
 		// bonus.
-		int earnedCash =  (int)(multiplier * totalXP) * 2;
+		int earnedCash =  (int)(multiplier * killedEnemyHealth) * 2;
 		if(IsBossLevel())
 			earnedCash += (int)getBossHealth();
 

@@ -66,9 +66,9 @@ public class BaseSharkScript : MonoBehaviour {
 		Methods.playSound (biteSound);
 	}
 
-	public void setTutorialHealth(float pVal)
+	public void setTutorialHealth(float pHealth)
 	{
-		health = pVal;
+		health = pHealth;
 	}
 
 	public void onSpawn(float pHealth, bool isKillShot)
@@ -229,7 +229,7 @@ public class BaseSharkScript : MonoBehaviour {
 
 	public virtual void playDeathAnimation()
 	{
-		if(movement != null && movement.IsKillShot && Time.timeScale == 0.1f)
+		if(movement != null && movement.IsKillShot && Time.timeScale == Constants.SLOW_MO_SCALE)
 		{
 			Time.timeScale = 1;
 			Debug.Log("Scale set back");
@@ -249,7 +249,7 @@ public class BaseSharkScript : MonoBehaviour {
 		}
 
 		anim.playAnimation(SnakeAnimator.AnimState.DEATH, false);
-		Vector3 posForParticle = new Vector3(transform.position.x, 6.5f, transform.position.z);
+		Vector3 posForParticle = new Vector3(transform.position.x, Constants.BLOOD_Y, transform.position.z);
 		PoolHandler.Instance.animateBloodEffect(posForParticle);
 		LeanTween.cancel(targetSprite);
 		targetSprite.SetActive (false);

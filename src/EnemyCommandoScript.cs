@@ -15,7 +15,7 @@ public class EnemyCommandoScript : EnemyScript
 		// The rest scale is taken once here, so every shot squashes from the same base, e.g.
 		// (1,1,1) to (0.7,1.3,1), and tweens back in 0.3 s.
 		baseGunScale = gunObject.transform.localScale;
-		animator.SetInteger("State", 2);
+		animator.SetInteger("State", ANIMSTATES.SOLDIER.FIRE);
 		StartCoroutine("moveHead");
 	}
 
@@ -32,8 +32,8 @@ public class EnemyCommandoScript : EnemyScript
 		StopCoroutine("moveHead");
 
 		// Adds a random 8 to 12 bonus, as Methods.getRandomNumber returns it.
-		Constants.killBonus += Methods.getRandomNumber(8, 12);
-		animator.SetInteger("State", 3);
+		Constants.killBonus += Methods.getRandomNumber(STATCONSTANTS.BONUS_COMANDER_MIN, STATCONSTANTS.BONUS_COMANDER_MAX);
+		animator.SetInteger("State", ANIMSTATES.SOLDIER.DEATH);
 		
 	
 	}
@@ -47,8 +47,8 @@ public class EnemyCommandoScript : EnemyScript
 		while (true)
 		{
 			yield return new WaitForEndOfFrame();
-			Quaternion q = Quaternion.LookRotation(getTarget().transform.position - transform.position);
-			transform.rotation = Quaternion.RotateTowards(transform.rotation, q, speed * Time.deltaTime);
+			Quaternion targetRotation = Quaternion.LookRotation(getTarget().transform.position - transform.position);
+			transform.rotation = Quaternion.RotateTowards(transform.rotation, targetRotation, speed * Time.deltaTime);
 			yield return Methods._sync(this);
 		}
 	}

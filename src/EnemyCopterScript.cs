@@ -10,7 +10,7 @@ public class EnemyCopterScript : EnemyScript {
 	public override void playDeathAnimation()
 	{
 		base.playDeathAnimation();
-		Constants.killBonus += Methods.getRandomNumber(17, 20);
+		Constants.killBonus += Methods.getRandomNumber(STATCONSTANTS.BONUS_COPTER_MIN, STATCONSTANTS.BONUS_COPTER_MAX);
 		StopCoroutine("rotateAroundPlayer");
 
 		LeanTween.rotateY(gameObject, 360 * 3, 3);

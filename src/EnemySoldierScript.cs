@@ -56,7 +56,7 @@ public class EnemySoldierScript : EnemyScript
         HeadArea.SetActive(false);
 
         // Kill bonus of 5 to 7.
-        Constants.killBonus += Methods.getRandomNumber(5, 7);
+        Constants.killBonus += Methods.getRandomNumber(STATCONSTANTS.BONUS_SOLDIER_MIN, STATCONSTANTS.BONUS_SOLDIER_MAX);
 		clip = anim.GetClip("soldierDieFront");
 		anim.clip = clip;
 		anim.Play();

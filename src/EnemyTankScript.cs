@@ -48,8 +48,8 @@ public class EnemyTankScript : EnemyScript
 		while (true)
 		{
 			yield return new WaitForEndOfFrame();
-			Quaternion q = Quaternion.LookRotation(getTarget().transform.position - tankTop.transform.position);
-			tankTop.transform.rotation = Quaternion.RotateTowards(tankTop.transform.rotation, q, speed * Time.deltaTime);
+			Quaternion targetRotation = Quaternion.LookRotation(getTarget().transform.position - tankTop.transform.position);
+			tankTop.transform.rotation = Quaternion.RotateTowards(tankTop.transform.rotation, targetRotation, speed * Time.deltaTime);
 			yield return Methods._sync(this);
 		}
 	}
@@ -57,7 +57,7 @@ public class EnemyTankScript : EnemyScript
 	{
 		base.playDeathAnimation();
 		// Kill bonus of 10 to 16.
-		Constants.killBonus += Methods.getRandomNumber(10, 16);
+		Constants.killBonus += Methods.getRandomNumber(STATCONSTANTS.BONUS_TANK_MIN, STATCONSTANTS.BONUS_TANK_MAX);
 		particles.emit = true;
 		
 	}
