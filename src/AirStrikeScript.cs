@@ -79,11 +79,11 @@ public class AirStrikeScript : MonoBehaviour {
 				for(int i=0;i<mTotalBombs;i++){
 
 					//Instantiate
-					float sign = UnityEngine.Random.Range(0, 100) > 50 ? -1 : 1;
-					float sign2 = UnityEngine.Random.Range(0, 100) > 50 ? -1 : 1;
+					float zTiltSign = UnityEngine.Random.Range(0, 100) > 50 ? -1 : 1;
+					float xTiltSign = UnityEngine.Random.Range(0, 100) > 50 ? -1 : 1;
 					// Each bomb gets a random tilt of up to 15 degrees on x and z, and it falls
 					// along its own down axis, so the salvo spreads.
-					AirStrikeBomb bomb = ObjectPoolExtensions.Spawn<AirStrikeBomb>(bombPrefab, jet.transform.position, Quaternion.Euler(sign2 * UnityEngine.Random.Range(0f, MAX_THROW_ANGLE), 0, sign*UnityEngine.Random.Range(0f, MAX_THROW_ANGLE)));
+					AirStrikeBomb bomb = ObjectPoolExtensions.Spawn<AirStrikeBomb>(bombPrefab, jet.transform.position, Quaternion.Euler(xTiltSign * UnityEngine.Random.Range(0f, MAX_THROW_ANGLE), 0, zTiltSign*UnityEngine.Random.Range(0f, MAX_THROW_ANGLE)));
 					bomb.dropBomb(player.transform.position.y);
 				}
 

@@ -33,7 +33,7 @@ public class BossAiScript : MonoBehaviour
         AttackBite
     }
 
-    protected int apc;
+    protected int attackPatternIndex;
     protected AiStates currentAiState = AiStates.Move;
     protected GameObject targetObject;
     protected Transform targetTransform;
@@ -53,7 +53,7 @@ public class BossAiScript : MonoBehaviour
     /// <summary>
     /// Cast to AiStates, this repeats hit, spit, bite, spit.
     /// </summary>
-    public readonly int[] attackPattern = { 2, 3, 4, 3 };
+    public readonly int[] attackPattern = { (int)AiStates.AttackHit, (int)AiStates.AttackSpit, (int)AiStates.AttackBite, (int)AiStates.AttackSpit };
 
     void Awake()
     {
@@ -156,7 +156,7 @@ public class BossAiScript : MonoBehaviour
                     // next iteration.
                     if (!hasAttacked && distanceFromTarget <= attackDistance)
                     {
-                        currentAiState = (AiStates)attackPattern[apc];
+                        currentAiState = (AiStates)attackPattern[attackPatternIndex];
 
                         // Hit and spit first sink 30 units over 2 seconds; bite starts from the
                         // current height.
@@ -167,14 +167,14 @@ public class BossAiScript : MonoBehaviour
                         }
                         setAttackStates(currentAiState);
                         hasAttacked = true;
-                        apc++;
-                        if (apc == attackPattern.Length)
+                        attackPatternIndex++;
+                        if (attackPatternIndex == attackPattern.Length)
                         {
-                            apc = 0;
+                            attackPatternIndex = 0;
                         }
                         // The range for the next attack is chosen here, overriding the inspector
                         // value: 50 if it is a hit, 110 otherwise.
-                        if (attackPattern[apc] == (int)AiStates.AttackHit)
+                        if (attackPattern[attackPatternIndex] == (int)AiStates.AttackHit)
                         {
                             attackDistance = 50;
                         }
@@ -250,8 +250,8 @@ public class BossAiScript : MonoBehaviour
         {
             yield return new WaitForSeconds(biteAttackInterval);
             baseShark.getPlayer().setDamage(biteDamageValue, false);
-            var roarCounter = UnityEngine.Random.Range(0, baseShark.roarSound.Length);
-            Methods.playSound(baseShark.roarSound[roarCounter]);
+            var roarIndex = UnityEngine.Random.Range(0, baseShark.roarSound.Length);
+            Methods.playSound(baseShark.roarSound[roarIndex]);
         }
     }
 

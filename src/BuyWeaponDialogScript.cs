@@ -35,11 +35,11 @@ public class BuyWeaponDialogScript : MonoBehaviour
 
     void OnYesClicked()
     {
-      int disprice =   Mathf.RoundToInt(STATCONSTANTS.gunCoinPrice[currentModelId-1] * DISCOUNT_PERCENTAGE/100);
-        if ( PreferenceManager.getPlayerCoins() >= disprice)
+      int discountedPrice =   Mathf.RoundToInt(STATCONSTANTS.gunCoinPrice[currentModelId-1] * DISCOUNT_PERCENTAGE/100);
+        if ( PreferenceManager.getPlayerCoins() >= discountedPrice)
         {
             PreferenceManager.setIsGunUnLocked(currentModelId, true);
-            PreferenceManager.decrementPlayerCoins(disprice);
+            PreferenceManager.decrementPlayerCoins(discountedPrice);
         }
         else
         {

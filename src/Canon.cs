@@ -131,9 +131,9 @@ public class Canon : MonoBehaviour {
 	}
 
 	private void straightFire () {
-		Bullet b = getBullet ();
-		b.shootSpeed = bulletSpeed;
-		b.fire ();
+		Bullet bullet = getBullet ();
+		bullet.shootSpeed = bulletSpeed;
+		bullet.fire ();
 	}
 
 	/// <summary>
@@ -153,9 +153,9 @@ public class Canon : MonoBehaviour {
 			target = GameObject.FindGameObjectWithTag(Constants.T_PLAYER).gameObject;
 		}
 
-		Bullet b = getBullet ();
-		b.shootSpeed = bulletSpeed;							
-		b.startFollowShot(target, bulletSpeed, followShotTolerance);
+		Bullet bullet = getBullet ();
+		bullet.shootSpeed = bulletSpeed;							
+		bullet.startFollowShot(target, bulletSpeed, followShotTolerance);
 	}
 
 	/// <summary>
@@ -163,11 +163,11 @@ public class Canon : MonoBehaviour {
 	/// </summary>
 	/// <returns>The bullet.</returns>
 	private Bullet getBullet(){
-		Bullet b = ObjectPoolExtensions.Spawn<Bullet>(bulletPrefab, BulletTransform.position, BulletTransform.rotation);
+		Bullet bullet = ObjectPoolExtensions.Spawn<Bullet>(bulletPrefab, BulletTransform.position, BulletTransform.rotation);
 		// Side and damage are passed on every spawn, because the bullet may be a reused pooled
 		// instance.
-		b.onSpawn(isPlayerBullet, mBulletDamage);
-		return b;
+		bullet.onSpawn(isPlayerBullet, mBulletDamage);
+		return bullet;
 	}
 
 	private void setBulletDmaage(){

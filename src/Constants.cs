@@ -161,9 +161,7 @@ public class Constants {
 
         // Returns radians between -pi and pi from the +x axis, destination first; for example,
         // (0,1) from (0,0) gives pi/2.
-        float a = Mathf.Atan2(deltaY, deltaX);
-
-        return a;
+        return Mathf.Atan2(deltaY, deltaX);
     }
 
     // Resets the values before the scene launch
