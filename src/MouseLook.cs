@@ -40,7 +40,7 @@ public class MouseLook : MonoBehaviour {
 	FingerGestures.SwipeDirection direction;
 	bool isTouchOver = true;
 	float rotationX = 0F;
-	float tempX ,tempY;
+	float deltaX ,deltaY;
 	bool SwitchMuzzle=true;
 	Animator Left, Right;
 
@@ -404,7 +404,7 @@ public class MouseLook : MonoBehaviour {
 		float delay = getAirgunRate(CurrentGun);
 		if(delay < 90) //reducing firing rate 
 		{
-			FIRE_RATE = 1 - ((float)delay * 0.01f);
+			FIRE_RATE = 1 - (delay * 0.01f);
 		}
 		else
 		{
@@ -418,7 +418,7 @@ public class MouseLook : MonoBehaviour {
                        
 		float fireRate = FIRE_RATE;
 		
-		if(Time.timeScale == 0.1f)
+		if(Time.timeScale == Constants.SLOW_MO_SCALE)
 		{
 			fireRate = fireRate/10;
 		}
@@ -447,15 +447,15 @@ public class MouseLook : MonoBehaviour {
 		float reloadTime = AirGunReloadtime;
 		float bulletDelay = 0.1f;
 		
-		if(Time.timeScale == 0.1f)
+		if(Time.timeScale == Constants.SLOW_MO_SCALE)
 		{
 			reloadTime = reloadTime/10;
 			bulletDelay = bulletDelay/10;
 		}
 
-		for(int B =0;B<5;B++)
+		for(int i =0;i<5;i++)
 		{
-			bullets[B].gameObject.SetActive(false);
+			bullets[i].gameObject.SetActive(false);
 		}
 
 		yield return new WaitForSeconds(bulletDelay);
@@ -475,7 +475,7 @@ public class MouseLook : MonoBehaviour {
 	{
 		float txtEffectTime = BLOODSPLAT_DISABLE_TIME;
 		
-		if(Time.timeScale == 0.1f)
+		if(Time.timeScale == Constants.SLOW_MO_SCALE)
 		{
 			txtEffectTime = txtEffectTime/10;
 		}
@@ -492,7 +492,7 @@ public class MouseLook : MonoBehaviour {
 	{
 		float reloadTime = AirGunReloadtime;
 		
-		if(Time.timeScale == 0.1f)
+		if(Time.timeScale == Constants.SLOW_MO_SCALE)
 		{
 			reloadTime = reloadTime/10;
 		}
@@ -650,13 +650,13 @@ public class MouseLook : MonoBehaviour {
 		if (axes == RotationAxes.MouseXAndY) 
 		{		
 			float timeChange = Time.deltaTime;
-			if(Time.timeScale == 0.1f)
+			if(Time.timeScale == Constants.SLOW_MO_SCALE)
 			{
 				timeChange = timeChange * 10;
 			}
-			tempX = (gesture.DeltaMove.x) * (timeChange * sensitivity);
-			tempY = (gesture.DeltaMove.y) * (timeChange * sensitivity);
-			rotationX = rotationX + tempX;
+			deltaX = (gesture.DeltaMove.x) * (timeChange * sensitivity);
+			deltaY = (gesture.DeltaMove.y) * (timeChange * sensitivity);
+			rotationX = rotationX + deltaX;
 			if(rotationX < MinRotationX)
 			{
 				rotationX = MinRotationX;
@@ -666,7 +666,7 @@ public class MouseLook : MonoBehaviour {
 				rotationX = maxRotationX;				
 			}
 			
-			rotationY = rotationY + tempY;
+			rotationY = rotationY + deltaY;
 			rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
 			if(rotationY < MinRotationY)
 			{
@@ -677,8 +677,7 @@ public class MouseLook : MonoBehaviour {
 				rotationY = maxRotationY;				
 			}
 			
-			Vector3 a = new Vector3 (-rotationY,rotationX,0);
-			transform.localEulerAngles = a ;
+			transform.localEulerAngles = new Vector3 (-rotationY,rotationX,0);
 		}
 		
 	}

@@ -284,7 +284,7 @@ public class NewStoreScript : MonoBehaviour {
 		if(PreferenceManager.getPlayerCash() >= cost)
 		{
 			GA.API.Design.NewEvent("Level" + PreferenceManager.getLevelNumber().ToString() + ":Upgrade:Health");
-			PreferenceManager.UpdatePlayerHealth(10);
+			PreferenceManager.UpdatePlayerHealth(SC.HEALTH_STEP);
 			PreferenceManager.decrementPlayerCash(cost);
 			updateHealthStabilityText();
 
@@ -556,22 +556,22 @@ public class NewStoreScript : MonoBehaviour {
 	
 	public int getHealthCost ()
 	{
-		return 700 + ((PreferenceManager.getPlayeHealth() - 100) / 10) * 700;
+		return SC.HEALTH_BASE_COST + ((PreferenceManager.getPlayeHealth() - SC.INITIAL_HEALTH) / SC.HEALTH_STEP) * SC.HEALTH_STEP_COST;
 	}
 
 	public int getInvulCost()
 	{
-		return 11 + PreferenceManager.getInvisiabilityLevel()*getPowerCoinStep(PreferenceManager.getInvisiabilityLevel());
+		return SC.BASE_PRICE_INVUL + PreferenceManager.getInvisiabilityLevel()*getPowerCoinStep(PreferenceManager.getInvisiabilityLevel());
 	}
 	
 	private int getPowerCoinStep(int powerLevel)
 	{
-		if(powerLevel >= 12)
-			return 4;
-		else if(powerLevel >= 6)
-			return 3;
+		if(powerLevel >= SC.P_LEVEL_3)
+			return SC.PRICE_STEPPING_POWER_ADVANCED;
+		else if(powerLevel >= SC.P_LEVEL_2)
+			return SC.PRICE_STEPPING_POWER_INTERMEDIATE;
 		
-		return 2;
+		return SC.PRICE_STEPPING_POWER_PRIMARY;
 	}
 	
 	public float getReloadTime(int id)
@@ -659,7 +659,7 @@ public class NewStoreScript : MonoBehaviour {
 		
 		float damagePercentage = (damage - minDamage)/(maxDamage-minDamage);
 		
-		float price = (float)Mathf.Ceil(STATCONSTANTS.GunDamageBasePrice[id-1] + 
+		float price = Mathf.Ceil(STATCONSTANTS.GunDamageBasePrice[id-1] + 
 			damagePercentage * STATCONSTANTS.GunDamagePriceStep[id-1]); 
 		
 		return (int)price;
@@ -673,7 +673,7 @@ public class NewStoreScript : MonoBehaviour {
 		
 		float capacityPercentage = (Capacity)/(float)(maxCapacity);
 		
-		float price = (float)Mathf.Ceil(STATCONSTANTS.GunCapacityBasePrice[id-1] + 
+		float price = Mathf.Ceil(STATCONSTANTS.GunCapacityBasePrice[id-1] + 
 			capacityPercentage * STATCONSTANTS.GunCapacityPriceStep[id-1]); 
 		
 		return (int)price;
@@ -687,7 +687,7 @@ public class NewStoreScript : MonoBehaviour {
 		
 		float reloadTimePercentage = 100 * Methods.getPercentage(minReload,maxReload,reloadTime);
 		
-		float price = (float)Mathf.Ceil(STATCONSTANTS.GunRateBasePrice[id-1] + 
+		float price = Mathf.Ceil(STATCONSTANTS.GunRateBasePrice[id-1] + 
 			reloadTimePercentage * STATCONSTANTS.GunRatePriceStep[id-1]); 
 		
 		return (int)price;
@@ -701,7 +701,7 @@ public class NewStoreScript : MonoBehaviour {
 		
 		float stabilityPercentage = 100 * Methods.getPercentage(maxStab, minStab, stab);
 		
-		float price = (float)Mathf.Ceil(STATCONSTANTS.ShipStabilityBasePrice + 
+		float price = Mathf.Ceil(STATCONSTANTS.ShipStabilityBasePrice + 
 			stabilityPercentage * STATCONSTANTS.ShipStabilityPriceStep); 
 		
 		return (int)price;
@@ -773,11 +773,11 @@ public class NewStoreScript : MonoBehaviour {
 	
 	private void EnergyWarningDialogYesButtonCallback()
 	{
-		if(PreferenceManager.getPlayerCoins() >= 10)
+		if(PreferenceManager.getPlayerCoins() >= Constants.REFILL_COST_GEM)
 		{
 			EnergyHandler.Instance.fillFullEnergy();
 			
-			PreferenceManager.decrementPlayerCoins(10);
+			PreferenceManager.decrementPlayerCoins(Constants.REFILL_COST_GEM);
 			
 			topBar.updateCashAndGems();
 		}
@@ -813,23 +813,23 @@ public class NewStoreScript : MonoBehaviour {
 
 	private void fullyUpgradedAllGuns()
 	{
-		bool flag = false;
+		bool allGunsMaxed = false;
 
-		for (int i = 1; i <= 4; i++)
+		for (int i = 1; i <= STATCONSTANTS.TOTAL_GUNS; i++)
 		{
 			bool capacity = PreferenceManager.getGunCapacity(i) >= STATCONSTANTS.GunMaxCapacity[i - 1];
 			bool damage = PreferenceManager.getGunDamage(i) >= STATCONSTANTS.GunMaxDamage[i - 1];
 
 			if(capacity && damage)
-				flag = true;
+				allGunsMaxed = true;
 			else
 			{
-				flag = false;
+				allGunsMaxed = false;
 				break;
 			}
 		}
 
-		if(flag == true)
+		if(allGunsMaxed == true)
 			PlayServicesManager.UnlockAchievement("ACHIEVEMENT_ID_ALL_GUNS_MAXED");
 	}
 }

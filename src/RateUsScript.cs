@@ -15,7 +15,7 @@ public class RateUsScript : MonoBehaviour {
         Application.OpenURL ("market://details?id=com.example.shooter");
 
         PreferenceManager.HasRatedUs = true;
-        PreferenceManager.incrementPlayerCoins (30);
+        PreferenceManager.incrementPlayerCoins (PreferenceManager.RATE_US_COINS);
         Bar.updateCashAndGems();
         gameObject.SetActive (false);
     }
