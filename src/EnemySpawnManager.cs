@@ -30,7 +30,7 @@ public class EnemySpawnManager : MonoBehaviour
 				mCoptersDestroyed,
 				mSoldiersDestroyed,
 				mTotalKillBonus;
-	private bool Shark1, Shark2, Shark3, Shark4;
+	private bool lastGrayHadFins, lastGreenHadFins, lastOrangeHadFins, lastBlackHadFins;
 	
 	private int mEnemyCountTutorial;
 
@@ -111,29 +111,29 @@ public class EnemySpawnManager : MonoBehaviour
 	{
 		Constants.isTutorialKillShot = isKillShot;
 		
-		int jgg = 0;
+		int pointIndex = 0;
 		
 		for(int i=0;i<quantity;i++)
 		{
-			if(jgg >= tutorialPoints.Length)
+			if(pointIndex >= tutorialPoints.Length)
 			{
-				jgg = 0;
+				pointIndex = 0;
 			}
 			
-			Vector3 spawnPosition = tutorialPoints[jgg].transform.position;
+			Vector3 spawnPosition = tutorialPoints[pointIndex].transform.position;
 			
-			jgg++;
+			pointIndex++;
 			
 			if(isKillShot)
 			{
-				GreenSharkScript spawnedEnemy = (GreenSharkScript)ObjectPoolExtensions.Spawn<GreenSharkScript>(greenSharkPrefab, getSharkSpawnPosition());	
+				GreenSharkScript spawnedEnemy = ObjectPoolExtensions.Spawn<GreenSharkScript>(greenSharkPrefab, getSharkSpawnPosition());	
 			
 				spawnedEnemy.OnGreenSharkSpawn(asLevelManagerScript.getEnemyHealth(1), isKillShot);
 				spawnedEnemy.setTutorialHealth(asLevelManagerScript.getEnemyHealth(1)/2);
 			}
 			else
 			{
-				GraySharkScript spawnedEnemy = (GraySharkScript)ObjectPoolExtensions.Spawn<GraySharkScript>(graySharkPrefab, spawnPosition);
+				GraySharkScript spawnedEnemy = ObjectPoolExtensions.Spawn<GraySharkScript>(graySharkPrefab, spawnPosition);
 			
 				spawnedEnemy.OnGrayShark(asLevelManagerScript.getEnemyHealth(0), isKillShot);
 			}
@@ -168,7 +168,7 @@ public class EnemySpawnManager : MonoBehaviour
 
 
 
-        BossSharkScript spawnedBoss = (BossSharkScript)ObjectPoolExtensions.Spawn<BossSharkScript>(bossPrefab, bossSpawnPoint.position);
+        BossSharkScript spawnedBoss = ObjectPoolExtensions.Spawn<BossSharkScript>(bossPrefab, bossSpawnPoint.position);
 
         Debug.Log("$$$$$$ Boss Health $$$$$$$$$$$$$$:" + asLevelManagerScript.getBossHealth());
 
@@ -181,7 +181,7 @@ public class EnemySpawnManager : MonoBehaviour
 	}
     private void secondBoss()
     {
-        BossSharkScript spawnedBoss = (BossSharkScript)ObjectPoolExtensions.Spawn<BossSharkScript>(bossPrefab, bossSpawnPoint.position);
+        BossSharkScript spawnedBoss = ObjectPoolExtensions.Spawn<BossSharkScript>(bossPrefab, bossSpawnPoint.position);
 
         Debug.Log("$$$$$$ Boss Health $$$$$$$$$$$$$$:" + asLevelManagerScript.getBossHealth());
 
@@ -208,7 +208,7 @@ public class EnemySpawnManager : MonoBehaviour
 					spawnSharks(id);
 				}
 				
-				spawnTimer = Methods.getRandomNumber(300, 550) / 100f;
+				spawnTimer = Methods.getRandomNumber(LMC.ENEMY_INTERVAL_MIN, LMC.ENEMY_INTERVAL_MAX) / 100f;
 			}
 			
 			yield return new WaitForSeconds(spawnTimer);
@@ -246,31 +246,31 @@ public class EnemySpawnManager : MonoBehaviour
 		switch(pType)
 		{
 			case 0:              
-				GraySharkScript graySharkScript = (GraySharkScript)ObjectPoolExtensions.Spawn<GraySharkScript>(graySharkPrefab, getSharkSpawnPosition());
+				GraySharkScript graySharkScript = ObjectPoolExtensions.Spawn<GraySharkScript>(graySharkPrefab, getSharkSpawnPosition());
                 graySharkScript.OnGrayShark(asLevelManagerScript.getEnemyHealth(0), isKillShotShark);
-				graySharkScript.isWithFins = !Shark1 ? true:false;
-				Shark1 = !Shark1;
+				graySharkScript.isWithFins = !lastGrayHadFins ? true:false;
+				lastGrayHadFins = !lastGrayHadFins;
 				break;
 
 			case 1: 
-				GreenSharkScript greenSharkScript = (GreenSharkScript)ObjectPoolExtensions.Spawn<GreenSharkScript>(greenSharkPrefab, getSharkSpawnPosition());
-                greenSharkScript.isWithFins = !Shark2 ? true:false;
-				Shark2 = !Shark2;
+				GreenSharkScript greenSharkScript = ObjectPoolExtensions.Spawn<GreenSharkScript>(greenSharkPrefab, getSharkSpawnPosition());
+                greenSharkScript.isWithFins = !lastGreenHadFins ? true:false;
+				lastGreenHadFins = !lastGreenHadFins;
 				greenSharkScript.OnGreenSharkSpawn(asLevelManagerScript.getEnemyHealth(1), isKillShotShark);
 				break;
 
 			case 2: 	
-				OrangeSharkScript orangeSharkScript = (OrangeSharkScript)ObjectPoolExtensions.Spawn<OrangeSharkScript>(orangeSharkPrefab, getSharkSpawnPosition());
+				OrangeSharkScript orangeSharkScript = ObjectPoolExtensions.Spawn<OrangeSharkScript>(orangeSharkPrefab, getSharkSpawnPosition());
 				orangeSharkScript.OnOrangeSharkSpawn(asLevelManagerScript.getEnemyHealth(2), isKillShotShark);
-				orangeSharkScript.isWithFins = !Shark3 ? true:false;
-				Shark3 = !Shark3;
+				orangeSharkScript.isWithFins = !lastOrangeHadFins ? true:false;
+				lastOrangeHadFins = !lastOrangeHadFins;
 				break;
 
 			case 3: 				
-				BlackSharkScript blackSharkScript = (BlackSharkScript)ObjectPoolExtensions.Spawn<BlackSharkScript>(blackSharkPrefab, getSharkSpawnPosition());
+				BlackSharkScript blackSharkScript = ObjectPoolExtensions.Spawn<BlackSharkScript>(blackSharkPrefab, getSharkSpawnPosition());
                 blackSharkScript.OnBlackSharkSpawn(asLevelManagerScript.getEnemyHealth(3), isKillShotShark);
-				blackSharkScript.isWithFins = !Shark4 ? true:false;
-				Shark4 = !Shark4;
+				blackSharkScript.isWithFins = !lastBlackHadFins ? true:false;
+				lastBlackHadFins = !lastBlackHadFins;
 				break;
 			
 			default:
@@ -342,7 +342,7 @@ public class EnemySpawnManager : MonoBehaviour
 			
 			if(enemyList[i].gameObject.activeSelf)
 			{
-				ObjectPoolExtensions.Recycle<EnemyScript>(enemyList[i]);	
+				enemyList[i].Recycle();	
 			}
 		}
 	}

@@ -39,8 +39,8 @@ public class EnergyHandler : MonoBehaviour
         saveEnergy ();
     }
 
-    void OnApplicationPause (bool flag) {
-        if (flag) {
+    void OnApplicationPause (bool pauseStatus) {
+        if (pauseStatus) {
             saveTime ();
             saveEnergy ();
         } else {
@@ -100,8 +100,8 @@ public class EnergyHandler : MonoBehaviour
 
     void readStartingTime () {
         currentDate = DateTime.Now;
-        long temp = Convert.ToInt64 (PlayerPrefs.GetString ("sysString", DateTime.Now.ToBinary ().ToString ()));
-        DateTime oldDate = DateTime.FromBinary (temp);
+        long savedTimeBinary = Convert.ToInt64 (PlayerPrefs.GetString ("sysString", DateTime.Now.ToBinary ().ToString ()));
+        DateTime oldDate = DateTime.FromBinary (savedTimeBinary);
         TimeSpan difference = currentDate.Subtract (oldDate);
         prevSecElapsed = (float)difference.TotalSeconds;						
     }

@@ -79,7 +79,7 @@ public class GenericMovementScript : MonoBehaviour
 
     public void startMovement()
     {
-        spinTime = UnityEngine.Random.Range(5f, 8f);
+        spinTime = UnityEngine.Random.Range(MIN_SPIN_TIME, MAX_SPIN_TIME);
         currentDistance = 9999f;
 
         if ( (GenericMovementScript.MovementType.PlaneRotate != Movement) && !isCopter)
@@ -115,9 +115,7 @@ public class GenericMovementScript : MonoBehaviour
 
     private MovementType getRandomMovement()
     {
-        int num = UnityEngine.Random.Range(0, 10);
-
-        switch (num)
+        switch (UnityEngine.Random.Range(0, 10))
         {
             case 0:
             case 1:

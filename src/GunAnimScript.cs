@@ -18,7 +18,7 @@ public class GunAnimScript : MonoBehaviour {
 
 		public void Gun1Call()
 		{
-						LTDescr animateGun = LeanTween.moveLocalZ(Gun1Parent, -.0377f, 0.35f).setOnComplete(Gun1Done);
+						LeanTween.moveLocalZ(Gun1Parent, -.0377f, 0.35f).setOnComplete(Gun1Done);
 				}
 		
 
@@ -29,7 +29,7 @@ public class GunAnimScript : MonoBehaviour {
 
 		public void Gun2Call()
 		{
-				LTDescr animateGun = LeanTween.moveLocalZ(Gun2Parent,1.85f, 0.13f).setOnComplete(Gun2Done);
+				LeanTween.moveLocalZ(Gun2Parent,1.85f, 0.13f).setOnComplete(Gun2Done);
 		}
 
 		void Gun2Done()
@@ -39,7 +39,7 @@ public class GunAnimScript : MonoBehaviour {
 
 		public void Gun4Call()
 		{
-				LTDescr animateGun = LeanTween.moveLocalZ(gameObject, -.07259f, 0.35f).setOnComplete(Gun4Done);
+				LeanTween.moveLocalZ(gameObject, -.07259f, 0.35f).setOnComplete(Gun4Done);
 		}
 
 		void Gun4Done()

@@ -24,7 +24,7 @@ public class HealthScript : MonoBehaviour {
 		position.y = Screen.height - position.y;
 		GUI.DrawTexture(new Rect(position.x + positionOffset.x,position.y + positionOffset.y,width,8),bgTexture,ScaleMode.ScaleAndCrop,true,0);		
 		
-		GUI.DrawTexture(new Rect(position.x + positionOffset.x,position.y + positionOffset.y + 2,width * health,4),barTexture,ScaleMode.ScaleAndCrop,true,0);	
+		GUI.DrawTexture(new Rect(position.x + positionOffset.x,position.y + positionOffset.y + 2,width * health,height),barTexture,ScaleMode.ScaleAndCrop,true,0);	
 	}
 	
 	public void setHealth(float pHealth)

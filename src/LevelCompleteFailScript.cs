@@ -86,8 +86,8 @@ public class LevelCompleteFailScript : MonoBehaviour
         if (!Constants.isGotHit)
         {
             PreferenceManager.upgradeUntouchable(1);
-            int x = PreferenceManager.getUntouchable();
-            Debug.Log("===================Untouchable================="+x);
+            int untouchableCount = PreferenceManager.getUntouchable();
+            Debug.Log("===================Untouchable================="+untouchableCount);
         }
         Debug.Log("Has rated us: " + PreferenceManager.HasRatedUs);
         // Shows the rate prompt on every SHOW_RATEUS_VALUE-th result screen until the player has
@@ -116,13 +116,13 @@ public class LevelCompleteFailScript : MonoBehaviour
     /// </summary>
     private Constants.Medals calculateMedals(float levelTime)
     {
-        float a = Constants.totalEnemies * Constants.TIME_PER_KILL;
-        float Bronze = Mathf.Ceil(a * 0.5f);    //Calculating 50% gold
-        float Silver = Mathf.Ceil(a * 0.8f);
+        float timeBudget = Constants.totalEnemies * Constants.TIME_PER_KILL;
+        float goldCutoff = Mathf.Ceil(timeBudget * 0.5f);    //Calculating 50% gold
+        float silverCutoff = Mathf.Ceil(timeBudget * 0.8f);
 
-        if (levelTime <= Bronze)
+        if (levelTime <= goldCutoff)
             return Constants.Medals.GOLD;
-        else if (levelTime <= Silver)
+        else if (levelTime <= silverCutoff)
             return Constants.Medals.SILVER;
 
         return Constants.Medals.BRONZE;
@@ -135,8 +135,7 @@ public class LevelCompleteFailScript : MonoBehaviour
     {        
         Debug.Log("Total : " + Constants.totalEnemies);
         Debug.Log("Remaining : " + LMC.g_enemyUnitsRemaining);
-        int a = (Constants.totalEnemies - LMC.g_enemyUnitsRemaining) * 50;
-        return a;
+        return (Constants.totalEnemies - LMC.g_enemyUnitsRemaining) * 50;
     }
 
 
@@ -372,8 +371,8 @@ public class LevelCompleteFailScript : MonoBehaviour
     private void valueChanged(float val, object obj)
     {
         // The update parameter must be a TextMesh, or this cast throws.
-        TextMesh temp = (TextMesh)obj;
-        temp.text = ((int)val).ToString();
+        TextMesh label = (TextMesh)obj;
+        label.text = ((int)val).ToString();
     }
 	private void stopAllEnemySounds()
 	{

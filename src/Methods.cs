@@ -19,9 +19,7 @@ public class Methods
 	}
 
 	public static int getRandomNumber(int pMin, int pMax) {
-		int a = pMax - pMin;
-		int b = UnityEngine.Random.Range (0, a);
-		return pMin + b;
+		return pMin + UnityEngine.Random.Range (0, pMax - pMin);
 	}
 
 
@@ -46,8 +44,8 @@ public class Methods
 	/// <param name="current">Current.</param>
 	/// <param name="step">Step.</param>
 	public static float getIncrementValue(float min, float max, float current, float step) {
-		float mK = Mathf.Pow(max / min, 1f/step);
-		return min*Mathf.Pow(mK, current);
+		float stepRatio = Mathf.Pow(max / min, 1f/step);
+		return min*Mathf.Pow(stepRatio, current);
 	}
 	
 	/// <summary>
@@ -265,13 +263,12 @@ public class Methods
 		for(int i=1; i < text.Length; i ++) {
 			subset.Add(""+text[i-1]);
 			
-			List<string> temp1 = new List<string>();
+			List<string> extended = new List<string>();
 			for (int j = 0; j < subset.Count; j++) {
-				string tnStr = (subset[j] + text[i]);
-				temp1.Add(tnStr);
+				extended.Add(subset[j] + text[i]);
 			}
 			
-			subset.AddRange(temp1);
+			subset.AddRange(extended);
 		}
 		
 		subset.Add(""+text[text.Length-1]);

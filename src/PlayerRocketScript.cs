@@ -42,7 +42,7 @@ public class PlayerRocketScript : MonoBehaviour {
 
 				if(target == null)
 				{
-					ObjectPoolExtensions.Recycle<PlayerRocketScript>(this);
+					this.Recycle();
 					yield break;
 				}
 			}
