@@ -40,7 +40,7 @@ public class PlayerScript : MonoBehaviour
 	public GameObject sharkMark;
 	public float gameOverdelay;
 	public ShipWobble wobble;
-	EnemySpawnManager tempSpawner;
+	EnemySpawnManager currentSpawner;
     void Start()
     {
 		Constants.backToMainMenu = true;
@@ -275,7 +275,7 @@ public class PlayerScript : MonoBehaviour
         {
             hudScript.showStore();
         }
-        tempSpawner = spawner;
+        currentSpawner = spawner;
 
     }
 
@@ -291,7 +291,7 @@ public class PlayerScript : MonoBehaviour
 	/// <summary>
 	/// Example: ("Point3", 2) gives "int3", the text after the first head_length characters.
 	/// </summary>
-	public string GetIst(string source, int head_length) {
+	public string GetAfterFirst(string source, int head_length) {
 		if(head_length >= source.Length) 
 			return source;
 		return source.Substring(head_length);

@@ -9,15 +9,15 @@ public class PowerMineScript : MonoBehaviour
 	private int minePowerLevel;
 	private int rows;				// Mines status
 	private bool[,] minesStatus;		
-    private float MINE_RADIUS = 10f;
+    private float mineRadius = 10f;
 	const int TOTAL_MINES = 15;		// Mines per circle
 	const float MINE_DEFAULT_RADIUS = 10f;
 	const float MINE_POS_STEP = 3f;
 	const float BASE_MINE_DAMAGE = 12f;
 	const float MINE_DAMAGE_STEP = 6f;
 	private float angleStep;
-    private float mpX;
-    private float mpZ;
+    private float mineX;
+    private float mineZ;
     
     private List<MineItemScript> plantedMinesList;
 
@@ -43,7 +43,7 @@ public class PowerMineScript : MonoBehaviour
         Vector3 playerPos = player.transform.position;
         float rad = 0f;
 
-		MINE_RADIUS = MINE_DEFAULT_RADIUS;
+		mineRadius = MINE_DEFAULT_RADIUS;
 		float mineDamage = BASE_MINE_DAMAGE;
 		for (int i = 0; i < rows; i++) {
 			for (int j = 0; j < TOTAL_MINES; j++) {
@@ -53,9 +53,9 @@ public class PowerMineScript : MonoBehaviour
 
 					rad = angle * Mathf.Deg2Rad;
 
-					mpX = playerPos.x + (MINE_RADIUS * Mathf.Cos(rad));
-					mpZ = playerPos.z + (MINE_RADIUS * Mathf.Sin(rad));
-					Vector3 pos = new Vector3(mpX, playerPos.y, mpZ);
+					mineX = playerPos.x + (mineRadius * Mathf.Cos(rad));
+					mineZ = playerPos.z + (mineRadius * Mathf.Sin(rad));
+					Vector3 pos = new Vector3(mineX, playerPos.y, mineZ);
 					
 					// plant
 					MineItemScript mineItem = ObjectPool.Spawn<MineItemScript>(this.minePrefab);
@@ -71,7 +71,7 @@ public class PowerMineScript : MonoBehaviour
 
 			// Increment position
 			angle = angle + (angleStep / 2);
-			MINE_RADIUS += MINE_POS_STEP;
+			mineRadius += MINE_POS_STEP;
 		}
 	}
 

@@ -463,9 +463,9 @@ public class PreferenceManager
         return PlayerPrefs.GetInt(K_GunLockStatus + gunId, 0) == 1;
     } 
 	
-	public static void setIsGunUnLocked(int gunId, bool flag)
+	public static void setIsGunUnLocked(int gunId, bool unlocked)
 	{
-        PlayerPrefs.SetInt(K_GunLockStatus + gunId, flag == true ? 1 : 0);
+        PlayerPrefs.SetInt(K_GunLockStatus + gunId, unlocked == true ? 1 : 0);
 	}
 	
 	#endregion

@@ -4,7 +4,7 @@ using System.Collections;
 public class RandomMovement : MonoBehaviour 
 {
 	public GameObject source;							// the path to follow
-	public int i;										// mark how many points we created
+	public int nextPointIndex;										// mark how many points we created
 
 	public float time = 3f;						// the duration to switch from one point to another
 	public float delay = 1f;						// wait before we move to next point
@@ -40,7 +40,7 @@ public class RandomMovement : MonoBehaviour
 				anim.Play("walkAnim");
 			}
 			
-			i++;		//start from the next child
+			nextPointIndex++;		//start from the next child
 		}
 		Move();
 	}
@@ -121,11 +121,11 @@ public class RandomMovement : MonoBehaviour
 		}
 		else
 		{
-			if(i < source.transform.childCount)          		// the child count variable MIGHT VARY so need to not just - 1
+			if(nextPointIndex < source.transform.childCount)          		// the child count variable MIGHT VARY so need to not just - 1
 			{  
 				// Iteratively move it from one point to the next  
 				// sets a delay before he starts to move to the next point in a second
-				if(i != 0)
+				if(nextPointIndex != 0)
 				{
 		       		yield return new WaitForSeconds(delay);
 				}else
@@ -135,7 +135,7 @@ public class RandomMovement : MonoBehaviour
 				
 		        // say moveTo means local, knws how to account for the local parent (top score object)
 		        Hashtable hash = new Hashtable();   
-		        hash.Add("position", source.transform.GetChild(i).position); 
+		        hash.Add("position", source.transform.GetChild(nextPointIndex).position); 
 		        hash.Add("time", time);
 		        
 		        hash.Add("easetype", EaseType);
@@ -145,14 +145,14 @@ public class RandomMovement : MonoBehaviour
 				hash.Add("islocal", true);
 		        iTween.MoveTo(this.gameObject, hash);   
 		        
-		        i++;   
+		        nextPointIndex++;   
 			}
 			else
 			{
 				if(loop)	//YES
 				{
 					yield return new WaitForSeconds(delay);         
-					i = 0;													// BACK TO THE FIRST CHILD
+					nextPointIndex = 0;													// BACK TO THE FIRST CHILD
 					Move();													//THIS IS THE LOOPING CODE
 				}
 				else

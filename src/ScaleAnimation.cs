@@ -2,29 +2,29 @@ using UnityEngine;
 
 public class ScaleAnimation : MonoBehaviour {
 
-    private float sc;
+    private float scale;
     private float offset = -1f;
     public float intensity = 1f;
     public float limit = 1f;
     // Use this for initialization
     void Start () {
-        sc=transform.localScale.x;
+        scale=transform.localScale.x;
     }
     
     // Update is called once per frame
     void Update () {
-        sc += offset * intensity * Time.deltaTime;
-        if(sc > (1+limit))
+        scale += offset * intensity * Time.deltaTime;
+        if(scale > (1+limit))
         {
-            sc = (1+limit);
+            scale = (1+limit);
             offset = -1f;
         }
-        else if(sc < (1-limit))
+        else if(scale < (1-limit))
         {
-            sc = (1-limit);
+            scale = (1-limit);
             offset = 1f;
         }
-        transform.localScale = new Vector3(sc, sc, 1);
+        transform.localScale = new Vector3(scale, scale, 1);
     }
 
     void OnDisable()
