@@ -150,7 +150,7 @@ public class GameClassesTests : GameTest
 	}
 
 	[Fact]
-	public void Mends_timer_measures_and_the_cash_formula_counts_orange_kills()
+	public void J22_timer_measures_and_the_cash_formula_counts_orange_kills()
 	{
 		Timer timer = SceneKit.Add<Timer>("Timer", null);
 		timer.startTime();
